@@ -1,0 +1,91 @@
+using System;
+using System.IO;
+using System.Xml;
+using GalsaZa.WebDAV.Client;
+using GalsaZa.WebDAV.Client.Adapters;
+using GalsaZa.WebDAV.Client.DASL;
+using GalsaZa.WebDAV.Client.Exceptions;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using Dav;
+using App.WebDav;
+
+namespace App.Responses
+{
+    /// <summary>
+    /// Holds the lock responses read from a multistatus-style XML document, plus an optional path
+    /// element's text.
+    /// </summary>
+    class LockListResult : I
+    {
+        public readonly string Path;
+        public readonly ICollection<DavResponse> Locks = new Collection<DavResponse>();
+        internal LockListResult(string path, ICollection<DavResponse> locks)
+        {
+            this.Path = path;
+            this.Locks = locks;
+        }
+
+        public static async Task<LockListResult> LoadAsync(string xml, Uri uri)
+        {
+            // Defaults to no depth handling and non-strict parsing of each response.
+            return await LoadAsync(xml, uri, false, false);
+        }
+
+        public static async Task<LockListResult> LoadAsync(string xml, Uri uri, bool withDepth, bool strict)
+        {
+            using (var stringReader = new StringReader(xml))
+            {
+                return await LoadAsync(stringReader, uri, withDepth, strict);
+            }
+        }
+
+        /// <summary>
+        /// Scans the whole document and treats only elements in the namespace from DavNames.ab,
+        /// compared without regard to case.
+        /// </summary>
+        public static async Task<LockListResult> LoadAsync(TextReader reader, Uri uri, bool withDepth, bool strict)
+        {
+            string path = null;
+            ICollection<DavResponse> responses = new Collection<DavResponse>();
+
+            using (var xmlReader = XmlReader.Create(reader, H.A))
+            {
+                // The loop starts on the root element itself, so a root that matches a known name
+                // is handled too.
+                xmlReader.MoveToContent();
+                do
+                {
+                    if (xmlReader.NodeType == XmlNodeType.Element && String.Compare(xmlReader.NamespaceURI, DavNames.ab(), StringComparison.OrdinalIgnoreCase) == 0)
+                    {
+                        // Local names are lowercased before matching, so the DavNames values must
+                        // be lowercase to ever match.
+                        switch (xmlReader.LocalName.ToLower())
+                        {
+                            case var name when name == DavNames.ca():
+                                // Each matching element is parsed from its own subtree reader.
+                                // Disposing that reader leaves the outer reader on the element's
+                                // end tag, and the next ReadAsync continues from there.
+                                using (var subtree = xmlReader.ReadSubtree())
+                                {
+                                    DavResponse davResponse = await DavResponse.ParseResponseAsync(subtree, uri, withDepth, strict);
+                                    responses.Add(davResponse);
+                                }
+                                break;
+                            case var name when name == DavNames.Cd():
+                                // If the path element appears more than once, the last value wins.
+                                // If it never appears, Path stays null.
+                                path = xmlReader.ReadString();
+                                break;
+                        }
+                    }
+                }
+                while (await xmlReader.ReadAsync());
+            }
+
+            // Documents with no matching elements still yield a result with an empty list.
+            return new LockListResult(path, responses);
+        }
+    }
+}

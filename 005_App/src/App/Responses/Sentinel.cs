@@ -1,0 +1,11 @@
+#pragma warning disable 1591
+
+namespace App.Responses
+{
+    /// <summary>
+    /// Empty and has no members.
+    /// </summary>
+    internal class Sentinel
+    {
+    }
+}
