@@ -127,10 +127,10 @@ namespace PDFTOCCore.Services
             {
                 // A null owner password opens the document without one.
                 pdfReader = new iTextSharp.text.pdf.PdfReader(new iTextSharp.text.pdf.RandomAccessFileOrArray(filePath), null);
-                Dictionary<String, String> names = null;
+                IDictionary<String, String> names = null;
                
                 // Null or empty when the PDF has no outline.
-                IList<Dictionary<String, Object>> bookmarksList = iTextSharp.text.pdf.SimpleBookmark.GetBookmark(pdfReader);
+                IList<System.util.INullValueDictionary<String, Object>> bookmarksList = iTextSharp.text.pdf.SimpleBookmark.GetBookmark(pdfReader);
 
                 //no TOC -> bug 20240
                 if (bookmarksList == null || bookmarksList.Count == 0)
@@ -144,7 +144,7 @@ namespace PDFTOCCore.Services
                 {
                     // Bookmarks go through iTextSharp's XML export, which is then read back as a
                     // stream of Title elements with their attributes.
-                    iTextSharp.text.pdf.SimpleBookmark.ExportToXML(bookmarksList, ms, "UTF-8", false);
+                    iTextSharp.text.pdf.SimpleBookmark.ExportToXml(bookmarksList, new StreamWriter(ms, new System.Text.UTF8Encoding(false), 1024, true), "UTF-8", false);
 
                     // Rewinds after writing so both the optional XML copy and the reader start at
                     // the beginning.
@@ -393,7 +393,7 @@ namespace PDFTOCCore.Services
             }
         }
 
-        static int GetPageFromNamed(string namedKey, Dictionary<String, String> namedDestinations)
+        static int GetPageFromNamed(string namedKey, IDictionary<String, String> namedDestinations)
         {
             if (namedDestinations == null)
             {

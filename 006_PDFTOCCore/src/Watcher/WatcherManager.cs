@@ -117,7 +117,7 @@ namespace PDFTOCCore.Watcher
                                 }
                                 if (t.IsFaulted)
                                 {
-                                    var exception = t.Exception;
+                                    Exception exception = t.Exception;
                                     // unwrap excpetions, wrapped into the AgregateException
                                     while (exception is AggregateException && exception.InnerException != null)
                                     {
