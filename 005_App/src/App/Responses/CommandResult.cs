@@ -1,7 +1,5 @@
 using System;
 using GalsaZa.WebDAV.Client;
-using GalsaZa.WebDAV.Client.Adapters;
-using GalsaZa.WebDAV.Client.DASL;
 using GalsaZa.WebDAV.Client.Exceptions;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -11,7 +9,7 @@ using App.WebDav;
 
 namespace App.Responses
 {
-    class CommandResult : h
+    class CommandResult : IDavResult
     {
         public readonly ErrorResponse Response;
 

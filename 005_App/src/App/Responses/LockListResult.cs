@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Xml;
 using GalsaZa.WebDAV.Client;
-using GalsaZa.WebDAV.Client.Adapters;
-using GalsaZa.WebDAV.Client.DASL;
 using GalsaZa.WebDAV.Client.Exceptions;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -17,7 +15,7 @@ namespace App.Responses
     /// Holds the lock responses read from a multistatus-style XML document, plus an optional path
     /// element's text.
     /// </summary>
-    class LockListResult : I
+    class LockListResult : IResponse
     {
         public readonly string Path;
         public readonly ICollection<DavResponse> Locks = new Collection<DavResponse>();
@@ -50,7 +48,7 @@ namespace App.Responses
             string path = null;
             ICollection<DavResponse> responses = new Collection<DavResponse>();
 
-            using (var xmlReader = XmlReader.Create(reader, H.A))
+            using (var xmlReader = XmlReader.Create(reader, Constants.XmlReaderSettings))
             {
                 // The loop starts on the root element itself, so a root that matches a known name
                 // is handled too.

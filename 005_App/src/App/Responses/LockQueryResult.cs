@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Xml;
 using GalsaZa.WebDAV.Client;
-using GalsaZa.WebDAV.Client.Adapters;
-using GalsaZa.WebDAV.Client.DASL;
 using GalsaZa.WebDAV.Client.Exceptions;
 using System.Threading.Tasks;
 using System.Threading;
@@ -16,7 +14,7 @@ namespace App.Responses
     /// Holds the outcome of a lock request: the response status, its description and the single
     /// lock taken from the returned XML.
     /// </summary>
-    class LockQueryResult : I
+    class LockQueryResult : IResponse
     {
         public readonly string Description;
         public readonly HttpStatus Status;
@@ -35,7 +33,7 @@ namespace App.Responses
 
             Property property = null;
             using (Stream stream = await response.GetResponseStreamAsync())
-            using (XmlReader reader = XmlReader.Create(stream, H.A))
+            using (XmlReader reader = XmlReader.Create(stream, Constants.XmlReaderSettings))
             {
                 // Reads only the root element's inner XML, so the property name comes from
                 // whatever element the server put at the top.
@@ -47,7 +45,7 @@ namespace App.Responses
             try
             {
                 // When the server reports several locks, the last one in the list is the one kept.
-                LockInfo[] locks = await LockInfo.A(property, uri);
+                LockInfo[] locks = await LockInfo.ParseLocksAsync(property, uri);
                 if (locks.Length == 0)
                 {
                     // An empty lock list counts as a failure, so callers never receive a result

@@ -14,7 +14,7 @@ namespace App.Responses
     /// <summary>
     /// Represents a lock.
     /// </summary>
-    internal class LockedResource : WebDavItem
+    internal class LockedResource : IDavResult
     {
         public readonly LockQueryResult Response;
         

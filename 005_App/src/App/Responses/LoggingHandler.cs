@@ -48,16 +48,16 @@ namespace App.Responses
         private async Task LogRequestAsync(HttpRequestMessage request)
         {
             var builder = new StringBuilder();
-            builder.Append(string.Format(DavNames.Ch(), request.Method.Method, request.RequestUri, request.Version, F.A()));
+            builder.Append(string.Format(DavNames.Ch(), request.Method.Method, request.RequestUri, request.Version, StringHelpers.NewLine));
             foreach (KeyValuePair<string, IEnumerable<string>> header in request.Headers)
             {
-                builder.Append(string.Format(DavNames.CI(), header.Key, string.Join(DavNames.E(), header.Value), F.A()));
+                builder.Append(string.Format(DavNames.CI(), header.Key, string.Join(DavNames.E(), header.Value), StringHelpers.NewLine));
             }
             if (request.Content != null)
             {
                 foreach (KeyValuePair<string, IEnumerable<string>> contentHeader in request.Content.Headers)
                 {
-                    builder.Append(string.Format(DavNames.CI(), contentHeader.Key, string.Join(DavNames.E(), contentHeader.Value), F.A()));
+                    builder.Append(string.Format(DavNames.CI(), contentHeader.Key, string.Join(DavNames.E(), contentHeader.Value), StringHelpers.NewLine));
                 }
             }
 
@@ -80,16 +80,16 @@ namespace App.Responses
         private async Task LogResponseAsync(HttpRequestMessage request, HttpResponseMessage response)
         {
             var builder = new StringBuilder();
-            builder.Append(string.Format(DavNames.Cj(), (int)response.StatusCode, response.ReasonPhrase, F.A()));
+            builder.Append(string.Format(DavNames.Cj(), (int)response.StatusCode, response.ReasonPhrase, StringHelpers.NewLine));
             foreach (KeyValuePair<string, IEnumerable<string>> header in response.Headers)
             {
-                builder.Append(string.Format(DavNames.CI(), header.Key, string.Join(DavNames.E(), header.Value), F.A()));
+                builder.Append(string.Format(DavNames.CI(), header.Key, string.Join(DavNames.E(), header.Value), StringHelpers.NewLine));
             }
             if (response.Content != null)
             {
                 foreach (KeyValuePair<string, IEnumerable<string>> contentHeader in response.Content.Headers)
                 {
-                    builder.Append(string.Format(DavNames.CI(), contentHeader.Key, string.Join(DavNames.E(), contentHeader.Value), F.A()));
+                    builder.Append(string.Format(DavNames.CI(), contentHeader.Key, string.Join(DavNames.E(), contentHeader.Value), StringHelpers.NewLine));
                 }
             }
 

@@ -1,7 +1,5 @@
 using System;
 using GalsaZa.WebDAV.Client;
-using GalsaZa.WebDAV.Client.Adapters;
-using GalsaZa.WebDAV.Client.DASL;
 using GalsaZa.WebDAV.Client.Exceptions;
 using System.Threading.Tasks;
 using System.Threading;
@@ -14,7 +12,7 @@ namespace App.Responses
     /// Turns the headers of an OPTIONS-style reply into an OptionsInfo: the supported features,
     /// whether the DAV header is exposed, and a marker flag.
     /// </summary>
-    class OptionsResult : h
+    class OptionsResult : IDavResult
     {
         public readonly OptionsInfo Options;
 

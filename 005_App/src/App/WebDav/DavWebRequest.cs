@@ -43,7 +43,7 @@ namespace App.WebDav
 			this.session = session;
 
 			// The URI is escaped before it is assigned, so the request never carries the raw form.
-			requestUri = requestUri.EscapeUri();
+			requestUri = UriNormalizer.Normalize(requestUri);
 			this.httpRequest = new HttpRequestMessage();
 			this.httpRequest.RequestUri = requestUri;
 		}
@@ -64,7 +64,7 @@ namespace App.WebDav
 			// TryAddWithoutValidation keeps header parsing from rejecting the composed value. A
 			// null assembly version concatenates as nothing, and the suffix is added only in
 			// evaluation mode.
-			request.Headers.TryAddWithoutValidation(DavNames.CK(), LocalizedStrings.LocalizedText88() + Assembly.GetExecutingAssembly().GetName().Version?.ToString() + (LicenseValidator.IsEvaluationMode() ? DavNames.Ck() : string.Empty));
+			request.Headers.TryAddWithoutValidation(DavNames.CK(), LocalizedStrings.LocalizedText88() + Assembly.GetExecutingAssembly().GetName().Version?.ToString() + (LicenseValidator.IsEvaluationMode ? DavNames.Ck() : string.Empty));
 
 			if (lockUriTokenPairs != null && lockUriTokenPairs.Length > 0)
 			{
@@ -235,13 +235,13 @@ namespace App.WebDav
 			switch (httpResponseMessage.StatusCode)
 			{
 				case System.Net.HttpStatusCode.Found:
-					resultException = new Redirect302Exception(r.GetHeaderValue(DavNames.bq()), LocalizedStrings.LocalizedText79(), requestUri, multistatus, method);
+					resultException = new Redirect302Exception(r.GetHeaderValue(DavNames.bq()), LocalizedStrings.LocalizedText79(), requestUri, multistatus, method, null);
 					break;
 				case System.Net.HttpStatusCode.Unauthorized:
-					resultException = new UnauthorizedException(LocalizedStrings.LocalizedText34(), requestUri, method);
+					resultException = new UnauthorizedException(LocalizedStrings.LocalizedText34(), requestUri, method, null);
 					break;
 				case System.Net.HttpStatusCode.BadRequest:
-					resultException = new BadRequestException(LocalizedStrings.LocalizedText15(), requestUri, method);
+					resultException = new BadRequestException(LocalizedStrings.LocalizedText15(), requestUri, method, null);
 					break;
 				case System.Net.HttpStatusCode.Conflict:
 					#region Conflict handling
@@ -252,7 +252,7 @@ namespace App.WebDav
 						{
 							using (StringReader responseStringReader = new StringReader(body))
 							{
-								using (XmlReader reader = XmlReader.Create(responseStringReader, XmlUtil.XmlReaderSettings))
+								using (XmlReader reader = XmlReader.Create(responseStringReader, Constants.XmlReaderSettings))
 								{
 									while (reader.Read())
 									{
@@ -260,7 +260,7 @@ namespace App.WebDav
 										{
 											if (reader.LocalName == DavNames.bR() || reader.LocalName == DavNames.br())
 											{
-												resultException = new InvalidCheckOutCheckInStateException(LocalizedStrings.LocalizedText46(), requestUri);
+												resultException = new InvalidCheckOutCheckInStateException(LocalizedStrings.LocalizedText46(), requestUri, null);
 												break;
 											}
 										}
@@ -277,43 +277,43 @@ namespace App.WebDav
 					// If not a check-in/check-out conflict.
 					if (resultException == null)
 					{
-						resultException = new ConflictException(LocalizedStrings.LocalizedText16(), requestUri, multistatus, method);
+						resultException = new ConflictException(LocalizedStrings.LocalizedText16(), requestUri, multistatus, method, null);
 					}
 					#endregion
 					break;
 				case System.Net.HttpStatusCode.Forbidden:
-					resultException = new ForbiddenException(LocalizedStrings.LocalizedText20(), requestUri, multistatus, method);
+					resultException = new ForbiddenException(LocalizedStrings.LocalizedText20(), requestUri, multistatus, method, null);
 					break;
 				case System.Net.HttpStatusCode.MethodNotAllowed:
-					resultException = new MethodNotAllowedException(LocalizedStrings.LocalizedText24(), requestUri, multistatus, method);
+					resultException = new MethodNotAllowedException(LocalizedStrings.LocalizedText24(), requestUri, multistatus, method, null);
 					break;
 				case System.Net.HttpStatusCode.NotImplemented:
-					resultException = new GalsaZa.WebDAV.Client.Exceptions.NotImplementedException(LocalizedStrings.LocalizedText26(), requestUri, multistatus, method);
+					resultException = new GalsaZa.WebDAV.Client.Exceptions.NotImplementedException(LocalizedStrings.LocalizedText26(), requestUri, multistatus, method, null);
 					break;
 				case System.Net.HttpStatusCode.PreconditionFailed:
-					resultException = new PreconditionFailedException(LocalizedStrings.LocalizedText28(), requestUri, multistatus, method);
+					resultException = new PreconditionFailedException(LocalizedStrings.LocalizedText28(), requestUri, multistatus, method, null);
 					break;
 				case System.Net.HttpStatusCode.NotModified:
-					resultException = new NotModifiedException(LocalizedStrings.LocalizedText28(), requestUri, multistatus, method);
+					resultException = new NotModifiedException(LocalizedStrings.LocalizedText28(), requestUri, multistatus, method, null);
 					break;
 				case (System.Net.HttpStatusCode)423:
-					resultException = new LockedException(LocalizedStrings.LocalizedText23(), requestUri, multistatus, method);
+					resultException = new LockedException(LocalizedStrings.LocalizedText23(), requestUri, multistatus, method, null);
 					break;
 				case System.Net.HttpStatusCode.NotFound:
-					resultException = new NotFoundException(LocalizedStrings.LocalizedText25(), requestUri, method);
+					resultException = new NotFoundException(LocalizedStrings.LocalizedText25(), requestUri, method, null);
 					break;
 				case (System.Net.HttpStatusCode)424:
-					resultException = new DependencyFailedException(LocalizedStrings.LocalizedText17(), requestUri, multistatus, method);
+					resultException = new DependencyFailedException(LocalizedStrings.LocalizedText17(), requestUri, multistatus, method, null);
 					break;
 				case (System.Net.HttpStatusCode)308:
-					resultException = new ResumeIncompleteException(LocalizedStrings.LocalizedText33(), requestUri, multistatus, method);
+					resultException = new ResumeIncompleteException(LocalizedStrings.LocalizedText33(), requestUri, multistatus, method, null);
 					break;
 				default:
 					{
 						// A non-empty body is appended to the message. Status code and reason
 						// phrase are kept in HttpStatus for callers.
 						if (body.Length > 0) body = String.Format(DavNames.bS(), Environment.NewLine, LocalizedStrings.LocalizedText81(), body);
-						resultException = new WebDavHttpException(LocalizedStrings.LocalizedText21() + body, requestUri, multistatus, new HttpStatus((int)httpResponseMessage.StatusCode, httpResponseMessage.ReasonPhrase), method);
+						resultException = new WebDavHttpException(LocalizedStrings.LocalizedText21() + body, requestUri, multistatus, new HttpStatus((int)httpResponseMessage.StatusCode, httpResponseMessage.ReasonPhrase), method, null);
 					}
 					break;
 			}

@@ -143,9 +143,9 @@ namespace App.WebDav
             {
                 // Each non-OK propstat overwrites the status, so the last non-OK one wins. For
                 // example, OK, then 403, then 404 gives 404.
-                if (xPropstat.Status() != HttpStatus.OK)
+                if (xPropstat.Status != HttpStatus.OK)
                 {
-                    this.status = xPropstat.Status();
+                    this.status = xPropstat.Status;
                 }
             }
         }

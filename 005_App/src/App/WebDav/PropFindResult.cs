@@ -26,12 +26,12 @@ namespace App.WebDav
 		/// Overload that does not force reading all properties; the choice then rests on the mode
 		/// alone.
 		/// </summary>
-		public static async Task<PropFindResult> FetchPropertiesAsync(WebDavSession c, Uri i, PropFindMode j, PropertyName[] l, WebResponseWrapper o, IDictionary<string, string> p = null, CancellationToken q = default(CancellationToken))
+		public static async Task<PropFindResult> FetchPropertiesAsync(WebDavSession c, Uri i, PropFindMode j, PropertyName[] l, RequestHeaderValues o, IDictionary<string, string> p = null, CancellationToken q = default(CancellationToken))
 		{
 			return await FetchPropertiesAsync(c, i, j, l, o, false, p, q);
 		}
 
-		public static async Task<PropFindResult> FetchPropertiesAsync(WebDavSession c, Uri i, PropFindMode j, PropertyName[] l, WebResponseWrapper o, bool p, IDictionary<string, string> q = null, CancellationToken r = default(CancellationToken))
+		public static async Task<PropFindResult> FetchPropertiesAsync(WebDavSession c, Uri i, PropFindMode j, PropertyName[] l, RequestHeaderValues o, bool p, IDictionary<string, string> q = null, CancellationToken r = default(CancellationToken))
 		{
 			RequestContext context = new RequestContext();
 			context.Session = c;

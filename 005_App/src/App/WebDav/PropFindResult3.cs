@@ -12,7 +12,7 @@ using WebDavClient.Listing;
 
 namespace App.WebDav;
 
-internal class PropFindResult3 : PropFindResult.IDavResult
+internal class PropFindResult3 : App.Responses.IDavResult
 {
     public readonly FolderListing Multistatus;
     private PropFindResult3(FolderListing multistatus) => this.Multistatus = multistatus;
@@ -99,7 +99,7 @@ internal class PropFindResult3 : PropFindResult.IDavResult
                 HttpStatus status = response.Status;
                 // Any status that fails this check throws before the body is read, so no listing
                 // is parsed from an error response.
-                if (!status.F())
+                if (!status.IsSuccessCode())
                 {
                     throw new WebDavHttpException(App.Responses.LocalizedStrings.LocalizedText21(), uri, default(IMultistatus), response.Status, Dav.DavNames.ch(), default(Exception));
                 }

@@ -13,7 +13,7 @@ namespace App.WebDav
 	/// <summary>
 	/// Sends a property query request and holds the parsed server response.
 	/// </summary>
-	internal class PropFindResult4 : global::App.Responses.DavResult
+	internal class PropFindResult4 : global::App.Responses.IDavResult
 	{
 		/// <summary>
 		/// Gets the parsed response document.
@@ -41,7 +41,7 @@ namespace App.WebDav
 				await WriteRequestXmlAsync(stream, session.ContentEncoding, properties, propNames);
 			});
 
-			request.Method = DavNames.PropFindMethod();
+			request.Method = HttpMethods.ProppatchMethod;
 			// The declared charset comes from the session encoding, which is also the encoding the
 			// XML writer uses, so header and body agree.
 			request.ContentType = DavNames.ContentTypePrefix() + session.ContentEncoding.WebName;

@@ -67,11 +67,11 @@ namespace App.WebDav
             {
                 foreach (App.Responses.PropFindResult xPropstat in xResponse.PropStats)
                 {
-                    foreach (Property property in xPropstat.Properties())
+                    foreach (Property property in xPropstat.Properties)
                     {
                         // The propstat's Href is preferred as the description. The response
                         // Description is used only when that Href is null.
-                        PropertyResponse response = new PropertyResponse(xResponse.GetLocation(), xPropstat.Href() ?? xResponse.Description, xPropstat.Status(), property.Name);
+                        PropertyResponse response = new PropertyResponse(xResponse.GetLocation(), xPropstat.Href ?? xResponse.Description, xPropstat.Status, property.Name);
                         l.Add(response);
                     }
                 }

@@ -7,17 +7,17 @@ using GalsaZa.WebDAV.Client;
 
 namespace App.WebDav {
     internal class RangeUploadResult : global::App.Responses.IDavResult {
-        public readonly RequestHeaderValues Response;
+        public readonly ErrorResponse Response;
         public readonly string ResponseHeaderValue;
 
-        public RangeUploadResult(RequestHeaderValues res, string headerValue) {
+        public RangeUploadResult(ErrorResponse res, string headerValue) {
             this.Response = res;
             this.ResponseHeaderValue = headerValue;
         }
 
         public static async Task<RangeUploadResult> UploadRangeAsync(WebDavSession session, Uri uri, string contentType, long offset, long length, long totalLength, LockUriTokenPair[] lockUriTokenPairs, Func<Stream, Task> pushStream, string ifHeader = null, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default)
         {
-            using (IWebRequest request = session.CreateRequest(uri, lockUriTokenPairs, new string[] { ifHeader }))
+            using (IWebRequest request = session.CreateRequest(uri, lockUriTokenPairs, ifHeader == null ? null : new string[] { ifHeader }))
             {
                 request.SetPushStreamFunc((stream, content, context) => pushStream(stream));
                 request.AddHeaders(headers);
@@ -44,7 +44,7 @@ namespace App.WebDav {
                     // This header value is read before the response is disposed and is returned
                     // with the result.
                     string headerValue = response.GetHeaderValue(Dav.DavNames.cH());
-                    return new RangeUploadResult(new RequestHeaderValues(response), headerValue);
+                    return new RangeUploadResult(new ErrorResponse(response), headerValue);
                 }
             }
         }

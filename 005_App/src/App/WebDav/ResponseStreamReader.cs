@@ -7,7 +7,7 @@ namespace App.WebDav
     /// <summary>
     /// HTTP Response.
     /// </summary>
-    internal class ResponseStreamReader : App.Responses.IResponse
+    internal class ErrorResponse : App.Responses.IResponse
     {
         public readonly string StatusDescription;
 
@@ -27,7 +27,7 @@ namespace App.WebDav
         /// Represents an HTTP response.
         /// </summary>
         /// <param name="response">IWebResponse.</param>
-        public ResponseStreamReader(IWebResponse response)
+        public ErrorResponse(IWebResponse response)
         {
             this.Status = response.Status;
             // The description is copied at construction so it stays fixed even if the reply

@@ -9,10 +9,10 @@ using GalsaZa.WebDAV.Client;
 
 namespace App.WebDav;
 
-internal class UnlockResult2 : PropFindResult.IDavResult
+internal class UnlockResult2 : App.Responses.IDavResult
 {
-    public readonly RequestHeaderValues Response;
-    private UnlockResult2(RequestHeaderValues response) => this.Response = response;
+    public readonly ErrorResponse Response;
+    private UnlockResult2(ErrorResponse response) => this.Response = response;
 
     public static async Task<UnlockResult2> UnlockAsync(WebDavSession session, Uri uri, string lockToken, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
     {
@@ -28,12 +28,15 @@ internal class UnlockResult2 : PropFindResult.IDavResult
             // instance.
             request.SetPushStreamFunc(EmptyBodyWriter.PushStreamFunc ?? (EmptyBodyWriter.PushStreamFunc = new Func<Stream, HttpContent, TransportContext, Task>(EmptyBodyWriter.Instance.WriteEmptyBody)));
             request.AddHeaders(headers);
+            // UNLOCK names the lock in the Lock-Token header (RFC 4918, 10.5).
+            if (!string.IsNullOrEmpty(lockToken))
+                request.Headers.TryAddWithoutValidation(App.Responses.HttpHeaderNames.LockTokenHeader, "<" + lockToken + ">");
             request.Method = Dav.DavNames.cm();
             using (IWebResponse response = await request.GetResponseAsync(cancellationToken))
             {
                 // Only the response headers are kept; the status is not checked here, so callers
                 // must inspect the result themselves.
-                return new UnlockResult2(new RequestHeaderValues(response));
+                return new UnlockResult2(new ErrorResponse(response));
             }
         }
     }

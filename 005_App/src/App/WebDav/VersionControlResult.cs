@@ -13,7 +13,7 @@ namespace App.WebDav
     /// Wraps the response to a version-control request; the constructor is private, so instances
     /// come only from VersionControlAsync.
     /// </summary>
-    internal class VersionControlResult : IDavResult
+    internal class VersionControlResult : global::App.Responses.IDavResult
     {
         public readonly ErrorResponse Response;
         private VersionControlResult(ErrorResponse response)

@@ -28,7 +28,7 @@ namespace App.WebDav2 {
                 // One property request is sent per version URI, one after another, each with the
                 // Zero request header value. With N versions this makes N round trips after the
                 // first request. Cancellation is not supported here.
-                LockListResult versionInfo = (await PropFindResult.FetchPropertiesAsync(session, uri, PropFindMode.Named, VersionItem.VersionProperties, RequestHeaderValues.Zero, (IDictionary<string, string>)null, default(CancellationToken))).Result;
+                LockListResult versionInfo = (await App.WebDav.PropFindResult.FetchPropertiesAsync(session, uri, App.WebDav.PropFindResult.PropFindMode.Named, VersionItem.VersionProperties, RequestHeaderValues.Zero, (IDictionary<string, string>)null, default(CancellationToken))).Result;
                 // AddVersions appends to the shared list, so versions come out in the order their
                 // URIs were listed.
                 VersionItem.AddVersions(versions, versionInfo, session);
@@ -134,7 +134,7 @@ namespace App.WebDav2 {
                 ErrorResponse error = result.Response as ErrorResponse;
                 // The message and the exception both record the delete operation name and the
                 // server's status code and description.
-                if (!error.Status.IsSuccess())
+                if (!error.Status.IsSuccessful())
                     throw new WebDavHttpException(string.Format(LocalizedStrings.LocalizedText59(), DavNames.DeleteOperation(), error.Status.Code, error.Status.Description), href, (IMultistatus)null, error.Status, DavNames.DeleteOperation(), (Exception)null);
             }
         }

@@ -209,7 +209,7 @@ namespace App.WebDav2
             if (hierarchyItem is null)
             {
                 // There was no XML response body to parse.
-                throw new WebDavException(LocalizedStrings.LocalizedText80() + StringUtil.MessageSeparator() + href?.ToString());
+                throw new WebDavException(LocalizedStrings.LocalizedText80() + StringHelpers.MessageSeparator + href?.ToString());
             }
 
             return hierarchyItem;
@@ -381,7 +381,7 @@ namespace App.WebDav2
                 {
                     foreach (PropFindResult propStat in response.PropStats)
                     {
-                        HttpStatus status = propStat.Status();
+                        HttpStatus status = propStat.Status;
                         // The first PROPSTAT that succeeds returns at once. A NotFound PROPSTAT
                         // means the server does not support the property, and it is reported as no
                         // locks rather than an error.
@@ -392,7 +392,7 @@ namespace App.WebDav2
                             LockInfos = await RestoreLockTokenAsync(LockInfos, propStat, Href, multistatus);
                             return LockInfos;
                         }
-                        else if (propStat.Status() == HttpStatus.NotFound)
+                        else if (propStat.Status == HttpStatus.NotFound)
                         {
                             return new LockInfo[] { };
                         }
@@ -409,7 +409,7 @@ namespace App.WebDav2
             // There was no XML response body to parse.
             string ErrorMessage = LocalizedStrings.LocalizedText80();
 
-            throw new WebDavException(ErrorMessage + StringUtil.MessageSeparator() + Href?.ToString());
+            throw new WebDavException(ErrorMessage + StringHelpers.MessageSeparator + Href?.ToString());
         }
 
         #endregion GetActiveLocksAsync()
@@ -450,22 +450,22 @@ namespace App.WebDav2
                     {
                         // NotFound is checked before IsOk, so a server without this property
                         // yields an empty array.
-                        if (propStat.Status() == HttpStatus.NotFound)
+                        if (propStat.Status == HttpStatus.NotFound)
                         {
                             return new Source[] { };
                         }
-                        if (!propStat.Status().IsOk())
+                        if (!propStat.Status.IsOk())
                         {
                             ThrowPropertyError(Href, propStat, multistatus);
                         }
-                        foreach (Property property in propStat.Properties())
+                        foreach (Property property in propStat.Properties)
                         {
                             if (property.Name.Equals(WebDavPropertyNames.StandardProperty16))
                             {
                                 // Source propery can contain multiple source tags.
-                                using (StringReader stringReader = new StringReader(await property.GetXmlValueAsync()))
+                                using (StringReader stringReader = new StringReader(await property.SerializeAsync()))
                                 {
-                                    using (XmlReader reader = XmlReader.Create(stringReader, XmlReaderDefaults.Settings))
+                                    using (XmlReader reader = XmlReader.Create(stringReader, Constants.XmlReaderSettings))
                                     {
                                         // One Source is read per matching element in the DAV
                                         // namespace. ReadSubtree confines each parse to that
@@ -494,7 +494,7 @@ namespace App.WebDav2
             // There was no XML response body to parse.
             string ErrorMessage = LocalizedStrings.LocalizedText80();
 
-            throw new WebDavException(ErrorMessage + StringUtil.MessageSeparator() + Href?.ToString());
+            throw new WebDavException(ErrorMessage + StringHelpers.MessageSeparator + Href?.ToString());
         }
 
         #endregion GetSourceAsync()
@@ -550,12 +550,12 @@ namespace App.WebDav2
                     {
                         // A missing supportedlock property gives an empty array and leaves the
                         // cached SupportedLockScopes unchanged.
-                        if (propStat.Status() == HttpStatus.NotFound)
+                        if (propStat.Status == HttpStatus.NotFound)
                         {
                             return new LockScope[0];
                         }
 
-                        if (!propStat.Status().IsOk())
+                        if (!propStat.Status.IsOk())
                         {
                             ThrowPropertyError(Href, propStat, multistatus);
                         }
@@ -570,7 +570,7 @@ namespace App.WebDav2
 
             // There was no XML response body to parse.
             string ErrorMessage = LocalizedStrings.LocalizedText80();
-            throw new WebDavException(ErrorMessage + StringUtil.MessageSeparator() + Href?.ToString());
+            throw new WebDavException(ErrorMessage + StringHelpers.MessageSeparator + Href?.ToString());
         }
 
         #endregion GetSupportedLockAsync()
@@ -860,9 +860,9 @@ namespace App.WebDav2
             else if (copyResponse.Body is App.WebDav.ErrorResponse)
             {
                 App.WebDav.ErrorResponse prop = copyResponse.Body as App.WebDav.ErrorResponse;
-                // A plain status body is judged by IsCopyResultOk. A body of any other type is
+                // A plain status body is judged by IsNoContentOrCreated. A body of any other type is
                 // accepted without a check.
-                if (!prop.Status.IsCopyResultOk())
+                if (!prop.Status.IsNoContentOrCreated())
                 {
                     throw new WebDavHttpException(string.Format(LocalizedStrings.LocalizedText59(), DavNames.CopyMethod(), prop.Status.Code, prop.Status.Description), Href, null, prop.Status, DavNames.CopyMethod(), null);
                 }
@@ -1061,9 +1061,9 @@ namespace App.WebDav2
         {
 
             App.WebDav.UnlockResult response = await App.WebDav.UnlockResult.UnlockAsync(Session, Href, lockTokens, headers, cancellationToken);
-            // The outcome depends only on the single response status, judged by IsUnlockResultOk.
+            // The outcome depends only on the single response status, judged by IsOkOrNoContent.
             // The cached LockInfos is left unchanged after an unlock.
-            if (!response.Response.Status.IsUnlockResultOk())
+            if (!response.Response.Status.IsOkOrNoContent())
             {
                 throw new WebDavHttpException(
                         String.Format(LocalizedStrings.LocalizedText59(), DavNames.UnlockMethod(), response.Response.Status.Code, response.Response.Status.Description),
@@ -1255,11 +1255,11 @@ namespace App.WebDav2
             // The item type is taken from the last successful PROPSTAT.
             foreach (PropFindResult propStat in response.PropStats)
             {
-                if (propStat.Status().IsOk())
+                if (propStat.Status.IsOk())
                 {
                     // Every successful PROPSTAT overwrites the previous value, so when several
                     // succeed the last one wins.
-                    itemType = propStat.ItemType();
+                    itemType = propStat.ItemType;
                 }
             }
 
@@ -1315,7 +1315,7 @@ namespace App.WebDav2
             // The trailing separator is dropped, so that LastIndexOf finds the separator before
             // the last path segment.
             string HrefNoTrailingSlash = Href.Remove(Href.Length - 1, 1);
-            return new Uri(StringUtil.Truncate(HrefNoTrailingSlash, HrefNoTrailingSlash.LastIndexOf('/') + 1));
+            return new Uri(StringHelpers.Truncate(HrefNoTrailingSlash, HrefNoTrailingSlash.LastIndexOf('/') + 1));
         }
 
         #endregion GetParentPath
@@ -1331,7 +1331,7 @@ namespace App.WebDav2
                 Property lockDiscoveryProperty = propStat.propertyMap[WebDavPropertyNames.StandardProperty13];
                 try
                 {
-                    LockInfo[] ActiveLocks = await LockInfo.ParseAsync(lockDiscoveryProperty, href);
+                    LockInfo[] ActiveLocks = await LockInfo.ParseLocksAsync(lockDiscoveryProperty, href);
                     return ActiveLocks;
                 }
                 catch (Exception ex)
@@ -1449,12 +1449,12 @@ namespace App.WebDav2
                     {
                         // PROPSTATs with no properties are skipped, even when their status is a
                         // failure.
-                        if (PropStat.Properties().Length > 0)
+                        if (PropStat.Properties.Length > 0)
                         {
-                            if (PropStat.Status().IsSuccessful())
+                            if (PropStat.Status.IsSuccessful())
                             {
                                 // Add list of properties with read-only access.
-                                foreach (Property Property in PropStat.Properties())
+                                foreach (Property Property in PropStat.Properties)
                                 {
                                     Properties.Add(Property.Name);
                                 }
@@ -1473,7 +1473,7 @@ namespace App.WebDav2
             // There was no XML response body to parse.
             string ErrorMessage = LocalizedStrings.LocalizedText80();
 
-            throw new WebDavException(ErrorMessage + StringUtil.MessageSeparator() + href?.ToString());
+            throw new WebDavException(ErrorMessage + StringHelpers.MessageSeparator + href?.ToString());
         }
 
         /// <summary>
@@ -1497,7 +1497,7 @@ namespace App.WebDav2
             // There was no XML response body to parse.
             string ErrorMessage = LocalizedStrings.LocalizedText80();
 
-            throw new WebDavException(ErrorMessage + StringUtil.MessageSeparator() + href?.ToString());
+            throw new WebDavException(ErrorMessage + StringHelpers.MessageSeparator + href?.ToString());
         }
 
         internal static Property[] GetPropertyValues(DavResponse response, LockListResult multistatus, bool ignoreErrors)
@@ -1507,17 +1507,17 @@ namespace App.WebDav2
             {
                 // Empty PROPSTATs are skipped whatever their status. With ignoreErrors set, failed
                 // PROPSTATs are also skipped.
-                if (Propstat.Properties().Length != 0)
+                if (Propstat.Properties.Length != 0)
                 {
-                    if (Propstat.Status().IsSuccessful())
+                    if (Propstat.Status.IsSuccessful())
                     {
 
                         // Add properties with read-only access.
-                        foreach (Property Property in Propstat.Properties())
+                        foreach (Property Property in Propstat.Properties)
                         {
-                            // Internal property names are left out of the returned values even
+                            // Standard DAV property names are left out of the returned values even
                             // when the server sent them.
-                            if (!Property.Name.IsInternal())
+                            if (!Property.Name.IsDavProperty)
                             {
                                 Properties.Add(Property);
                             }
@@ -1568,7 +1568,7 @@ namespace App.WebDav2
             {
                 foreach (PropFindResult PropStat in Response.PropStats)
                 {
-                    if (PropStat.Status().IsOk())
+                    if (PropStat.Status.IsOk())
                     {
                         if (PropStat.propertyMap.ContainsKey(names))
                         {
@@ -1594,10 +1594,10 @@ namespace App.WebDav2
         private static async Task<LockScope[]> ParseSupportedLockAsync(Property property)
         {
             List<LockScope> supportedLocks = new List<LockScope>();
-            string xml = await property.GetXmlValueAsync();
+            string xml = await property.SerializeAsync();
             using (StringReader stringReader = new StringReader(xml))
             {
-                using (XmlReader reader = XmlReader.Create(stringReader, XmlReaderDefaults.Settings))
+                using (XmlReader reader = XmlReader.Create(stringReader, Constants.XmlReaderSettings))
                 {
                     while (reader.ReadToFollowing(DavNames.LockEntryElement(), DavNames.DavNamespace()))
                     {
@@ -1633,25 +1633,25 @@ namespace App.WebDav2
         {
             // Each exception names only the first property of the PROPSTAT. A PROPSTAT with no
             // properties would throw an index error instead.
-            if (propStat.Status() == HttpStatus.NotFound)
+            if (propStat.Status == HttpStatus.NotFound)
             {
-                throw new PropertyNotFoundException(LocalizedStrings.LocalizedText32(), uri, propStat.Properties()[0].Name, new App.WebDav.PropertyMultistatusDocument(multistatus), null);
+                throw new PropertyNotFoundException(LocalizedStrings.LocalizedText32(), uri, propStat.Properties[0].Name, new App.WebDav.PropertyMultistatusDocument(multistatus), null);
             }
-            if (propStat.Status() == HttpStatus.Forbidden)
+            if (propStat.Status == HttpStatus.Forbidden)
             {
-                throw new PropertyForbiddenException(LocalizedStrings.LocalizedText31(), uri, propStat.Properties()[0].Name, new App.WebDav.PropertyMultistatusDocument(multistatus), null);
+                throw new PropertyForbiddenException(LocalizedStrings.LocalizedText31(), uri, propStat.Properties[0].Name, new App.WebDav.PropertyMultistatusDocument(multistatus), null);
 
             }
             // Anything other than NotFound, Forbidden or Conflict becomes a generic
             // PropertyException that carries the actual status.
-            if (propStat.Status() == HttpStatus.Conflict)
+            if (propStat.Status == HttpStatus.Conflict)
             {
-                throw new PropertyConflictException(LocalizedStrings.LocalizedText29(), uri, propStat.Properties()[0].Name, new App.WebDav.PropertyMultistatusDocument(multistatus), null);
+                throw new PropertyConflictException(LocalizedStrings.LocalizedText29(), uri, propStat.Properties[0].Name, new App.WebDav.PropertyMultistatusDocument(multistatus), null);
             }
             else
             {
                 throw new PropertyException(LocalizedStrings.LocalizedText30(),
-                    uri, propStat.Properties()[0].Name, new App.WebDav.PropertyMultistatusDocument(multistatus), propStat.Status(), null);
+                    uri, propStat.Properties[0].Name, new App.WebDav.PropertyMultistatusDocument(multistatus), propStat.Status, null);
             }
         }
 

@@ -75,7 +75,7 @@ namespace WebDavClient.Listing
             string syncToken = null;
             bool isTruncated = false;
             ICollection<DavResponse> responses = new Collection<DavResponse>();
-            XmlReader r = XmlReader.Create(reader, XmlHelper.XmlReadSettings);
+            XmlReader r = XmlReader.Create(reader, Constants.XmlReaderSettings);
             using (r)
             {
                 // MoveToContent skips any XML declaration, whitespace and comments before the root

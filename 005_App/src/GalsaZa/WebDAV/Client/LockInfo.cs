@@ -107,7 +107,7 @@ namespace GalsaZa.WebDAV.Client
             // and are checked after the loop.
             bool lockRoot = false;
             LockScope lockscope = LockScope.Exclusive;
-            HeaderValue depth = null;
+            RequestHeaderValues depth = null;
             string owner = null;
             TimeSpan timeOut = TimeSpan.MaxValue;
             LockUriTokenPair lockToken = null;
@@ -137,7 +137,7 @@ namespace GalsaZa.WebDAV.Client
                 }
                 else if (localName == DavNames.Depth())
                 {
-                    depth = HeaderValue.Parse(xmlReader.ReadString());
+                    depth = RequestHeaderValues.Parse(xmlReader.ReadString());
                 }
                 else if (localName == DavNames.Owner())
                 {
@@ -180,8 +180,8 @@ namespace GalsaZa.WebDAV.Client
             if(depth == null)
                 throw new Exceptions.WebDavException(string.Format(LocalizedStrings.LocalizedText01(), DavNames.Depth()));
 
-            // Only HeaderValue.Tertiary marks a deep lock; every other depth value gives false.
-            bool deep = depth == HeaderValue.Tertiary;
+            // Only an infinite depth marks a deep lock; every other depth value gives false.
+            bool deep = depth == RequestHeaderValues.InfiniteDepth;
 
             return new LockInfo(lockscope, deep, owner, timeOut, lockToken);
         }
