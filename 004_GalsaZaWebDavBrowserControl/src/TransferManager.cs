@@ -6,7 +6,6 @@ using System.Threading;
 using System.IO;
 using System.Windows.Forms;
 using System.Net;
-using WebDAV = GalsaZa.WebDAV.Client;
 using GalsaZa.WebDav.BrowserControl.Dialogs;
 using GalsaZa.WebDAV.Client.Exceptions;
 using System.Runtime.InteropServices;
@@ -14,6 +13,9 @@ using System.Web;
 
 namespace GalsaZa.WebDav.BrowserControl
 {
+    // Inside the namespace, so that WebDAV names this alias and not the namespace GalsaZa.WebDAV.
+    using WebDAV = GalsaZa.WebDAV.Client;
+
     internal static class TransferManager
     {
         private const int minBufferSize = 1000;
@@ -936,7 +938,7 @@ namespace GalsaZa.WebDav.BrowserControl
                         }
                     }
                 }
-            }, 0, (long)fi.Length, fi.Length, null, null);
+            }, uploadedBytes, toUpload, fileSize, null, lockToken);
         }
 
         private async static Task AutoUnlockCheckin(string author, bool checkedOut, bool locked, WebDAV.IFile res, bool verControlled, LockCollection locks)
@@ -1243,7 +1245,7 @@ namespace GalsaZa.WebDav.BrowserControl
                 // so a resume gets only the missing tail.
                 using (Stream stream = await resource.GetReadStreamAsync(downloadedBytes, resource.ContentLength - (long)downloadedBytes))
                 {
-                    using (var fs = File.OpenWrite(targetFilePath))
+                    using (var fs = downloadedBytes == 0 ? File.Create(targetFilePath) : File.OpenWrite(targetFilePath))
                     {
                         // Records the file as unfinished before any bytes are written. Cancel
                         // deletes it through RemoveNonFinished. WebStream lets Pause and Cancel
@@ -1255,8 +1257,8 @@ namespace GalsaZa.WebDav.BrowserControl
                         int bytesRead;
                         long readAll = downloadedBytes;
                         
-                        // Writes continue at the resume offset. File.OpenWrite does not truncate
-                        // the file.
+                        // Writes continue at the resume offset. A fresh download starts from an
+                        // emptied file, a resumed one keeps the bytes it has.
                         fs.Position = downloadedBytes;
                         while ((bytesRead = stream.Read(buffer, 0, bufferSize)) > 0)
                         {

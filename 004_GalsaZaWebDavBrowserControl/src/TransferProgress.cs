@@ -212,7 +212,7 @@ namespace GalsaZa.WebDav.BrowserControl
             {
                 // Paused, Error and other statuses count as not processing and stop the
                 // elapsed-time clock.
-                return status == TransferStatus.Waiting || status == TransferStatus.Downloading || status == TransferStatus.Connecting || status == TransferStatus.Finishing;
+                return status == TransferStatus.Waiting || status == TransferStatus.Downloading || status == TransferStatus.Uploading || status == TransferStatus.Connecting || status == TransferStatus.Finishing;
             }
         }
 
