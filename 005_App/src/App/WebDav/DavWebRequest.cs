@@ -393,8 +393,16 @@ namespace App.WebDav
 		public void SetPushStreamFunc(Func<Stream, HttpContent, TransportContext, Task> onStreamAvailable)
 		{
 			// Call this before ContentType, ContentLength or ContentRange; they write to the
-			// headers of this content. The callback runs when the body is sent.
-			this.httpRequest.Content = new PushStreamContent(onStreamAvailable);
+			// headers of this content. The callback runs when the body is sent. PushStreamContent
+			// ends the body only when its stream is closed, so the stream is closed once the
+			// callback's task completes.
+			this.httpRequest.Content = new PushStreamContent(async (stream, content, context) =>
+			{
+				using (stream)
+				{
+					await onStreamAvailable(stream, content, context);
+				}
+			});
 		}
 
 		/// <summary>
