@@ -66,9 +66,9 @@ namespace App.WebDav2
                 { HttpHeaderNames.DestinationHeader, UriNormalizer.Normalize(destination).AbsoluteUri },
                 { HttpHeaderNames.OverwriteHeader, overwrite ? "T" : "F" }
             };
-            // A folder is copied with its members only when deep; a move always takes the whole folder.
+            // A folder is copied with its members only when deep.
             if (isFolder)
-                methodHeaders.Add(HttpHeaderNames.DepthHeader, (deep || operation == Operation.Move ? RequestHeaderValues.InfiniteDepth : RequestHeaderValues.Zero).A());
+                methodHeaders.Add(HttpHeaderNames.DepthHeader, (deep ? RequestHeaderValues.InfiniteDepth : RequestHeaderValues.Zero).A());
             string method = operation == Operation.Copy ? HttpMethods.CopyMethod : HttpMethods.MoveMethod;
             return new CopyMoveResult(await EmptyBodyRequest.SendAsync(session, source, method, lockTokens, headers, methodHeaders, cancellationToken));
         }

@@ -103,7 +103,8 @@ namespace GalsaZa.WebDAV.Client
 
         internal async Task MoveToAsync(Uri source, Uri destination, bool overwrite, LockUriTokenPair[] lockTokens, IDictionary<string, string> headers, CancellationToken cancellationToken)
         {
-            CopyMoveResult result = await CopyMoveResult.ExecuteAsync(this, CopyMoveResult.Operation.Move, source, destination, source.AbsoluteUri.EndsWith("/"), true, overwrite, lockTokens, headers, cancellationToken);
+            // A folder always moves with its members (RFC 4918, 9.9.2), so no Depth header is sent.
+            CopyMoveResult result = await CopyMoveResult.ExecuteAsync(this, CopyMoveResult.Operation.Move, source, destination, false, true, overwrite, lockTokens, headers, cancellationToken);
             ThrowOnMultistatusFailure(result.Body, source, HttpMethods.MoveMethod);
         }
 
