@@ -49,7 +49,7 @@ namespace DigitalRightsEditor.Core
         public static string GetExeRelativePath(string path)
         {
             return (string.IsNullOrEmpty(path) || !Path.IsPathRooted(path)) ?
-                Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase).Replace("file:\\", string.Empty), path ?? string.Empty) :
+                Path.Combine(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath), path ?? string.Empty) :
                 path;
         }
 

@@ -175,15 +175,21 @@ namespace DigitalRightsEditor
 
                 ApplicationFactory.Instance.DrmFileManager.SaveDrmFile(context.DrmFile, drmFilePath);
 
-                // This is inside the outer try, so a failure to launch Explorer also returns false
-                // and shows the save-failed message.
-                Process.Start("explorer.exe", Path.GetDirectoryName(drmFilePath));
+                // The file is saved; a failure to launch Explorer is only logged.
+                try
+                {
+                    Process.Start("explorer.exe", Path.GetDirectoryName(drmFilePath));
+                }
+                catch (Exception e)
+                {
+                    logger.Warn(e);
+                }
 
                 return true;
             }
             catch (Exception e)
             {
-                string msg = Resources.Message_FailedToSaveDrmFile;
+                string msg = String.Format(Resources.Message_FailedToSaveDrmFile, e.Message);
                 logger.Error(e);
                 Utilities.Error(msg);
                 return false;

@@ -106,8 +106,8 @@ namespace DigitalRightsEditor
         private static void GlobalExceptionHandler(object sender, ThreadExceptionEventArgs e)
         {
             logger.Error(e.Exception);
-            // The user sees only the generic message; the details go to the log.
-            Utilities.Error(Properties.Resources.Message_UnhandledException);
+            // The user sees the exception's message; the details go to the log.
+            Utilities.Error(string.Format(Properties.Resources.Message_UnhandledException, e.Exception.Message));
         }
     }
 }

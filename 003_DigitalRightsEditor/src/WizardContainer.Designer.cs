@@ -42,6 +42,7 @@ namespace DigitalRightsEditor
             // 
             resources.ApplyResources(this.lblStepTitle, "lblStepTitle");
             this.lblStepTitle.Name = "lblStepTitle";
+            this.lblStepTitle.UseMnemonic = false;
             // 
             // lblStepDescription
             // 

@@ -15,7 +15,7 @@ using Microsoft.Web.WebView2.Core;
 
 namespace Microsoft.Web.WebView2.WinForms
 {
-    public class WebView2 : Control, ISupportInitialize
+    public class WebView2 : Panel, ISupportInitialize
     {
         private readonly TextBox text = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill };
         private readonly List<CoreWebView2WebResourceRequest> history = new List<CoreWebView2WebResourceRequest>();
