@@ -26,6 +26,13 @@ namespace Microsoft.Web.WebView2.WinForms
             Controls.Add(text);
         }
 
+        /// <summary>Mono leaves a docked text box one line high when the control is hosted late.</summary>
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            base.OnLayout(levent);
+            text.Bounds = ClientRectangle;
+        }
+
         public bool AllowExternalDrop { get; set; }
         public object CreationProperties { get; set; }
         public Color DefaultBackgroundColor { get => text.BackColor; set => text.BackColor = value; }
