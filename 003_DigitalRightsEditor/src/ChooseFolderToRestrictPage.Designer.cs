@@ -33,7 +33,7 @@ namespace DigitalRightsEditor
             // 
             resources.ApplyResources(this.txtFolder, "txtFolder");
             this.txtFolder.Name = "txtFolder";
-            this.txtFolder.TextChanged += new System.EventHandler(this.txtFolder_TextChanged);
+            this.txtFolder.Leave += new System.EventHandler(this.txtFolder_Leave);
             // 
             // btnBrowse
             // 

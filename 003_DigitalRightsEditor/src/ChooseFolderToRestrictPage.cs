@@ -72,7 +72,7 @@ namespace DigitalRightsEditor
             }
         }
 
-        private void txtFolder_TextChanged(object sender, EventArgs e)
+        private void txtFolder_Leave(object sender, EventArgs e)
         {
             UpdateFolderInfo();
         }
@@ -83,6 +83,7 @@ namespace DigitalRightsEditor
             if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
             {
                 txtFolder.Text = folderBrowserDialog.SelectedPath;
+                UpdateFolderInfo();
             }
         }
     }

@@ -63,7 +63,15 @@ namespace DigitalRightsEditor
         /// </summary>
         internal static void ShowFolderStatistics(string folder, Label filesCount, Label filesSizes)
         {
-            var files = new DirectoryInfo(folder).GetFiles("*", SearchOption.AllDirectories);
+            FileInfo[] files;
+            try
+            {
+                files = new DirectoryInfo(folder).GetFiles("*", SearchOption.AllDirectories);
+            }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+            {
+                return;
+            }
             long total = files.Sum(f => f.Length);
             long protectedSize = files.Where(f => ".aes".Equals(f.Extension, StringComparison.OrdinalIgnoreCase)).Sum(f => f.Length);
             filesCount.Text = String.Format(Resources.Format_FolderFilesCount, files.Length);
