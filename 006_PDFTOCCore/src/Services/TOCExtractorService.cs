@@ -198,7 +198,7 @@ namespace PDFTOCCore.Services
                                                 // next sibling gets parent.Index + 1.
                                                 for (int i = lastDepth - bmReader.Depth; i > 0; i--)
                                                 {
-                                                    indexNested = parent.Parent.Index + 1;
+                                                    indexNested = parent.Index + 1;
                                                     parent = parent.Parent;
                                                 }
                                             }
@@ -350,7 +350,7 @@ namespace PDFTOCCore.Services
                 foreach (var truncatedBookmark in GetTruncatedBookmarks(result))
                 {
                     Logging.Current.Warn(
-                        $"Nested bookmarks of TOC node '{truncatedBookmark.Title}' were truncated, visible items {_maxItemsInTocNode} of {truncatedBookmark.TruncatedBookMarks.Count + _maxItemsInTocNode}");
+                        $"Nested bookmarks of TOC node '{truncatedBookmark.Title}' were truncated, visible items {_maxItemsInTocNode} of {truncatedBookmark.TruncatedBookMarks.Count + _maxItemsInTocNode + 1}");
                 }
 
                 Logging.Current.Info("The toc information extracted from: " + tocPath + " in " + elapsedTime);
