@@ -18,13 +18,15 @@ namespace PDFTOCCore.Watcher
         /// <summary>
         /// Claims at most one row for this host and returns null when nothing qualifies: a new row
         /// older than minDirAgeSeconds, or a claim of another host older than maxDirAgeSeconds.
+        /// "ID = (subquery)" runs the subquery once; "ID IN (subquery)" may rescan it and, skipping
+        /// the row it has just claimed, claim a second one under the same ProcessID.
         /// </summary>
         public QueueItem GetQueueItem(bool mostRecentDirFirst, int minDirAgeSeconds, int maxDirAgeSeconds, string processHost)
         {
             var sql = @"
 UPDATE tblPDFTocQueue
    SET ModifyDt=localtimestamp, Status=1, ProcessID=@pid, ProcessHost=@processHost
- WHERE ID IN (SELECT ID FROM tblPDFTocQueue
+ WHERE ID = (SELECT ID FROM tblPDFTocQueue
                WHERE (COALESCE(Status, 0)=0 AND (@minage=0 OR (@minage>0 AND CreateDt + @minage * interval '1 second' < localtimestamp)))
                   OR (COALESCE(Status, 0)=1 AND (@maxage>0 AND ModifyDt + @maxage * interval '1 second' < localtimestamp) AND ProcessHost <> @processHost)
                ORDER BY CreateDt " + (mostRecentDirFirst ? "DESC" : "ASC") + @" LIMIT 1 FOR UPDATE SKIP LOCKED)
