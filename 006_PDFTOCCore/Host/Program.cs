@@ -38,7 +38,7 @@ namespace PDFTOCCore.Host
         public static int Main(string[] args)
         {
             var command = args.Length > 0 ? args[0] : "";
-            if ((command == "extract" || command == "folder") != (args.Length > 1) || (command != "extract" && command != "folder" && command != "watch"))
+            if (!(command == "watch" || (command == "extract" || command == "folder") && args.Length > 1))
             {
                 Console.Error.WriteLine("usage: PDFTOCHost extract <pdf> [--xml] | folder <dir> | watch");
                 return 2;
