@@ -14,6 +14,7 @@ fi
 
 # 006 PDF TOC: PostgreSQL holds the DB queue (stand-in stubs/PdfTocQueue): start it, make the role, database and table.
 dpkg -s postgresql >/dev/null 2>&1 || { apt-get update -qq; DEBIAN_FRONTEND=noninteractive apt-get install -y -qq postgresql >/dev/null; }
+[ -n "$(pg_lsclusters -h)" ] || pg_createcluster "$(ls /usr/lib/postgresql | sort -V | tail -1)" main
 pg_lsclusters -h | while read -r ver cluster _ status _; do
   [ "$status" = online ] || pg_ctlcluster "$ver" "$cluster" start
 done
