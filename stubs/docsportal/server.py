@@ -14,7 +14,8 @@ dialog's proxy box be tried against it.
 Microsoft sign-in: stubs/Msal returns an unsigned JWT "<header>.<payload>." whose base64url payload
 holds "preferred_username" (the account name) and "exp" (Unix seconds). A login with
 isExternalLogin=y for an account whose data kind is "external" passes when the token's
-preferred_username is that account and it has not expired.
+preferred_username is that account and it has not expired. An optional "proxy": {"user", "password"} in
+the data makes CONNECT ask for those proxy credentials.
 
 Start:  python3 stubs/docsportal/server.py [PORT] [--data F] [--log F] [--idle SECONDS]
 Stop:   kill the process (SIGTERM/SIGINT).
