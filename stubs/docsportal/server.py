@@ -441,7 +441,8 @@ class Handler(BaseHTTPRequestHandler):
         if ac:
             facts.append(("Aircraft", ac))
         for k, label in (("CurrentType", "Type"), ("AcModel", "Type"), ("Library", "Library"),
-                         ("CodeID", "Code ID"), ("CodeId", "Code ID")):
+                         ("CodeID", "Code ID"), ("CodeId", "Code ID"), ("LoggedInUser", "Logged in user"),
+                         ("PreviewServerName", "Preview server")):
             if f.get(k):
                 facts.append((label, f[k]))
         if "SessionID" in f:
