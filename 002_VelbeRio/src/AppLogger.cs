@@ -2,7 +2,7 @@ using System;
 using GalsaZa.WebDav.BrowserControl;
 using NLog;
 
-namespace VelbeRio
+namespace VelbeRio.Core
 {
   /// <summary>
   /// All log calls are no-ops until logging is enabled, either by the stored "LogEnabled" setting
@@ -21,7 +21,7 @@ namespace VelbeRio
     {
       Logger = LogManager.GetCurrentClassLogger();
       var registry = new Core.ConsoleRegistry();
-      if (registry.TryGetValue("LogEnabled", false))
+      if (registry.TryGetValue<bool>("LogEnabled", false))
         EnableLogging();
     }
 

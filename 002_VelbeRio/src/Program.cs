@@ -4,10 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
-using VelbeRio.BackgroundUpload;
 using VelbeRio.Core;
-using VelbeRio.Document;
-using Console.Classes.Settings;
 using Console.Classes.VersionTools;
 using NLog;
 using GalsaZa.WebDav.BrowserControl;
@@ -64,9 +61,9 @@ namespace VelbeRio
                     Application.EnableVisualStyles();
                     Application.SetCompatibleTextRenderingDefault(false);
                     Application.Run(new RenneVikGroundView(
-                        user: ExternalProcessHelper.GetTokenValue(args, "-user"),
-                        password: ExternalProcessHelper.GetTokenValue(args, "-password"),
-                        aircraft: ExternalProcessHelper.GetTokenValue(args, "-aircraft")));
+                        userName: ExternalProcessHelper.GetTokenValue(args, "-user"),
+                        userPassword: ExternalProcessHelper.GetTokenValue(args, "-password"),
+                        aircraftKuserdir: ExternalProcessHelper.GetTokenValue(args, "-aircraft")));
                 }
             }
 

@@ -475,7 +475,7 @@ namespace VelbeRio
             catch (Exception ex)
             {
                 AppLogger.Error(ex, "ShowWebBrowser: " + url);
-                Console.WriteLine("Exception occured");
+                System.Console.WriteLine("Exception occured");
             }
 
 

@@ -166,7 +166,7 @@ namespace VelbeRio
         AppLogger.Error(ex, "Update aircraft tail number error, remotePageContent set to empty");
         remotePageContent = "";
       }
-      Console.WriteLine(tailNumbers);
+      System.Console.WriteLine(tailNumbers);
       AircraftList = tailNumbers;
     }
 

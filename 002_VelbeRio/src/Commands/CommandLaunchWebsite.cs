@@ -96,7 +96,7 @@ namespace VelbeRio.Commands
         private string GenerateWebConsoleUrlForAnonimousUser()
         {
             var url = string.Format(this.model.ServerModel.LaunchWebsiteUrl, this.model.UserID, "");
-            if (this.model.CodeID == CodeId.Belvebex || this.model.CodeID == CodeId.BACOMM)
+            if (this.model.CodeID == CodeId.Belvebex || this.model.CodeID == CodeId.BRINOTOR)
             {
                 url = string.Format(this.model.ServerModel.LaunchWebsiteUrlBA, this.model.UserID, "");
             }

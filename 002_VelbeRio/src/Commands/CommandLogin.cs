@@ -340,7 +340,7 @@ namespace VelbeRio.Commands
                 
                 AppLogger.Debug("Calling url " + model.ServerModel.AttemptLogOnUrl);
                 ServerMessage = GetPageContent(model.ServerModel.AttemptLogOnUrl, loginInfo);
-                Console.WriteLine(ServerMessage);
+                System.Console.WriteLine(ServerMessage);
 
                 // A null result means the reply is not a settings object. It is then tried as a
                 // list of linked accounts, and the user's choice is retried as an external login.
@@ -491,7 +491,7 @@ namespace VelbeRio.Commands
 
             AppLogger.Debug("Calling url " + model.ServerModel.AttemptLogOnUrl);
             string serverResponse = GetPageContent(model.ServerModel.AttemptLogOnUrl, loginInfo);
-            Console.WriteLine("2FA response: " + serverResponse);
+            System.Console.WriteLine("2FA response: " + serverResponse);
 
             var userLoginSettings = new JavaScriptSerializer().Deserialize<UserLoginSettings>(serverResponse);
             errorMessage = !userLoginSettings.IsSuccessful ? userLoginSettings.ErrorMessage : "";

@@ -1,4 +1,5 @@
 using System.Web;
+using VelbeRio.Core;
 
 namespace VelbeRio.Commands
 {

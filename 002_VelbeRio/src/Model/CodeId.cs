@@ -5,10 +5,10 @@ namespace VelbeRio.Model
     /// </summary>
     internal static class CodeId
     {
-        public static string Bombardier = "Bombardier";
-        public static string BACOMM = "BACOMM";
-        public static string Airbus = "Airbus";
-        public static string DeHavilland = "DHC-FD";
-        public static string MHIRJ = "MHIRJ-FD";
+        public static string Belvebex = "Bombardier";
+        public static string BRINOTOR = "BACOMM";
+        public static string Ralsaro = "Airbus";
+        public static string DalneFen = "DHC-FD";
+        public static string BRATATRO = "MHIRJ-FD";
     }
 }

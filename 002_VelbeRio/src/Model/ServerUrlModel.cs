@@ -4,8 +4,6 @@ using System.Configuration;
 using System.IO;
 using System.Xml;
 using VelbeRio;
-using VelbeRioCommon;
-using VelbeRio.BusinessLayer;
 using System.Windows.Forms;
 
 

@@ -1,5 +1,3 @@
-using Console.Classes.Settings;
-
 namespace VelbeRio.Model
 {
     public class WebDavUrl

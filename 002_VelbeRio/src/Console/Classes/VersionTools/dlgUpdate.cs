@@ -110,7 +110,7 @@ namespace Console.Classes.VersionTools
              // Passing the token to StartNew too means a cancel before the task starts skips the
              // update entirely.
              _worker = System.Threading.Tasks.Task.Factory.StartNew(() => stage.UpdateProcess(_codeId, tokenSource.Token), tokenSource.Token);
-            if (_worker.Result == EndUpdateState.Success) this.Close();
+            if (_worker.Result == EndUpdateState.OK) this.Close();
         }
 
         private void tmrWorker_Tick(object sender, EventArgs e)
@@ -120,7 +120,7 @@ namespace Console.Classes.VersionTools
             // leaves the log open for reading.
             if (_worker != null && _worker.IsCompleted)
             {
-                if (_worker.Result == EndUpdateState.Success || _worker.Result == EndUpdateState.Cancel)
+                if (_worker.Result == EndUpdateState.OK || _worker.Result == EndUpdateState.Cancel)
                 {
                     Activate();
                     // DoEvents lets pending BeginInvoke updates paint before the two-second pause

@@ -1,0 +1,11 @@
+using System;
+
+namespace VelbeRio.Core.VersionTools
+{
+    /// <summary>
+    /// Ends an update run as cancelled.
+    /// </summary>
+    public class CancelException : Exception
+    {
+    }
+}
