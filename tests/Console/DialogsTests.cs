@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using OtpNet;
+using VelbeRio.Core;
+using VelbeRio.Dialogs;
+using VelbeRio.Model;
+using Xunit;
+
+namespace FrontEnd.Tests.Console
+{
+    /// <summary>
+    /// Settings and two-factor setup dialogs. The registry values of the console key are put back
+    /// after each test.
+    /// </summary>
+    public class DialogsTests : IDisposable
+    {
+        private const string Key = @"Software\ZENSAREX\VelbeRio";
+        private readonly Dictionary<string, object> _saved = new Dictionary<string, object>();
+
+        public DialogsTests()
+        {
+            using (var key = Registry.CurrentUser.CreateSubKey(Key))
+            {
+                foreach (var name in key.GetValueNames())
+                    _saved[name] = key.GetValue(name);
+            }
+        }
+
+        public void Dispose()
+        {
+            using (var key = Registry.CurrentUser.CreateSubKey(Key))
+            {
+                foreach (var name in key.GetValueNames().Where(n => !_saved.ContainsKey(n)))
+                    key.DeleteValue(name);
+                foreach (var pair in _saved)
+                    key.SetValue(pair.Key, pair.Value);
+            }
+        }
+
+        private static T Find<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
+        }
+
+        [Fact]
+        public void Settings_OK_StoresWhatStartAndLoginReadBack()
+        {
+            var dlg = new DlgSettings();
+            dlg.Shown += (s, e) =>
+            {
+                Find<CheckBox>(dlg, "chkDualPane").Checked = false;
+                Find<ComboBox>(dlg, "cbStartupView").SelectedItem = StartupViewEnum.Preview;
+                Find<CheckBox>(dlg, "chkLogEnabled").Checked = true;
+                Find<RadioButton>(dlg, "rbProxyCustom").Checked = true;
+                Find<TextBox>(dlg, "txtProxyServer").Text = "http://proxy.test";
+                Find<TextBox>(dlg, "txtProxyPort").Text = "3128";
+                Find<TextBox>(dlg, "txtFleetFolder").Text = " /tmp/fleet/ ";
+                Find<ComboBox>(dlg, "cbPrimaryServer").Text = "localhost:8443";
+                Find<Button>(dlg, "btnOK").PerformClick();
+            };
+
+            var result = dlg.ShowDialog(null, "/tmp/", "/tmp/f/", "/tmp/a/", "/tmp/t/", "/tmp/fl/", new AppProxy(), true,
+                StartupViewEnum.Automatic, false, "p.example", "w.example", "v.example", new List<string[]>());
+
+            var registry = new ConsoleRegistry();
+            Assert.Equal(DialogResult.OK, result);
+            Assert.False(dlg.ShowDualPane);
+            Assert.NotEqual("DoublePane", registry.GetValue("DualPaneView"));
+            Assert.Equal((int)StartupViewEnum.Preview, int.Parse(registry.GetValue("StartupView").ToString()));
+            Assert.True(registry.TryGetValue<bool>("LogEnabled"));
+            Assert.Equal("/tmp/fleet/", registry.GetValue("localFleetFolder"));
+            Assert.Equal("/tmp/a/", registry.GetValue("localAircraftFolder"));
+            Assert.Equal("localhost:8443", registry.GetValue("PrimaryServerDomainName"));
+            Assert.Equal("w.example", dlg.WebDavServerDomainName);
+
+            var proxy = ProxyHelper.LoadFromReg();
+            Assert.Equal(ProxyType.Custom, proxy.ProxyType);
+            Assert.Equal("http://proxy.test:3128", proxy.ServerUrl);
+            Assert.Equal(proxy.ServerUrl, dlg.CurrentProxy.ServerUrl);
+        }
+
+        [Fact]
+        public void TwoFactorSetup_SecretAndLinkGiveCodesTheServerVerifies()
+        {
+            var first = new dlgLogin2FASetup { Username = "pilot@acme.example" };
+            var second = new dlgLogin2FASetup();
+            string secret = first.txtTwoFactorSecret.Text;
+            string link = first.Controls.Find("txtLink", true).Single().Text;
+
+            Assert.NotEqual(secret, second.txtTwoFactorSecret.Text);
+            Assert.StartsWith("otpauth://totp/", link);
+            Assert.Contains("pilot%40acme.example?secret=" + secret + "&", link);
+
+            string code = new Totp(Base32Encoding.ToBytes(secret)).ComputeTotp();
+            Assert.True(new Totp(Base32Encoding.ToBytes(link.Split('=')[1].Split('&')[0])).VerifyTotp(code, out _));
+            Assert.Equal(20, Base32Encoding.ToBytes(secret).Length);
+        }
+    }
+}
