@@ -296,6 +296,8 @@ namespace VelbeRio.Controls
             //
             // ExplorerDoublePane
             //
+            // Own font: the page's tab control uses a 2.25 pt font to hide its tab headers.
+            this.Font = new Font("Microsoft Sans Serif", 8.25F);
             this.Controls.Add(this.split);
             this.Controls.Add(this.lblStatus);
             this.Controls.Add(this.toolStrip);
