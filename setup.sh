@@ -13,21 +13,22 @@ if [ -n "$missing" ]; then
 fi
 
 # docsportal stand-in (stubs/docsportal): a local CA and a certificate for localhost and the two
-# hard-coded server names, made here (nothing secret is committed), trusted by the system and Mono.
+# hard-coded server names, made here (nothing secret is committed), trusted by the system and Mono. The CA
+# name is unique: Mono keeps one trusted certificate per subject name.
 DP=stubs/docsportal/certs
-if [ ! -s "$DP/server.crt" ]; then
+if ! grep -qs '\*\.docsportal' "$DP/ext.cnf"; then
   mkdir -p "$DP"
-  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=docsportal stand-in CA" \
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=docsportal stand-in CA $(pwd | md5sum | cut -c1-8) $(date +%s)" \
     -addext "basicConstraints=critical,CA:TRUE" -addext "keyUsage=critical,keyCertSign,cRLSign" \
     -keyout "$DP/ca.key" -out "$DP/ca.crt" 2>/dev/null
   openssl req -newkey rsa:2048 -nodes -subj "/CN=localhost" -keyout "$DP/server.key" -out "$DP/server.csr" 2>/dev/null
-  printf 'subjectAltName=DNS:localhost,DNS:www.docsportal.example,DNS:console.docsportal.example,IP:127.0.0.1\nextendedKeyUsage=serverAuth\nbasicConstraints=CA:FALSE\n' > "$DP/ext.cnf"
+  printf 'subjectAltName=DNS:localhost,DNS:www.docsportal.example,DNS:console.docsportal.example,DNS:*.docsportal.example,IP:127.0.0.1\nextendedKeyUsage=serverAuth\nbasicConstraints=CA:FALSE\n' > "$DP/ext.cnf"
   openssl x509 -req -in "$DP/server.csr" -CA "$DP/ca.crt" -CAkey "$DP/ca.key" -CAcreateserial -days 825 -sha256 \
     -extfile "$DP/ext.cnf" -out "$DP/server.crt" 2>/dev/null
 fi
 CA_DEST="/usr/local/share/ca-certificates/docsportal-ca-$(pwd | md5sum | cut -c1-8).crt"
 if ! cmp -s "$DP/ca.crt" "$CA_DEST"; then
   cp "$DP/ca.crt" "$CA_DEST"
-  update-ca-certificates >/dev/null
+  update-ca-certificates >/dev/null 2>&1
   cert-sync --quiet /etc/ssl/certs/ca-certificates.crt >/dev/null
 fi

@@ -6,7 +6,7 @@ listing only), the web console's DesktopAuthenticate and the updater service.
 Python 3 standard library only. HTTPS on localhost:PORT (certificate from setup.sh, certs/ beside
 this file). Everything comes from data.json beside it; the log file records each request and the
 decision taken. The same port also answers an HTTP CONNECT (proxy use): for a host named in the
-data's "hosts" it takes the tunnel itself and serves HTTPS inside it. That is how Console's
+data's "hosts" (".name": any sub-domain) it takes the tunnel itself and serves HTTPS inside it. That is how Console's
 hard-coded https://www.docsportal.example and https://console.docsportal.example reach this server
 (run Console with http_proxy=http://localhost:PORT no_proxy=localhost), and it lets the login
 dialog's proxy box be tried against it.
@@ -269,7 +269,7 @@ class Handler(BaseHTTPRequestHandler):
             if self.headers.get("Proxy-Authorization") != want:
                 return self.reply(407, "Proxy login required", "text/plain", "proxy: credentials missing or wrong",
                                   [("Proxy-Authenticate", 'Basic realm="docsportal"')])
-        if host not in self.portal.data.get("hosts", []):
+        if not any(host == h or h.startswith(".") and host.endswith(h) for h in self.portal.data.get("hosts", [])):
             return self.reply(403, "Host not served here", "text/plain", "proxy: refused %s" % host)
         self.send_response(200, "Connection established")
         self.end_headers()
