@@ -1,10 +1,10 @@
 #!/bin/bash
 # Points Console (002_VelbeRio) at the docsportal stand-in: writes the three server names that
 # Console reads from HKCU\Software\ZENSAREX\VelbeRio as localhost:PORT into Mono's registry store
-# for the current user (~/.mono/registry). Usage: stubs/docsportal/point-console.sh [PORT]
+# for the current user (~/.mono/registry; run Console with the same HOME). Usage: point-console.sh [PORT]
 set -euo pipefail
 PORT="${1:-${DOCSPORTAL_PORT:-8443}}"
-KEY="${MONO_REGISTRY_PATH:-$HOME/.mono/registry}/CurrentUser/software/zensarex/velberio"
+KEY="$HOME/.mono/registry/CurrentUser/software/zensarex/velberio"
 mkdir -p "$KEY"
 python3 - "$KEY/values.xml" "localhost:$PORT" <<'PY'
 import sys, xml.etree.ElementTree as ET
