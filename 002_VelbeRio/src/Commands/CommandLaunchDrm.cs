@@ -28,7 +28,7 @@ namespace VelbeRio.Commands
 
             // Set the Process.Startinfo.FileName property and Arguments to 
             //  the executable file and command line arguments to be executed.
-            pCommand = new Process { EnableRaisingEvents = false, StartInfo = { FileName = drmPath, Arguments = url } };
+            pCommand = new Process { EnableRaisingEvents = false, StartInfo = { FileName = drmPath, Arguments = "\"" + url + "\"" } };
 
             // Start the process.
             pCommand.Start();

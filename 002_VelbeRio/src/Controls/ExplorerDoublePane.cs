@@ -56,11 +56,13 @@ namespace VelbeRio.Controls
         }
 
         /// <summary>
-        /// The local pane's open folder.
+        /// The local pane's open folder, without a trailing separator (it would escape the
+        /// closing quote of a command-line argument).
         /// </summary>
         public string GetCurrentUrl()
         {
-            return localFolder;
+            string path = localFolder.TrimEnd('\\', '/');
+            return path.Length > 0 ? path : localFolder;
         }
 
         public void SetViewStyleHideLocal(bool hideLocal)
