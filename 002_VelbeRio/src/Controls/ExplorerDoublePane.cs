@@ -100,6 +100,8 @@ namespace VelbeRio.Controls
             try
             {
                 session = new WebDavSession { Credentials = new NetworkCredential(user, password, domain) };
+                session.WebDavMessage += FileLogger.WebDavMessage;
+                session.WebDavError += FileLogger.WebDavError;
                 if (!string.IsNullOrEmpty(proxyServer))
                 {
                     var proxy = new WebProxy(proxyServer, proxyPort);
