@@ -11,3 +11,9 @@ if [ -n "$missing" ]; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $missing >/dev/null
 fi
+
+# Console's start test lists the X windows with xwininfo (x11-utils).
+if ! dpkg -s x11-utils >/dev/null 2>&1; then
+  apt-get update -qq
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq x11-utils >/dev/null
+fi
