@@ -32,3 +32,9 @@ if ! cmp -s "$DP/ca.crt" "$CA_DEST"; then
   update-ca-certificates >/dev/null 2>&1
   cert-sync --quiet /etc/ssl/certs/ca-certificates.crt >/dev/null
 fi
+
+# Console's start test lists the X windows with xwininfo (x11-utils).
+if ! dpkg -s x11-utils >/dev/null 2>&1; then
+  apt-get update -qq
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq x11-utils >/dev/null
+fi

@@ -15,7 +15,7 @@ using Microsoft.Web.WebView2.Core;
 
 namespace Microsoft.Web.WebView2.WinForms
 {
-    public class WebView2 : Control, ISupportInitialize
+    public class WebView2 : Panel, ISupportInitialize
     {
         private readonly TextBox text = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill };
         private readonly List<CoreWebView2WebResourceRequest> history = new List<CoreWebView2WebResourceRequest>();
@@ -24,6 +24,13 @@ namespace Microsoft.Web.WebView2.WinForms
         public WebView2()
         {
             Controls.Add(text);
+        }
+
+        /// <summary>Mono leaves a docked text box one line high when the control is hosted late.</summary>
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            base.OnLayout(levent);
+            text.Bounds = ClientRectangle;
         }
 
         public bool AllowExternalDrop { get; set; }
