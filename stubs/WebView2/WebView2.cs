@@ -23,6 +23,8 @@ namespace Microsoft.Web.WebView2.WinForms
 
         public WebView2()
         {
+            // Its own font: the host's (Console's tab control, 2.25 pt) would be inherited.
+            text.Font = new Font(FontFamily.GenericSansSerif, 9F);
             Controls.Add(text);
         }
 
