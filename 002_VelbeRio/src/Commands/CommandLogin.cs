@@ -564,6 +564,7 @@ namespace VelbeRio.Commands
                 view.Model.Password = "";
                 view.Controller.Execute(cmd);
                 OpenSystemSettingsDialog = cmd.OpenSystemSettingsDialog;
+                LoginSuccessful = cmd.LoginSuccessful;
             }
             else
             {
