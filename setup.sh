@@ -49,3 +49,11 @@ if ! dpkg -s x11-utils >/dev/null 2>&1; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq x11-utils >/dev/null
 fi
+
+# Console's Mount as drive / Open in Explorer check the Windows WebClient service's start type in HKLM
+# (under Mono the emulated /etc/mono/registry): register it as Windows has it, Manual (3).
+WC=/etc/mono/registry/LocalMachine/system/currentcontrolset/services/webclient
+if [ ! -f "$WC/values.xml" ]; then
+  mkdir -p "$WC"
+  printf '<values>\n  <value name="Start" type="int">3</value>\n</values>\n' > "$WC/values.xml"
+fi

@@ -44,13 +44,9 @@ namespace VelbeRio.Commands
             // continuation closes the dialog whether or not the URL appeared.
             Task.Factory.StartNew(() => WaitForURL(this._url, 5)).ContinueWith(t =>
             {
-                if (_dlg.InvokeRequired)
-                {
-                    _dlg.Invoke(new Action(() => _dlg.CloseView()));
-                    return;
-                }
-                else
-                    _dlg.CloseView();
+                // Through the view, whose handle exists: when the server answers before ShowView
+                // below, the dialog has no handle yet and closing it from here would dispose it.
+                view.Invoke(new Action(() => _dlg.CloseView()));
             });
 
             _dlg.ShowView(view);

@@ -48,7 +48,15 @@ namespace VelbeRio.Core
         {
             using (var service = new ServiceController(serviceName))
             {
-                return service.Status;
+                try
+                {
+                    return service.Status;
+                }
+                catch (NotImplementedException)
+                {
+                    // Mono has no service manager: nothing runs the service on this host.
+                    return ServiceControllerStatus.Stopped;
+                }
             }
         }
 
