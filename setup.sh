@@ -57,3 +57,9 @@ if [ ! -f "$WC/values.xml" ]; then
   mkdir -p "$WC"
   printf '<values>\n  <value name="Start" type="int">3</value>\n</values>\n' > "$WC/values.xml"
 fi
+
+# Console's view job tests click the window's buttons (xdotool).
+if ! dpkg -s xdotool >/dev/null 2>&1; then
+  apt-get update -qq
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq xdotool >/dev/null
+fi
