@@ -96,7 +96,7 @@ namespace FrontEnd.Tests.Console
         private string Windows() => Run("xwininfo", "-root -tree");
 
         /// <summary>Clicks the X window of that name (a button's text), at an offset from its top left or at its centre.</summary>
-        private void Click(string name, int dx = -1, int dy = -1)
+        private void Click(string name, int? dx = null, int? dy = null)
         {
             for (int i = 0; i < 50; i++)
             {
@@ -106,7 +106,7 @@ namespace FrontEnd.Tests.Console
                     // Lets a wait dialog of the previous step close first.
                     Thread.Sleep(1000);
                     int[] v = Enumerable.Range(1, 4).Select(g => int.Parse(m.Groups[g].Value)).ToArray();
-                    Run("xdotool", $"mousemove {v[2] + (dx < 0 ? v[0] / 2 : dx)} {v[3] + (dy < 0 ? v[1] / 2 : dy)} click 1");
+                    Run("xdotool", $"mousemove {v[2] + (dx ?? v[0] / 2)} {v[3] + (dy ?? v[1] / 2)} click 1");
                     return;
                 }
                 Thread.Sleep(100);
@@ -125,7 +125,7 @@ namespace FrontEnd.Tests.Console
         private string Port => "localhost:" + _portal.Port;
 
         [Fact]
-        public void Modes_ReopenTheViewForFleetAircraftTypeAndFlight()
+        public void ModesAndRefresh_ReopenTheViewForFleetAircraftTypeAndFlight()
         {
             Login();
             Click("Manage Docs");
@@ -134,6 +134,8 @@ namespace FrontEnd.Tests.Console
             Click("Aircraft");
             Assert.True(Logged("OpenVD.aspx?kuserdir=ACME001&Library=aircraft&"));
             Assert.True(Logged("WebDAV list ACME001_groundconsole_"));
+            Click("Aircraft", 270, -37);
+            Assert.True(Logged("tail list ACMEFLEET: 3 (json)"));
             Click("Type");
             Assert.True(Logged("WebDAV list ACMEFLEET_type_"));
             Click("Flight");
@@ -159,6 +161,28 @@ namespace FrontEnd.Tests.Console
             Assert.Contains("\"Fleet Files\"", windows);
             Assert.Contains("\"Cannot connect to https://" + Port + "/ACMEFLEET_groundconsole_", windows);
             Assert.Contains("WebDavPropertyNames", windows);
+        }
+
+        /// <summary>
+        /// Mount as drive and Open in Explorer pass the WebClient service check and map through the
+        /// drive stand-in (then stop at Windows' drive list: Known limits); Unmount lists both
+        /// mappings and unmaps them.
+        /// </summary>
+        [Fact]
+        public void MountOpenUnmount_MapThroughTheDriveStandIn()
+        {
+            Login();
+            Click("Manage Docs");
+            Assert.True(Logged("WebDAV list ACMEFLEET_groundconsole_"));
+            Click("Fleet Files", 344, -14);
+            Click("OK");
+            Click("Fleet Files", 554, -14);
+            Click("OK");
+            Click("Fleet Files", 446, -14);
+            Click("Unmap all");
+            Click("Fleet Files", 446, -14);
+            Thread.Sleep(1000);
+            Assert.DoesNotContain("\"Unmap all\"", Windows());
         }
 
         [Fact]
