@@ -1,7 +1,8 @@
 // Stand-in for the WinForms WebView2 browser control (Microsoft.Web.WebView2.WinForms), whose Edge
 // runtime is Windows-only. Only the members the suite calls. It fetches the page (GET, or POST with the
-// given body and headers), shows the returned text in a read-only text box, keeps back/forward history
-// and raises CoreWebView2.NavigationCompleted.
+// given body and headers; through the proxy that the program puts in HTTP_proxy, as the browser does),
+// shows the returned text in a read-only text box, keeps back/forward history and raises
+// CoreWebView2.NavigationCompleted.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -85,6 +86,9 @@ namespace Microsoft.Web.WebView2.WinForms
                 return string.Empty;
             var web = (HttpWebRequest)WebRequest.Create(uri);
             web.Method = request.Method;
+            string proxy = Environment.GetEnvironmentVariable("HTTP_proxy");
+            if (!string.IsNullOrEmpty(proxy))
+                web.Proxy = new WebProxy(proxy, true);
             foreach (var line in (request.Headers ?? string.Empty).Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries))
             {
                 int colon = line.IndexOf(':');
