@@ -49,3 +49,9 @@ if ! dpkg -s x11-utils >/dev/null 2>&1; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq x11-utils >/dev/null
 fi
+
+# Console's login tests drive the program over X with xdotool.
+if ! dpkg -s xdotool >/dev/null 2>&1; then
+  apt-get update -qq
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq xdotool >/dev/null
+fi

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -11,8 +12,8 @@ namespace FrontEnd.Tests.Console
 {
     /// <summary>
     /// The docsportal stand-in (stubs/docsportal/server.py) on a free localhost port, with Console's
-    /// three server names (HKCU Software\ZENSAREX\VelbeRio) pointed at it; both undone on Dispose.
-    /// Use as IClassFixture&lt;DocsPortalFixture&gt;.
+    /// three server names (HKCU Software\ZENSAREX\VelbeRio) pointed at it. On Dispose the server
+    /// stops and the key's values are put back as they were. Use as IClassFixture&lt;DocsPortalFixture&gt;.
     /// </summary>
     public class DocsPortalFixture : IDisposable
     {
@@ -52,11 +53,10 @@ namespace FrontEnd.Tests.Console
 
             using (var key = Registry.CurrentUser.CreateSubKey(Key))
             {
-                foreach (var name in Names)
-                {
+                foreach (var name in key.GetValueNames())
                     _saved[name] = key.GetValue(name);
+                foreach (var name in Names)
                     key.SetValue(name, Host);
-                }
             }
         }
 
@@ -64,18 +64,16 @@ namespace FrontEnd.Tests.Console
         {
             using (var key = Registry.CurrentUser.CreateSubKey(Key))
             {
+                foreach (var name in key.GetValueNames().Where(n => !_saved.ContainsKey(n)))
+                    key.DeleteValue(name);
                 foreach (var pair in _saved)
-                {
-                    if (pair.Value == null)
-                        key.DeleteValue(pair.Key, false);
-                    else
-                        key.SetValue(pair.Key, pair.Value);
-                }
+                    key.SetValue(pair.Key, pair.Value);
             }
             if (!_server.HasExited)
                 _server.Kill();
             _server.WaitForExit();
             _server.Dispose();
+            Directory.Delete(_var, true);
         }
     }
 }
