@@ -58,7 +58,7 @@ if [ ! -f "$WC/values.xml" ]; then
   printf '<values>\n  <value name="Start" type="int">3</value>\n</values>\n' > "$WC/values.xml"
 fi
 
-# Console's view job tests click the window's buttons (xdotool).
+# Console's login and view job tests drive the program over X with xdotool.
 if ! dpkg -s xdotool >/dev/null 2>&1; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq xdotool >/dev/null
