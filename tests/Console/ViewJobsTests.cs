@@ -207,6 +207,19 @@ namespace FrontEnd.Tests.Console
             Assert.True(Logged("/Dashboard/index.aspx?u=ACMEFLEET"));
         }
 
+        /// <summary>A publication account: Distribute, and the publication's preview and subscription status.</summary>
+        [Fact]
+        public void Distribute_PublicationAccountStagesItsPublication()
+        {
+            Start("-user PUBSFLEET -password pubs-pass", "/Dashboard/index.aspx?u=PUBSFLEET&CurrentACKuser=PUB001&");
+            Click("Distribute");
+            Assert.True(Logged("stage.aspx?kuserdir=PUB001&Library=pubs&SpecialLogin=&CodeID=DHC-FD&LoggedInUser=PUBSFLEET&IsPubFleet=Y&"));
+            Click("Preview");
+            Assert.True(Logged("Preview.aspx?kuserdir=PUB001&Library=pubs&LoggedInUser=PUBSFLEET&"));
+            Click("Status");
+            Assert.True(Logged("SubscriptionsStatus.aspx?kuser=PUB001&CodeID=DHC-FD&"));
+        }
+
         [Fact]
         public void RightsProtectionAndAbout_OpenOnThePaneFolderAndTheInstallerCode()
         {
