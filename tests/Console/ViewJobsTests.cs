@@ -234,13 +234,12 @@ namespace FrontEnd.Tests.Console
             Click("menuStrip1", 38, 16);
             Thread.Sleep(1000);
             Click("menuStrip1", 108, 87);
-            string wizard = "";
-            for (int i = 0; i < 100 && !wizard.Contains("DigitalRightsEditor.exe"); i++, Thread.Sleep(100))
-                wizard = Run("ps", "-eo pid,args");
-            var line = wizard.Split('\n').FirstOrDefault(l => l.Contains("DigitalRightsEditor.exe"));
+            // The wizard (003) started by Console on the pane's folder, backslashed for Windows.
+            string started = "DigitalRightsEditor.exe " + folder.Replace('/', '\\'), line = null;
+            for (int i = 0; i < 100 && line == null; i++, Thread.Sleep(100))
+                line = Run("ps", "-eo pid,args").Split('\n').FirstOrDefault(l => l.EndsWith(started));
             Assert.NotNull(line);
             Process.GetProcessById(int.Parse(line.Trim().Split(' ')[0])).Kill();
-            Assert.EndsWith("DigitalRightsEditor.exe " + folder.Replace('/', '\\'), line.Trim());
 
             Click("menuStrip1", 140, 16);
             string windows = "";
