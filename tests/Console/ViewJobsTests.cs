@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using VelbeRio;
@@ -19,106 +18,20 @@ namespace FrontEnd.Tests.Console
     public class ViewJobsTests : IClassFixture<DocsPortalFixture>, IDisposable
     {
         private readonly DocsPortalFixture _portal;
-        private readonly string _home = Path.Combine(Path.GetTempPath(), "console-view-" + Guid.NewGuid().ToString("N"));
-        private readonly string _display;
-        private readonly Process _xvfb;
-        private Process _console;
-        private int _mark;
+        private readonly ConsoleRun _console;
 
         public ViewJobsTests(DocsPortalFixture portal)
         {
             _portal = portal;
-            _mark = portal.Log.Length;
-            Directory.CreateDirectory(_home);
-            int n = Enumerable.Range(70, 30).First(i => !File.Exists("/tmp/.X" + i + "-lock"));
-            _display = ":" + n;
-            _xvfb = Process.Start(new ProcessStartInfo("Xvfb", _display + " -screen 0 1280x1024x24") { UseShellExecute = false, RedirectStandardError = true });
-            for (int i = 0; i < 50 && !File.Exists("/tmp/.X11-unix/X" + n); i++)
-                Thread.Sleep(100);
-            Run("bash", $"{Root}/stubs/docsportal/point-console.sh {_portal.Port}");
+            _console = ConsoleRun.OwnHome(portal, ownDisplay: true);
         }
 
-        public void Dispose()
-        {
-            if (_console != null && !_console.HasExited)
-                _console.Kill();
-            Run("kill", _xvfb.Id.ToString());
-            Directory.Delete(_home, true);
-        }
-
-        private static string Root => Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
-
-        private string Run(string file, string arguments, bool wait = true)
-        {
-            var info = new ProcessStartInfo(file, arguments) { UseShellExecute = false, RedirectStandardOutput = wait, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory };
-            info.EnvironmentVariables["HOME"] = _home;
-            info.EnvironmentVariables["DISPLAY"] = _display;
-            info.EnvironmentVariables["http_proxy"] = _portal.ProxyUrl;
-            info.EnvironmentVariables["no_proxy"] = "localhost";
-            info.EnvironmentVariables["PATH"] = Root + "/stubs/bin:" + Environment.GetEnvironmentVariable("PATH");
-            info.EnvironmentVariables["MONO_IOMAP"] = "all";
-            info.EnvironmentVariables["STUBS_LOG"] = Path.Combine(_home, "stubs.log");
-            var p = Process.Start(info);
-            if (!wait)
-            {
-                _console = p;
-                return "";
-            }
-            string output = p.StandardOutput.ReadToEnd();
-            p.WaitForExit();
-            return output;
-        }
-
-        /// <summary>Starts Console.exe with the arguments and waits for the stand-in's log to show the text.</summary>
-        private void Start(string arguments, string until)
-        {
-            Run("mono", "Console.exe " + arguments, false);
-            Assert.True(Logged(until, 60), "not logged: " + until);
-        }
-
-        /// <summary>Waits until the stand-in's log, after the last mark, holds the text; then marks its end.</summary>
-        private bool Logged(string text, int seconds = 15)
-        {
-            for (int i = 0; i < seconds * 10; i++)
-            {
-                string log = _portal.Log;
-                int at = log.IndexOf(text, _mark, StringComparison.Ordinal);
-                if (at >= 0)
-                {
-                    _mark = at + text.Length;
-                    return true;
-                }
-                Thread.Sleep(100);
-            }
-            return false;
-        }
-
-        private string Windows() => Run("xwininfo", "-root -tree");
-
-        /// <summary>Clicks the X window of that name (a button's text), at an offset from its top left or at its centre.</summary>
-        private void Click(string name, int? dx = null, int? dy = null)
-        {
-            for (int i = 0; i < 50; i++)
-            {
-                var m = Regex.Match(Windows(), "\"[^\"]*" + Regex.Escape(name) + "\": \\([^)]*\\)\\s+(\\d+)x(\\d+)\\S*\\s+\\+(-?\\d+)\\+(-?\\d+)");
-                if (m.Success)
-                {
-                    // Lets a wait dialog of the previous step close first.
-                    Thread.Sleep(1000);
-                    int[] v = Enumerable.Range(1, 4).Select(g => int.Parse(m.Groups[g].Value)).ToArray();
-                    Run("xdotool", $"mousemove {v[2] + (dx ?? v[0] / 2)} {v[3] + (dy ?? v[1] / 2)} click 1");
-                    return;
-                }
-                Thread.Sleep(100);
-            }
-            throw new InvalidOperationException("no window " + name);
-        }
+        public void Dispose() => _console.Dispose();
 
         private void Login()
         {
-            Start("-user ACMEFLEET -password fleet-pass", "/Dashboard/index.aspx?u=ACMEFLEET");
-            for (int i = 0; i < 50 && !Windows().Contains("\"Logout\""); i++)
-                Thread.Sleep(100);
+            _console.Start("-user ACMEFLEET -password fleet-pass", "/Dashboard/index.aspx?u=ACMEFLEET");
+            _console.Windows("\"Logout\"", 5);
             Thread.Sleep(500);
         }
 
@@ -128,36 +41,34 @@ namespace FrontEnd.Tests.Console
         public void ModesAndRefresh_ReopenTheViewForFleetAircraftTypeAndFlight()
         {
             Login();
-            Click("Manage Docs");
-            Assert.True(Logged("OpenVD.aspx?kuserdir=ACMEFLEET&Library=fleet&"));
-            Assert.True(Logged("WebDAV list ACMEFLEET_groundconsole_"));
-            Click("Aircraft");
-            Assert.True(Logged("OpenVD.aspx?kuserdir=ACME001&Library=aircraft&"));
-            Assert.True(Logged("WebDAV list ACME001_groundconsole_"));
-            Click("Aircraft", 270, -37);
-            Assert.True(Logged("tail list ACMEFLEET: 3 (json)"));
-            Click("Type");
-            Assert.True(Logged("WebDAV list ACMEFLEET_type_"));
-            Click("Flight");
-            Assert.True(Logged("OpenVD.aspx?kuserdir=ACME001&Library=flight&"));
-            Assert.True(Logged("WebDAV list ACME001_flight_"));
-            Click("Preview");
-            Assert.True(Logged("Preview.aspx?kuserdir=ACME001&Library=flight&"));
-            Click("Fleet");
-            Assert.True(Logged("Preview.aspx?kuserdir=ACMEFLEET&Library=fleet&"));
+            _console.ClickWindow("Manage Docs");
+            Assert.True(_console.Logged("OpenVD.aspx?kuserdir=ACMEFLEET&Library=fleet&"));
+            Assert.True(_console.Logged("WebDAV list ACMEFLEET_groundconsole_"));
+            _console.ClickWindow("Aircraft");
+            Assert.True(_console.Logged("OpenVD.aspx?kuserdir=ACME001&Library=aircraft&"));
+            Assert.True(_console.Logged("WebDAV list ACME001_groundconsole_"));
+            _console.ClickWindow("Aircraft", 270, -37);
+            Assert.True(_console.Logged("tail list ACMEFLEET: 3 (json)"));
+            _console.ClickWindow("Type");
+            Assert.True(_console.Logged("WebDAV list ACMEFLEET_type_"));
+            _console.ClickWindow("Flight");
+            Assert.True(_console.Logged("OpenVD.aspx?kuserdir=ACME001&Library=flight&"));
+            Assert.True(_console.Logged("WebDAV list ACME001_flight_"));
+            _console.ClickWindow("Preview");
+            Assert.True(_console.Logged("Preview.aspx?kuserdir=ACME001&Library=flight&"));
+            _console.ClickWindow("Fleet");
+            Assert.True(_console.Logged("Preview.aspx?kuserdir=ACMEFLEET&Library=fleet&"));
         }
 
         [Fact]
         public void ManageDocs_PreparesTheSessionFolderAndStopsAtTheHiddenStrings()
         {
             Login();
-            Click("Manage Docs");
-            Assert.True(Logged("OpenVD created ACMEFLEET_groundconsole_"));
-            Assert.True(Logged("GET " + Port + "/ACMEFLEET_groundconsole_"));
-            Assert.True(Logged("WebDAV list ACMEFLEET_groundconsole_"));
-            string windows = "";
-            for (int i = 0; i < 50 && !windows.Contains("\"Cannot connect to https://" + Port + "/ACMEFLEET_groundconsole_"); i++)
-                windows = Windows();
+            _console.ClickWindow("Manage Docs");
+            Assert.True(_console.Logged("OpenVD created ACMEFLEET_groundconsole_"));
+            Assert.True(_console.Logged("GET " + Port + "/ACMEFLEET_groundconsole_"));
+            Assert.True(_console.Logged("WebDAV list ACMEFLEET_groundconsole_"));
+            string windows = _console.Windows("\"Cannot connect to https://" + Port + "/ACMEFLEET_groundconsole_");
             Assert.Contains("\"Fleet Files\"", windows);
             Assert.Contains("\"Cannot connect to https://" + Port + "/ACMEFLEET_groundconsole_", windows);
             Assert.Contains("WebDavPropertyNames", windows);
@@ -172,79 +83,77 @@ namespace FrontEnd.Tests.Console
         public void MountOpenUnmount_MapThroughTheDriveStandIn()
         {
             Login();
-            Click("Manage Docs");
-            Assert.True(Logged("WebDAV list ACMEFLEET_groundconsole_"));
-            Click("Fleet Files", 344, -14);
-            Click("OK");
-            Click("Fleet Files", 554, -14);
-            Click("OK");
-            Click("Fleet Files", 446, -14);
-            Click("Unmap all");
-            Click("Fleet Files", 446, -14);
+            _console.ClickWindow("Manage Docs");
+            Assert.True(_console.Logged("WebDAV list ACMEFLEET_groundconsole_"));
+            _console.ClickWindow("Fleet Files", 344, -14);
+            _console.ClickWindow("OK");
+            _console.ClickWindow("Fleet Files", 554, -14);
+            _console.ClickWindow("OK");
+            _console.ClickWindow("Fleet Files", 446, -14);
+            _console.ClickWindow("Unmap all");
+            _console.ClickWindow("Fleet Files", 446, -14);
             Thread.Sleep(1000);
-            Assert.DoesNotContain("\"Unmap all\"", Windows());
+            Assert.DoesNotContain("\"Unmap all\"", _console.Windows());
         }
 
         [Fact]
         public void PagesAndBackForward_ShowTheServerPagesOfTheSession()
         {
             Login();
-            Click("Preview");
-            Assert.True(Logged("Preview.aspx?kuserdir=ACMEFLEET&Library=fleet&LoggedInUser=ACMEFLEET&SessionID="));
-            Click("Back");
-            Click("Back");
-            Assert.True(Logged("/Dashboard/index.aspx?u=ACMEFLEET"));
-            Click("Forward");
-            Click("Forward");
-            Assert.True(Logged("Preview.aspx?kuserdir=ACMEFLEET&Library=fleet"));
-            Click("and Release");
-            Assert.True(Logged("stage.aspx?kuserdir=ACMEFLEET&Library=fleet&"));
-            Click("Status");
-            Assert.True(Logged("MonitorStatusMenu.aspx?fleet=ACMEFLEET&"));
-            Click("Extra Features");
-            Assert.True(Logged("POST " + Port + "/ExtraFeatures/ConfigurationMenu.aspx -> 200 Extra Features; Fleet=ACMEFLEET"));
-            Click("Dashboard");
-            Assert.True(Logged("/Dashboard/index.aspx?u=ACMEFLEET"));
+            _console.ClickWindow("Preview");
+            Assert.True(_console.Logged("Preview.aspx?kuserdir=ACMEFLEET&Library=fleet&LoggedInUser=ACMEFLEET&SessionID="));
+            _console.ClickWindow("Back");
+            _console.ClickWindow("Back");
+            Assert.True(_console.Logged("/Dashboard/index.aspx?u=ACMEFLEET"));
+            _console.ClickWindow("Forward");
+            _console.ClickWindow("Forward");
+            Assert.True(_console.Logged("Preview.aspx?kuserdir=ACMEFLEET&Library=fleet"));
+            _console.ClickWindow("and Release");
+            Assert.True(_console.Logged("stage.aspx?kuserdir=ACMEFLEET&Library=fleet&"));
+            _console.ClickWindow("Status");
+            Assert.True(_console.Logged("MonitorStatusMenu.aspx?fleet=ACMEFLEET&"));
+            _console.ClickWindow("Extra Features");
+            Assert.True(_console.Logged("POST " + Port + "/ExtraFeatures/ConfigurationMenu.aspx -> 200 Extra Features; Fleet=ACMEFLEET"));
+            _console.ClickWindow("Dashboard");
+            Assert.True(_console.Logged("/Dashboard/index.aspx?u=ACMEFLEET"));
         }
 
         /// <summary>A publication account: Distribute, and the publication's preview and subscription status.</summary>
         [Fact]
         public void Distribute_PublicationAccountStagesItsPublication()
         {
-            Start("-user PUBSFLEET -password pubs-pass", "/Dashboard/index.aspx?u=PUBSFLEET&CurrentACKuser=PUB001&");
-            Click("Distribute");
-            Assert.True(Logged("stage.aspx?kuserdir=PUB001&Library=pubs&SpecialLogin=&CodeID=DHC-FD&LoggedInUser=PUBSFLEET&IsPubFleet=Y&"));
-            Click("Preview");
-            Assert.True(Logged("Preview.aspx?kuserdir=PUB001&Library=pubs&LoggedInUser=PUBSFLEET&"));
-            Click("Status");
-            Assert.True(Logged("SubscriptionsStatus.aspx?kuser=PUB001&CodeID=DHC-FD&"));
+            _console.Start("-user PUBSFLEET -password pubs-pass", "/Dashboard/index.aspx?u=PUBSFLEET&CurrentACKuser=PUB001&");
+            _console.ClickWindow("Distribute");
+            Assert.True(_console.Logged("stage.aspx?kuserdir=PUB001&Library=pubs&SpecialLogin=&CodeID=DHC-FD&LoggedInUser=PUBSFLEET&IsPubFleet=Y&"));
+            _console.ClickWindow("Preview");
+            Assert.True(_console.Logged("Preview.aspx?kuserdir=PUB001&Library=pubs&LoggedInUser=PUBSFLEET&"));
+            _console.ClickWindow("Status");
+            Assert.True(_console.Logged("SubscriptionsStatus.aspx?kuser=PUB001&CodeID=DHC-FD&"));
         }
 
         [Fact]
         public void RightsProtectionAndAbout_OpenOnThePaneFolderAndTheInstallerCode()
         {
-            string folder = Path.Combine(_home, "fleet docs");
+            string folder = Path.Combine(_console.Home, "fleet docs");
             Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(_home, ".mono/registry/CurrentUser/software/zensarex/velberio/values.xml"),
-                File.ReadAllText(Path.Combine(_home, ".mono/registry/CurrentUser/software/zensarex/velberio/values.xml"))
+            File.WriteAllText(Path.Combine(_console.Home, ".mono/registry/CurrentUser/software/zensarex/velberio/values.xml"),
+                File.ReadAllText(Path.Combine(_console.Home, ".mono/registry/CurrentUser/software/zensarex/velberio/values.xml"))
                     .Replace("</values>", "<value name=\"localFleetFolder\" type=\"string\">" + folder + "/</value></values>"));
             Login();
-            Click("Manage Docs");
-            Assert.True(Logged("WebDAV list ACMEFLEET_groundconsole_"));
-            Click("menuStrip1", 38, 16);
+            _console.ClickWindow("Manage Docs");
+            Assert.True(_console.Logged("WebDAV list ACMEFLEET_groundconsole_"));
+            _console.ClickWindow("menuStrip1", 38, 16);
             Thread.Sleep(1000);
-            Click("menuStrip1", 108, 87);
+            _console.ClickWindow("menuStrip1", 108, 87);
             // The wizard (003) started by Console on the pane's folder, backslashed for Windows.
             string started = "DigitalRightsEditor.exe " + folder.Replace('/', '\\'), line = null;
             for (int i = 0; i < 100 && line == null; i++, Thread.Sleep(100))
-                line = Run("ps", "-eo pid,args").Split('\n').FirstOrDefault(l => l.EndsWith(started));
+                line = _console.Run("ps", "-eo pid,args").Split('\n').FirstOrDefault(l => l.EndsWith(started));
             Assert.NotNull(line);
             Process.GetProcessById(int.Parse(line.Trim().Split(' ')[0])).Kill();
 
-            Click("menuStrip1", 140, 16);
-            string windows = "";
-            for (int i = 0; i < 50 && !windows.Contains("\"Installation: CUSTOMER-FD\""); i++)
-                windows = Windows();
+            _console.ClickWindow("menuStrip1", 140, 16);
+            string windows = _console.Windows("\"Installation: CUSTOMER-FD\"");
             Assert.Contains("\"About Console\"", windows);
             Assert.Contains("\"Installation: CUSTOMER-FD\"", windows);
         }
@@ -252,11 +161,9 @@ namespace FrontEnd.Tests.Console
         [Fact]
         public void AutoUpdate_AsksTheVersionDownloadsAndUnpacksUpToTheInstallerStep()
         {
-            Start("-autoupdate CUSTOMER-FD", "updater CUSTOMER-FD: 2.1.0.0");
-            Assert.True(Logged("download CUSTOMER-FD-2.1.0.0.zip"));
-            string windows = "";
-            for (int i = 0; i < 100 && !windows.Contains("\"Error: "); i++, Thread.Sleep(100))
-                windows = Windows();
+            _console.Start("-autoupdate CUSTOMER-FD", "updater CUSTOMER-FD: 2.1.0.0");
+            Assert.True(_console.Logged("download CUSTOMER-FD-2.1.0.0.zip"));
+            string windows = _console.Windows("\"Error: ");
             // The installer runs through cmd, which Linux lacks; everything before it has run.
             Assert.Contains("\"ZENSAREX Console Updater\"", windows);
             Assert.Contains("\"Error: Cannot find the specified file", windows);
