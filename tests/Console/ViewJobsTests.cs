@@ -49,6 +49,9 @@ namespace FrontEnd.Tests.Console
             Assert.True(_console.Logged("WebDAV list ACME001_groundconsole_"));
             _console.ClickWindow("Aircraft", 270, -37);
             Assert.True(_console.Logged("tail list ACMEFLEET: 3 (json)"));
+            // Both lists are bound again, and each rebinding reopens the aircraft's folder.
+            Assert.True(_console.Logged("WebDAV list ACME001_groundconsole_"));
+            Assert.True(_console.Logged("WebDAV list ACME001_groundconsole_"));
             _console.ClickWindow("Type");
             Assert.True(_console.Logged("WebDAV list ACMEFLEET_type_"));
             _console.ClickWindow("Flight");
