@@ -17,28 +17,9 @@ namespace FrontEnd.Tests.Console
     /// </summary>
     public class DialogsTests : IDisposable
     {
-        private const string Key = @"Software\ZENSAREX\VelbeRio";
-        private readonly Dictionary<string, object> _saved = new Dictionary<string, object>();
+        private readonly ConsoleRegistryKey _key = new ConsoleRegistryKey();
 
-        public DialogsTests()
-        {
-            using (var key = Registry.CurrentUser.CreateSubKey(Key))
-            {
-                foreach (var name in key.GetValueNames())
-                    _saved[name] = key.GetValue(name);
-            }
-        }
-
-        public void Dispose()
-        {
-            using (var key = Registry.CurrentUser.CreateSubKey(Key))
-            {
-                foreach (var name in key.GetValueNames().Where(n => !_saved.ContainsKey(n)))
-                    key.DeleteValue(name);
-                foreach (var pair in _saved)
-                    key.SetValue(pair.Key, pair.Value);
-            }
-        }
+        public void Dispose() => _key.Dispose();
 
         private static T Find<T>(Form form, string name) where T : Control
         {

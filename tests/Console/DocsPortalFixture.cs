@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -17,9 +15,8 @@ namespace FrontEnd.Tests.Console
     /// </summary>
     public class DocsPortalFixture : IDisposable
     {
-        private const string Key = @"Software\ZENSAREX\VelbeRio";
         private static readonly string[] Names = { "PrimaryServerDomainName", "WebDavServerDomainName", "PreviewServerDomainName" };
-        private readonly Dictionary<string, object> _saved = new Dictionary<string, object>();
+        private readonly ConsoleRegistryKey _key = new ConsoleRegistryKey();
         private readonly Process _server;
         private readonly string _var;
 
@@ -51,10 +48,8 @@ namespace FrontEnd.Tests.Console
             if (!Log.Contains("listening"))
                 throw new InvalidOperationException("docsportal stand-in did not start on port " + Port);
 
-            using (var key = Registry.CurrentUser.CreateSubKey(Key))
+            using (var key = Registry.CurrentUser.CreateSubKey(ConsoleRegistryKey.SubKey))
             {
-                foreach (var name in key.GetValueNames())
-                    _saved[name] = key.GetValue(name);
                 foreach (var name in Names)
                     key.SetValue(name, Host);
             }
@@ -62,13 +57,7 @@ namespace FrontEnd.Tests.Console
 
         public void Dispose()
         {
-            using (var key = Registry.CurrentUser.CreateSubKey(Key))
-            {
-                foreach (var name in key.GetValueNames().Where(n => !_saved.ContainsKey(n)))
-                    key.DeleteValue(name);
-                foreach (var pair in _saved)
-                    key.SetValue(pair.Key, pair.Value);
-            }
+            _key.Dispose();
             if (!_server.HasExited)
                 _server.Kill();
             _server.WaitForExit();

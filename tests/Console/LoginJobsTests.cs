@@ -54,7 +54,7 @@ namespace FrontEnd.Tests.Console
         [Fact]
         public void Login_EmptyUserNameIsRefused()
         {
-            using (var key = Registry.CurrentUser.CreateSubKey(@"Software\ZENSAREX\VelbeRio"))
+            using (var key = Registry.CurrentUser.CreateSubKey(ConsoleRegistryKey.SubKey))
                 key.SetValue("LastUserID", "");
             using (var console = new ConsoleRun(_portal, ""))
             {
@@ -156,7 +156,7 @@ namespace FrontEnd.Tests.Console
         [Fact]
         public void ProxyBox_LoginAndStartPageGoThroughTheProxy()
         {
-            using (var key = Registry.CurrentUser.CreateSubKey(@"Software\ZENSAREX\VelbeRio"))
+            using (var key = Registry.CurrentUser.CreateSubKey(ConsoleRegistryKey.SubKey))
             {
                 key.SetValue("UseProxy", "Y");
                 key.SetValue("localProxyServer", "http://localhost");
