@@ -175,15 +175,9 @@ namespace DigitalRightsEditor
 
                 ApplicationFactory.Instance.DrmFileManager.SaveDrmFile(context.DrmFile, drmFilePath);
 
-                // The file is saved; a failure to launch Explorer is only logged.
-                try
-                {
-                    Process.Start("explorer.exe", Path.GetDirectoryName(drmFilePath));
-                }
-                catch (Exception e)
-                {
-                    logger.Warn(e);
-                }
+                // This is inside the outer try, so a failure to launch Explorer also returns false
+                // and shows the save-failed message.
+                Process.Start("explorer.exe", Path.GetDirectoryName(drmFilePath));
 
                 return true;
             }

@@ -938,7 +938,7 @@ namespace GalsaZa.WebDav.BrowserControl
                         }
                     }
                 }
-            }, uploadedBytes, toUpload, fileSize, null, lockToken);
+            }, 0, (long)fi.Length, fi.Length, null, null);
         }
 
         private async static Task AutoUnlockCheckin(string author, bool checkedOut, bool locked, WebDAV.IFile res, bool verControlled, LockCollection locks)

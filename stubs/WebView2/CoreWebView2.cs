@@ -69,7 +69,5 @@ namespace Microsoft.Web.WebView2.Core
 
     public class CoreWebView2NavigationCompletedEventArgs : EventArgs
     {
-        internal CoreWebView2NavigationCompletedEventArgs(bool isSuccess) { IsSuccess = isSuccess; }
-        public bool IsSuccess { get; }
     }
 }

@@ -69,14 +69,13 @@ namespace Microsoft.Web.WebView2.WinForms
                 history.Add(request);
                 current = history.Count - 1;
             }
-            bool ok = true;
             string page;
             try { page = await Task.Run(() => Fetch(request)); }
-            catch (Exception ex) { ok = false; page = request.Uri + Environment.NewLine + ex.Message; }
+            catch (Exception ex) { page = request.Uri + Environment.NewLine + ex.Message; }
             if (IsDisposed)
                 return;
             text.Text = page.Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
-            CoreWebView2.OnNavigationCompleted(new CoreWebView2NavigationCompletedEventArgs(ok));
+            CoreWebView2.OnNavigationCompleted(new CoreWebView2NavigationCompletedEventArgs());
         }
 
         private static string Fetch(CoreWebView2WebResourceRequest request)

@@ -6,9 +6,9 @@ using System.Collections.Generic;
 
 namespace CredentialManagement
 {
-    public enum CredentialType { None = 0, Generic = 1, DomainPassword = 2, DomainCertificate = 3, DomainVisiblePassword = 4 }
+    public enum CredentialType { Generic = 1 }
 
-    public enum PersistanceType { Session = 1, LocalComputer = 2, Enterprise = 3 }
+    public enum PersistanceType { Session = 1 }
 
     public class Credential : IDisposable
     {

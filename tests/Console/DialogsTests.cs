@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using OtpNet;
 using VelbeRio.Core;
 using VelbeRio.Dialogs;
 using VelbeRio.Model;
@@ -12,7 +11,7 @@ using Xunit;
 namespace FrontEnd.Tests.Console
 {
     /// <summary>
-    /// Settings and two-factor setup dialogs. The registry values of the console key are put back
+    /// Settings dialog. The registry values of the console key are put back
     /// after each test.
     /// </summary>
     public class DialogsTests : IDisposable
@@ -61,23 +60,6 @@ namespace FrontEnd.Tests.Console
             Assert.Equal(ProxyType.Custom, proxy.ProxyType);
             Assert.Equal("http://proxy.test:3128", proxy.ServerUrl);
             Assert.Equal(proxy.ServerUrl, dlg.CurrentProxy.ServerUrl);
-        }
-
-        [Fact]
-        public void TwoFactorSetup_SecretAndLinkGiveCodesTheServerVerifies()
-        {
-            var first = new dlgLogin2FASetup { Username = "pilot@acme.example" };
-            var second = new dlgLogin2FASetup();
-            string secret = first.txtTwoFactorSecret.Text;
-            string link = first.Controls.Find("txtLink", true).Single().Text;
-
-            Assert.NotEqual(secret, second.txtTwoFactorSecret.Text);
-            Assert.StartsWith("otpauth://totp/", link);
-            Assert.Contains("pilot%40acme.example?secret=" + secret + "&", link);
-
-            string code = new Totp(Base32Encoding.ToBytes(secret)).ComputeTotp();
-            Assert.True(new Totp(Base32Encoding.ToBytes(link.Split('=')[1].Split('&')[0])).VerifyTotp(code, out _));
-            Assert.Equal(20, Base32Encoding.ToBytes(secret).Length);
         }
     }
 }

@@ -32,6 +32,12 @@ namespace FrontEnd.Tests.Drm
         public readonly List<string> Dialogs = new List<string>();
         private readonly Timer timer = new Timer { Interval = 50 };
 
+        static WizardDriver()
+        {
+            // As the README starts the wizard: stubs/bin first on PATH, so that a save's "open the folder" reaches explorer.exe.
+            Environment.SetEnvironmentVariable("PATH", Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/bin")) + ":" + Environment.GetEnvironmentVariable("PATH"));
+        }
+
         public WizardDriver(string store)
         {
             ApplicationFactory.Instance.InitialFolder = store;
@@ -107,9 +113,11 @@ namespace FrontEnd.Tests.Drm
             var objects = new[]
             {
                 "<< /Type /Catalog /Pages 2 0 R /Outlines 5 0 R >>", "<< /Type /Pages /Kids [3 0 R 4 0 R] /Count 2 >>", page, page,
-                "<< /Type /Outlines /First 6 0 R /Last 7 0 R /Count 2 >>",
+                "<< /Type /Outlines /First 6 0 R /Last 7 0 R /Count 4 >>",
                 "<< /Title (Chapter One) /Parent 5 0 R /Next 7 0 R /Dest [3 0 R /Fit] >>",
-                "<< /Title (Chapter Two) /Parent 5 0 R /Prev 6 0 R /Dest [4 0 R /Fit] >>",
+                "<< /Title (Chapter Two) /Parent 5 0 R /Prev 6 0 R /First 8 0 R /Last 9 0 R /Count 2 /Dest [4 0 R /Fit] >>",
+                "<< /Title (Section 2.1) /Parent 7 0 R /Next 9 0 R /Dest [4 0 R /Fit] >>",
+                "<< /Title (Section 2.2) /Parent 7 0 R /Prev 8 0 R /Dest [4 0 R /Fit] >>",
             };
             var pdf = new StringBuilder("%PDF-1.4\n");
             var offsets = new List<int>();

@@ -13,7 +13,7 @@ namespace Dav
 	{
 		private static readonly ResourceManager table = new ResourceManager("Dav.DavNames", typeof(DavNames).Assembly);
 
-		private static string Get([CallerMemberName] string name = null) => table.GetString(name);
+		internal static string Get([CallerMemberName] string name = null) => table.GetString(name);
 
 		internal static string @as() => Get();
 		internal static string ActiveLock() => Get();

@@ -53,10 +53,6 @@ namespace App.Responses
     {
         public const string ContentType = "Content-Type";
         public const string Cookie = "Cookie";
-        /// <summary>
-        /// Marker of the charset parameter in Content-Type (8 characters).
-        /// </summary>
-        public const string Charset = "charset=";
         public static readonly XmlReaderSettings XmlReaderSettings = new XmlReaderSettings { Async = true, IgnoreWhitespace = true, DtdProcessing = DtdProcessing.Ignore };
         public static readonly XmlWriterSettings XmlWriterSettingsOmitXmlDecl = new XmlWriterSettings { Async = true, OmitXmlDeclaration = true };
     }

@@ -5,11 +5,6 @@ namespace App.Responses
     internal static class StringHelpers
     {
         /// <summary>
-        /// Separates a message from the item it is about.
-        /// </summary>
-        internal const string MessageSeparator = ": ";
-
-        /// <summary>
         /// String representing a new line for this OS.
         /// </summary>
         internal static string NewLine

@@ -41,7 +41,7 @@ namespace App.WebDav
 				await WriteRequestXmlAsync(stream, session.ContentEncoding, properties, propNames);
 			});
 
-			request.Method = HttpMethods.ProppatchMethod;
+			request.Method = DavNames.PropFindMethod();
 			// The declared charset comes from the session encoding, which is also the encoding the
 			// XML writer uses, so header and body agree.
 			request.ContentType = DavNames.ContentTypePrefix() + session.ContentEncoding.WebName;

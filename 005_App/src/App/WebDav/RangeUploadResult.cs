@@ -17,7 +17,7 @@ namespace App.WebDav {
 
         public static async Task<RangeUploadResult> UploadRangeAsync(WebDavSession session, Uri uri, string contentType, long offset, long length, long totalLength, LockUriTokenPair[] lockUriTokenPairs, Func<Stream, Task> pushStream, string ifHeader = null, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default)
         {
-            using (IWebRequest request = session.CreateRequest(uri, lockUriTokenPairs, ifHeader == null ? null : new string[] { ifHeader }))
+            using (IWebRequest request = session.CreateRequest(uri, lockUriTokenPairs, new string[] { ifHeader }))
             {
                 request.SetPushStreamFunc((stream, content, context) => pushStream(stream));
                 request.AddHeaders(headers);

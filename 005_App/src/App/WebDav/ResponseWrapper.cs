@@ -119,7 +119,7 @@ namespace App.WebDav
                     // of the match through the end of the header, then quotes are stripped from
                     // both ends. For example, "text/xml; charset=\"utf-8\"" gives utf-8 when the
                     // marker is 8 characters long.
-                    int idx = sContentType.IndexOf(Constants.Charset, System.StringComparison.InvariantCultureIgnoreCase);
+                    int idx = sContentType.IndexOf(ContentHelper.GetEncodingString(), System.StringComparison.InvariantCultureIgnoreCase);
                     if (idx > -1)
                     {
                         // Encoding.GetEncoding throws when the name is unknown to the runtime.

@@ -28,9 +28,6 @@ internal class UnlockResult2 : App.Responses.IDavResult
             // instance.
             request.SetPushStreamFunc(EmptyBodyWriter.PushStreamFunc ?? (EmptyBodyWriter.PushStreamFunc = new Func<Stream, HttpContent, TransportContext, Task>(EmptyBodyWriter.Instance.WriteEmptyBody)));
             request.AddHeaders(headers);
-            // UNLOCK names the lock in the Lock-Token header (RFC 4918, 10.5).
-            if (!string.IsNullOrEmpty(lockToken))
-                request.Headers.TryAddWithoutValidation(App.Responses.HttpHeaderNames.LockTokenHeader, "<" + lockToken + ">");
             request.Method = Dav.DavNames.cm();
             using (IWebResponse response = await request.GetResponseAsync(cancellationToken))
             {

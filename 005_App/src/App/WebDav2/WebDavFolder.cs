@@ -55,7 +55,7 @@ namespace App.WebDav2
         internal static async Task<IFolder> GetFolderAsync(WebDavSession session, Uri href, PropertyName[] propertyNames, CancellationToken cancellationToken)
         {
             IHierarchyItem item = await GetItemAsync(session, href, propertyNames, null, cancellationToken);
-            return item as IFolder ?? throw new GalsaZa.WebDAV.Client.Exceptions.WebDavException(LocalizedStrings.LocalizedText80() + StringHelpers.MessageSeparator + href);
+            return item as IFolder ?? throw new GalsaZa.WebDAV.Client.Exceptions.WebDavException(LocalizedStrings.LocalizedText80() + StringUtil.MessageSeparator() + href);
         }
 
         public override async Task RefreshAsync()

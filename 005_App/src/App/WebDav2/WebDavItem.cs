@@ -209,7 +209,7 @@ namespace App.WebDav2
             if (hierarchyItem is null)
             {
                 // There was no XML response body to parse.
-                throw new WebDavException(LocalizedStrings.LocalizedText80() + StringHelpers.MessageSeparator + href?.ToString());
+                throw new WebDavException(LocalizedStrings.LocalizedText80() + StringUtil.MessageSeparator() + href?.ToString());
             }
 
             return hierarchyItem;
@@ -409,7 +409,7 @@ namespace App.WebDav2
             // There was no XML response body to parse.
             string ErrorMessage = LocalizedStrings.LocalizedText80();
 
-            throw new WebDavException(ErrorMessage + StringHelpers.MessageSeparator + Href?.ToString());
+            throw new WebDavException(ErrorMessage + StringUtil.MessageSeparator() + Href?.ToString());
         }
 
         #endregion GetActiveLocksAsync()
@@ -494,7 +494,7 @@ namespace App.WebDav2
             // There was no XML response body to parse.
             string ErrorMessage = LocalizedStrings.LocalizedText80();
 
-            throw new WebDavException(ErrorMessage + StringHelpers.MessageSeparator + Href?.ToString());
+            throw new WebDavException(ErrorMessage + StringUtil.MessageSeparator() + Href?.ToString());
         }
 
         #endregion GetSourceAsync()
@@ -570,7 +570,7 @@ namespace App.WebDav2
 
             // There was no XML response body to parse.
             string ErrorMessage = LocalizedStrings.LocalizedText80();
-            throw new WebDavException(ErrorMessage + StringHelpers.MessageSeparator + Href?.ToString());
+            throw new WebDavException(ErrorMessage + StringUtil.MessageSeparator() + Href?.ToString());
         }
 
         #endregion GetSupportedLockAsync()
@@ -1473,7 +1473,7 @@ namespace App.WebDav2
             // There was no XML response body to parse.
             string ErrorMessage = LocalizedStrings.LocalizedText80();
 
-            throw new WebDavException(ErrorMessage + StringHelpers.MessageSeparator + href?.ToString());
+            throw new WebDavException(ErrorMessage + StringUtil.MessageSeparator() + href?.ToString());
         }
 
         /// <summary>
@@ -1497,7 +1497,7 @@ namespace App.WebDav2
             // There was no XML response body to parse.
             string ErrorMessage = LocalizedStrings.LocalizedText80();
 
-            throw new WebDavException(ErrorMessage + StringHelpers.MessageSeparator + href?.ToString());
+            throw new WebDavException(ErrorMessage + StringUtil.MessageSeparator() + href?.ToString());
         }
 
         internal static Property[] GetPropertyValues(DavResponse response, LockListResult multistatus, bool ignoreErrors)
