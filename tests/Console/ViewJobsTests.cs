@@ -162,14 +162,20 @@ namespace FrontEnd.Tests.Console
         }
 
         [Fact]
-        public void AutoUpdate_AsksTheVersionDownloadsAndUnpacksUpToTheInstallerStep()
+        public void AutoUpdate_AsksTheVersionDownloadsUnpacksAndRunsTheInstallerThroughCmd()
         {
             _console.Start("-autoupdate CUSTOMER-FD", "updater CUSTOMER-FD: 2.1.0.0");
             Assert.True(_console.Logged("download CUSTOMER-FD-2.1.0.0.zip"));
-            string windows = _console.Windows("\"Error: ");
-            // The installer runs through cmd, which Linux lacks; everything before it has run.
-            Assert.Contains("\"ZENSAREX Console Updater\"", windows);
-            Assert.Contains("\"Error: Cannot find the specified file", windows);
+            // The installer step reaches the cmd stand-in with the unpacked installer and its arguments.
+            string log = Path.Combine(_console.Home, "stubs.log");
+            for (int i = 0; i < 100 && !File.Exists(log); i++)
+                Thread.Sleep(100);
+            Assert.Matches(@"cmd /c \S*/ConsoleSetup\.exe /quiet & ", File.ReadAllText(log));
+            // On success the dialog closes itself (an error would leave it open with its log).
+            bool closed = false;
+            for (int i = 0; i < 100 && !closed; i++, Thread.Sleep(100))
+                closed = !_console.Windows().Contains("\"ZENSAREX Console Updater\"");
+            Assert.True(closed);
         }
 
         /// <summary>The geometry string written on close restores the same window at the next start.</summary>
