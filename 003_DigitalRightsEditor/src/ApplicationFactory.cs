@@ -47,7 +47,7 @@ namespace DigitalRightsEditor
                 drmFileManager = innerDrmFileManager;
             }
 
-            tocExtractorService = new TOCExtractorService(Properties.Settings.Default.TOCExtension, 1);
+            tocExtractorService = new TOCExtractorService(Properties.Settings.Default.TOCExtension, 1000);
         }
 
         public string InitialFolder

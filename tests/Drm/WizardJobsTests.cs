@@ -97,7 +97,10 @@ namespace FrontEnd.Tests.Drm
             string decrypted = Path.Combine(dir, "decrypted.pdf");
             new AesCryptoTransformer(256).Decrypt(pdf + ".aes", decrypted, "Secret42");
             Assert.Equal(File.ReadAllBytes(pdf), File.ReadAllBytes(decrypted));
-            Assert.Contains("Chapter Two", File.ReadAllText(Path.Combine(dir, "Manual.aestoc")));
+            string toc = File.ReadAllText(Path.Combine(dir, "Manual.aestoc"));
+            Assert.Contains("Chapter Two", toc);
+            Assert.Contains("Section 2.1", toc);
+            Assert.Contains("Section 2.2", toc);
         }
 
         [Fact]
