@@ -56,7 +56,7 @@ namespace FrontEnd.Tests.Console
         /// <summary>Not started yet, with its own HOME (and display of 1280x1024, the window's designed size).</summary>
         public static ConsoleRun OwnHome(DocsPortalFixture portal, bool ownDisplay) => new ConsoleRun(portal, true, ownDisplay);
 
-        private static string Root => Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
+        internal static string Root => Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
 
         /// <summary>Starts Console.exe with the arguments and, given a text, waits for the stand-in's log to show it.</summary>
         public void Start(string arguments, string until = null, bool throughProxy = true)
@@ -154,7 +154,7 @@ namespace FrontEnd.Tests.Console
             return true;
         }
 
-        private static bool Until(Func<bool> done, int seconds)
+        internal static bool Until(Func<bool> done, int seconds)
         {
             for (int i = 0; i < seconds * 10; i++, Thread.Sleep(100))
                 if (done())

@@ -168,14 +168,10 @@ namespace FrontEnd.Tests.Console
             Assert.True(_console.Logged("download CUSTOMER-FD-2.1.0.0.zip"));
             // The installer step reaches the cmd stand-in with the unpacked installer and its arguments.
             string log = Path.Combine(_console.Home, "stubs.log");
-            for (int i = 0; i < 100 && !File.Exists(log); i++)
-                Thread.Sleep(100);
+            ConsoleRun.Until(() => File.Exists(log), 10);
             Assert.Matches(@"cmd /c \S*/ConsoleSetup\.exe /quiet & ", File.ReadAllText(log));
             // On success the dialog closes itself (an error would leave it open with its log).
-            bool closed = false;
-            for (int i = 0; i < 100 && !closed; i++, Thread.Sleep(100))
-                closed = !_console.Windows().Contains("\"ZENSAREX Console Updater\"");
-            Assert.True(closed);
+            Assert.True(ConsoleRun.Until(() => !_console.Windows().Contains("\"ZENSAREX Console Updater\""), 10));
         }
 
         /// <summary>The geometry string written on close restores the same window at the next start.</summary>

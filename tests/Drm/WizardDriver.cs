@@ -35,7 +35,7 @@ namespace FrontEnd.Tests.Drm
         static WizardDriver()
         {
             // As the README starts the wizard: stubs/bin first on PATH, so that a save's "open the folder" reaches explorer.exe.
-            Environment.SetEnvironmentVariable("PATH", Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/bin")) + ":" + Environment.GetEnvironmentVariable("PATH"));
+            Environment.SetEnvironmentVariable("PATH", Path.Combine(FrontEnd.Tests.Console.ConsoleRun.Root, "stubs/bin") + ":" + Environment.GetEnvironmentVariable("PATH"));
         }
 
         public WizardDriver(string store)
