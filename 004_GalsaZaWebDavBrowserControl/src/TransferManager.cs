@@ -745,12 +745,13 @@ namespace GalsaZa.WebDav.BrowserControl
                             return;
                         }
 
-                        if (tp.Move)
+                        if (tp.Move && !Directory.EnumerateFileSystemEntries(filePath).Any())
                         {
                             try
                             {
-                                // In move mode, the local folder is deleted with everything in it
-                                // only after its whole subtree was processed.
+                                // In move mode, the local folder is deleted only after its whole
+                                // subtree was processed, and only when nothing is left in it, so
+                                // files that were not uploaded stay.
                                 Directory.Delete(filePath, true);
                             }
                             catch (Exception ex)
@@ -938,7 +939,7 @@ namespace GalsaZa.WebDav.BrowserControl
                         }
                     }
                 }
-            }, 0, (long)fi.Length, fi.Length, null, null);
+            }, uploadedBytes, toUpload, fileSize, null, lockToken);
         }
 
         private async static Task AutoUnlockCheckin(string author, bool checkedOut, bool locked, WebDAV.IFile res, bool verControlled, LockCollection locks)

@@ -124,10 +124,11 @@ namespace GalsaZa.WebDav.BrowserControl
                 status = value;
 
                 // Paused and Error freeze the elapsed time into currentTime; TimeElapsed returns
-                // that frozen value while not processing.
+                // that frozen value while not processing. A clock that never started (startTime
+                // still DateTime.MinValue) has no elapsed time.
                 if (status == TransferStatus.Paused || status == TransferStatus.Error)
                 {
-                    currentTime = DateTime.Now - startTime;
+                    currentTime = startTime == DateTime.MinValue ? TimeSpan.Zero : DateTime.Now - startTime;
                     return;
                 }
 

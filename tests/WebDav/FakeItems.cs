@@ -18,7 +18,7 @@ namespace FrontEnd.Tests.WebDav
         public DateTime CreationDate => DateTime.MinValue;
         public DateTime LastModified => DateTime.MinValue;
         public abstract ItemType ItemType { get; }
-        public LockInfo[] ActiveLocks => new LockInfo[0];
+        public LockInfo[] ActiveLocks { get; set; } = new LockInfo[0];
         public LockScope[] SupportedLock => new LockScope[0];
         public Property[] Properties => new Property[0];
         public Task RefreshAsync() => Task.CompletedTask;
@@ -94,6 +94,8 @@ namespace FrontEnd.Tests.WebDav
 
         public Task<IFolder> CreateFolderAsync(string name)
         {
+            if (Children.Exists(c => c.DisplayName == name))
+                throw new GalsaZa.WebDAV.Client.Exceptions.MethodNotAllowedException("exists", new Uri(Href, name + "/"), null, "MKCOL", null);
             FakeFolder folder = new FakeFolder { DisplayName = name, Href = new Uri(Href, name + "/") };
             Children.Add(folder);
             return Task.FromResult<IFolder>(folder);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using GalsaZa.WebDav.BrowserControl;
 using GalsaZa.WebDAV.Client;
@@ -44,6 +45,61 @@ namespace FrontEnd.Tests.WebDav
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task ResumedUploadWritesTheRestAfterTheBytesOnTheServer()
+        {
+            string path = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName, "report.pdf");
+            byte[] data = new byte[300000];
+            new Random(2).NextBytes(data);
+            File.WriteAllBytes(path, data);
+            FakeFile partial = new FakeFile { DisplayName = "report.pdf", Href = new Uri("http://localhost/docs/report.pdf"), Content = data.Take(100000).ToArray() };
+            FakeFolder folder = new FakeFolder { DisplayName = "docs", Href = new Uri("http://localhost/docs/"), Children = { partial } };
+            // A paused upload of this file after ResumeTask.
+            Guid id = TotalTransferProgress.Instance.Add(new TransferProgress(TransferType.Upload, TransferStatus.Connecting)
+                { UploadSource = path, UploadTarget = folder, Locks = new LockCollection(), StoppedOnDiskFile = path, StoppedOnServerFile = partial });
+
+            await TransferManager.Upload(id);
+
+            Assert.Equal((100000L, 200000L, 300000L, (string)null), Assert.Single(partial.Writes));
+            Assert.Equal(data, partial.Content);
+        }
+
+        [Fact]
+        public void UpdateOfAFileThisClientLockedSendsTheLockToken()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, "new content");
+            FakeFile file = new FakeFile { DisplayName = "a.txt", Href = new Uri("http://localhost/docs/a.txt"), ActiveLocks = new[] { new LockInfo(LockScope.Exclusive, false, "me", TimeSpan.FromMinutes(5), null) } };
+            LockCollection locks = new LockCollection();
+            locks[file] = "opaquelocktoken:e71d4fae-5dec-22d6-fea5-00a0c91e6be4";
+
+            TransferManager.UpdateFile(file, locks, path, null, null, "me");
+            WaitUntilQueueEmpty();
+
+            Assert.Equal("opaquelocktoken:e71d4fae-5dec-22d6-fea5-00a0c91e6be4", Assert.Single(file.Writes).Item4);
+            Assert.Equal("new content", System.Text.Encoding.ASCII.GetString(file.Content));
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task MovedFolderKeepsTheFilesThatWereNotUploaded()
+        {
+            string album = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "album")).FullName;
+            File.WriteAllText(Path.Combine(album, "a.txt"), "older");
+            File.WriteAllText(Path.Combine(album, "b.txt"), "moved");
+            FakeFolder serverAlbum = new FakeFolder { DisplayName = "album", Href = new Uri("http://localhost/docs/album/") };
+            serverAlbum.Children.Add(new FakeFile { DisplayName = "a.txt", Href = new Uri("http://localhost/docs/album/a.txt") });
+            FakeFolder folder = new FakeFolder { DisplayName = "docs", Href = new Uri("http://localhost/docs/"), Children = { serverAlbum } };
+            // Move mode, and the user answered "No to all" to replacing files on the server.
+            Guid id = TotalTransferProgress.Instance.Add(new TransferProgress(TransferType.Upload, TransferStatus.Connecting)
+                { UploadSource = album, UploadTarget = folder, Move = true, OverwriteAllNo = true, Locks = new LockCollection() });
+
+            await TransferManager.Upload(id);
+
+            FakeFile moved = Assert.IsType<FakeFile>(serverAlbum.Children.Single(c => c.DisplayName == "b.txt"));
+            Assert.Equal("moved", System.Text.Encoding.ASCII.GetString(moved.Content));
+            Assert.Equal(new[] { Path.Combine(album, "a.txt") }, Directory.GetFiles(album));
+        }
+
+        [Fact]
         public async System.Threading.Tasks.Task DownloadToAnExistingFileReplacesAllOfIt()
         {
             string target = Path.GetTempFileName();
@@ -83,6 +139,15 @@ namespace FrontEnd.Tests.WebDav
             queue.Remove(first);
             Assert.False(queue.IsInProgress(first));
             Assert.Throws<KeyNotFoundException>(() => queue[first]);
+        }
+
+        [Fact]
+        public void TransferPausedBeforeItsClockWasReadKeepsASmallElapsedTime()
+        {
+            TransferProgress progress = new TransferProgress(TransferType.Download, TransferStatus.Connecting);
+            progress.Status = TransferStatus.Paused;
+
+            Assert.True(progress.TimeElapsed < TimeSpan.FromMinutes(1), progress.TimeElapsed.ToString());
         }
 
         [Fact]
