@@ -244,7 +244,7 @@ namespace GalsaZa.WebDav.BrowserControl
                             }
                         }
                         while (busy && tryDelete < 10);
-                        if (tryDelete == 10)
+                        if (busy)
                             Informator.ShowError("Unfinished file can not be removed:\n" + diskPath);
                     }
                     break;
@@ -312,8 +312,10 @@ namespace GalsaZa.WebDav.BrowserControl
                     Informator.ShowError(exInner.Message);
                 }
             }
-
-            TotalTransferProgress.Instance.Remove(transferId);
+            finally
+            {
+                TotalTransferProgress.Instance.Remove(transferId);
+            }
         }
 
         private async static Task DownloadFilesAndFoldersSync(string[] files, Dictionary<string, WebDAV.IHierarchyItem> fileUris, Guid transferId)
@@ -596,7 +598,7 @@ namespace GalsaZa.WebDav.BrowserControl
                             WebDAV.IFile iFile = (WebDAV.IFile)tp.StoppedOnServerFile;
                          
                             await AutoUnlockCheckin(
-                                tp.Author, (tp.AutoCheckouted == iFile.Href.AbsolutePath), (tp.AutoLocked == iFile.Href.AbsolutePath), iFile, iFile.VersionControlled, tp.Locks);
+                                tp.Author, (tp.AutoCheckouted != iFile.Href.AbsolutePath), (tp.AutoLocked != iFile.Href.AbsolutePath), iFile, iFile.VersionControlled, tp.Locks);
                         }
                     }
                     else
