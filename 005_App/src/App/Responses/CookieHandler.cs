@@ -48,10 +48,10 @@ namespace App.Responses
         /// <param name="cancellationToken">Cancellation token for cancelling the operation.</param>
         protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
         {
-            // A header is added only when the container has cookies and the request already
-            // carries a Cookie header. Cookies are looked up by scheme, host and port only, so the
-            // request path does not affect the choice.
-            if (GetCookies().Count != 0 && request.Headers.Contains(Constants.Cookie))
+            // A header is added only when the container has cookies and the request does not
+            // already carry a Cookie header. Cookies are looked up by scheme, host and port only,
+            // so the request path does not affect the choice.
+            if (GetCookies().Count != 0 && !request.Headers.Contains(Constants.Cookie))
                 request.Headers.Add(Constants.Cookie, GetCookies().GetCookieHeader(new Uri(request.RequestUri.GetLeftPart(UriPartial.Authority))));
 
             // The request always goes on to the inner handler, whether or not a cookie was added.

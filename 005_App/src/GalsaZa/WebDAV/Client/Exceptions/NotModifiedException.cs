@@ -18,7 +18,7 @@ namespace GalsaZa.WebDAV.Client.Exceptions
         /// <param name="innerException">The exception that is the cause of this exception.</param>
         public NotModifiedException(string message, Uri href, IMultistatus multistatus,
             string httpMethod, Exception innerException)
-            : base(message, href, multistatus, HttpStatus.PreconditionFailed, httpMethod, innerException)
+            : base(message, href, multistatus, new HttpStatus(304, "Not Modified"), httpMethod, innerException)
         {
         }
 

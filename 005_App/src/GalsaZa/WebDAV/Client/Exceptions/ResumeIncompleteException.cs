@@ -18,13 +18,13 @@ namespace GalsaZa.WebDAV.Client.Exceptions
         /// <param name="httpMethod">HTTP method (GET, PUT, POST, PROPFIND, PROPPATCH, MKCOL etc).</param>
         /// <param name="innerException">The exception that is the cause of this exception.</param>
         public ResumeIncompleteException(string message, Uri href, IMultistatus multistatus, string httpMethod, Exception innerException)
-            : base(message, href, multistatus, HttpStatus.PartialContent, httpMethod, innerException)
+            : base(message, href, multistatus, new HttpStatus(308, "Resume Incomplete"), httpMethod, innerException)
         {
         }
 
         /// <summary>
         /// Rebuilds from serialized data. The public constructor always records
-        /// HttpStatus.PartialContent as Status.
+        /// 308 Resume Incomplete as Status.
         /// </summary>
         private ResumeIncompleteException(SerializationInfo info, StreamingContext context) : base(info, context)
         {
