@@ -25,10 +25,10 @@ namespace App.WebDav {
                 if (offset + length > totalLength) {
                     throw new ArgumentException(global::App.Responses.LocalizedStrings.LocalizedText69());
                 }
-                // A negative length means the whole file. This runs after the bounds check, so
-                // that check sees the negative value.
+                // A negative length means the rest of the file from offset. This runs after the
+                // bounds check, so that check sees the negative value.
                 if (length < 0L) {
-                    length = totalLength;
+                    length = totalLength - offset;
                 }
                 // A Content-Range of offset, last byte index, total is sent only when the range is
                 // not the whole file. Example: offset 100, length 50, total 1000 gives 100, 149,

@@ -481,12 +481,11 @@ namespace App.WebDav2
                                     }
                                 }
                             }
-
-                            // The method returns after the first property of the first PROPSTAT
-                            // whatever its name, so a PROPSTAT with other properties ahead of it
-                            // gives an empty or partial array.
-                            return sources.ToArray();
                         }
+
+                        // The method returns after all properties of the first successful
+                        // PROPSTAT were read.
+                        return sources.ToArray();
                     }
                 }
             }
@@ -610,8 +609,8 @@ namespace App.WebDav2
         /// <exception cref="SerializationException">Failed to de-serialize server response. This happens if server response does not contain a valid WebDAV XML response</exception>
         public async Task<IFolder> GetParentAsync()
         {
-            // The parent is resolved from the URI alone. For a root href the truncation may
-            // produce the same URI.
+            // The parent is resolved from the URI alone. For the server root it is the root
+            // itself.
             return await WebDavFolder.GetFolderAsync(Session, GetParentUri(Href), null, default(CancellationToken));
         }
 
@@ -1309,6 +1308,9 @@ namespace App.WebDav2
         /// </summary>
         protected static Uri GetParentUri(Uri UrlPath)
         {
+            // The server root has no parent; its own URI is returned.
+            if (UrlPath.AbsolutePath == "/")
+                return UrlPath;
             // The href is given a trailing separator first, so a file and a folder path follow the
             // same steps from here.
             string Href = GetFolderUriString(UrlPath);

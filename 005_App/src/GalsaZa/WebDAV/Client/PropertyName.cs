@@ -97,9 +97,10 @@ namespace GalsaZa.WebDAV.Client
         /// </summary>
         public override int GetHashCode()
         {
-            // Uses the same two fields as Equals, so equal names give equal hashes. The sum wraps
-            // on overflow rather than throwing in the default unchecked context.
-            return this.Name.GetHashCode() + 29 * this.NamespaceUri.GetHashCode();
+            // Uses the same two fields as Equals, so equal names give equal hashes; a null
+            // namespace hashes as 0. The sum wraps on overflow rather than throwing in the default
+            // unchecked context.
+            return this.Name.GetHashCode() + 29 * (this.NamespaceUri?.GetHashCode() ?? 0);
         }
 
         /// <summary>
