@@ -49,6 +49,16 @@ namespace FrontEnd.Tests.DrmCore
         }
 
         [Fact]
+        public void NewDrmHasTheManagersActualVersion()
+        {
+            var manager = new DrmFileManager();
+            manager.SaveDrmFile(manager.CreateFileDrm(), Path.Combine(dir, "a.pdf.drm"));
+
+            Assert.Equal(manager.ActualDrmFileVersion, manager.ReadDrmFile(Path.Combine(dir, "a.pdf.drm")).Version);
+            Assert.Equal(manager.ActualDrmFileVersion, manager.CreateFolderDrm().Version);
+        }
+
+        [Fact]
         public void EncryptingManagerWritesSaltedAesAndReadsBothKinds()
         {
             var encrypting = new EncryptingDrmFileManager(new AesCryptoTransformer(256), "shared-key", new DrmFileManager());

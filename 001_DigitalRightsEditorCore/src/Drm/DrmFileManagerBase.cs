@@ -25,7 +25,7 @@ namespace DigitalRightsEditor.Core.Drm
         /// Gets the actual DRM File version.
         /// </summary>
         /// <value>The actual DRM File version.</value>
-        public virtual int ActualDrmFileVersion => 2;
+        public virtual int ActualDrmFileVersion => 1;
 
         #region Template DRM property
 
