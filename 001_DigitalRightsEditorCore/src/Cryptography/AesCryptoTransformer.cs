@@ -85,8 +85,10 @@ namespace DigitalRightsEditor.Core.Cryptography
             var salt = new byte[8];
 
             // Make random
-            var provider = new RNGCryptoServiceProvider();
-            provider.GetNonZeroBytes(salt);
+            using (var provider = new RNGCryptoServiceProvider())
+            {
+                provider.GetNonZeroBytes(salt);
+            }
 
             GetKeyAndIV(password, salt, out key, out iv);
 
