@@ -166,10 +166,10 @@ namespace DigitalRightsEditor
             txtWarnNumDays.Enabled = chkEnforceExpiration.Checked;
             dateExpiration.Enabled = chkEnforceExpiration.Checked;
 
-            txtWarnNumDays.Enabled = chkWarnUserExpiration.Checked;
-            txtWarnExpirationMessage.Enabled = chkWarnUserExpiration.Checked;
+            txtWarnNumDays.Enabled = chkEnforceExpiration.Checked && chkWarnUserExpiration.Checked;
+            txtWarnExpirationMessage.Enabled = chkEnforceExpiration.Checked && chkWarnUserExpiration.Checked;
 
-            txtAllowViewMessage.Enabled = chkReaderMayViewAfter.Checked;
+            txtAllowViewMessage.Enabled = chkEnforceExpiration.Checked && chkReaderMayViewAfter.Checked;
         }
 
         private void chkEnforceExpiration_CheckedChanged(object sender, EventArgs e)
