@@ -15,11 +15,11 @@ namespace DigitalRightsEditor
 
         public void Show(DrmSystemWizardContext context)
         {
-            // Values starting with "http:" and rooted paths are used as they are. Other values go
+            // Values starting with "http:" or "https:" and rooted paths are used as they are. Other values go
             // through GetExeRelativePath. new Uri throws unless the result is an absolute URI.
             string sFilePath = Settings.Default.WhatNextFilePath;
 
-            if (sFilePath.StartsWith("http:", StringComparison.InvariantCultureIgnoreCase) == false && Path.IsPathRooted(sFilePath) == false)
+            if (sFilePath.StartsWith("http:", StringComparison.InvariantCultureIgnoreCase) == false && sFilePath.StartsWith("https:", StringComparison.InvariantCultureIgnoreCase) == false && Path.IsPathRooted(sFilePath) == false)
             {
                 sFilePath = Core.Utilities.GetExeRelativePath(sFilePath);
             }
