@@ -147,5 +147,43 @@ namespace FrontEnd.Tests.PdfToc
                 Assert.Contains(missing, (string) Scalar(conn, "select ErrorMessage from tblPDFTocQueue where LibraryPath = @folder", missing));
             }
         }
+
+        [Fact]
+        public void QueueWatcherClaimsNoMoreRowsThanMaxDirsAtOnceFromABacklog()
+        {
+            using (var conn = new NpgsqlConnection(Db))
+            using (var cancel = new CancellationTokenSource())
+            using (var drain = new CancellationTokenSource())
+            {
+                conn.Open();
+                Scalar(conn, "delete from tblPDFTocQueue");
+                for (int i = 0; i < 6; i++)
+                {
+                    Scalar(conn, "insert into tblPDFTocQueue (LibraryPath) values (@folder)", _dir);
+                }
+                const string claimed = "select count(*) from tblPDFTocQueue where Status = 1";
+
+                // No worker runs yet, so claimed batches stay in the command queue (MaxDirsAtOnce: 3).
+                new DbQueueWatcher(Config(), new PgQueueStore(Db), cancel.Token).StartWatch();
+                for (int i = 0; i < 50 && (long) Scalar(conn, claimed) < 3; i++)
+                {
+                    Thread.Sleep(100);
+                }
+                Thread.Sleep(1000);
+                cancel.Cancel();
+                var claimedRows = (long) Scalar(conn, claimed);
+
+                // The worker then runs them (an empty folder each), which deletes their rows.
+                WatcherManager.Instance.StartWatchers(new Factory(), drain.Token);
+                for (int i = 0; i < 100 && (long) Scalar(conn, claimed) > 0; i++)
+                {
+                    Thread.Sleep(100);
+                }
+                drain.Cancel();
+                Scalar(conn, "delete from tblPDFTocQueue");
+
+                Assert.Equal(3L, claimedRows);
+            }
+        }
     }
 }

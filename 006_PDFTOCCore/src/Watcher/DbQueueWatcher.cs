@@ -66,16 +66,16 @@ namespace PDFTOCCore.Watcher
                             // wait below is applied.
                             if (queueItem?.Folder != null)
                             {
-                                // Enqueuing happens on another task, so the next poll can start
-                                // before this item is in the command queue.
+                                // Enqueuing happens on another task, which the next poll waits
+                                // for, so the count above includes this item.
                                 Task.Factory.StartNew(() =>
                                 {
                                     Logging.Current.Info($"Dequeued path: {queueItem.Folder}");
                                     WatcherManager.Instance.AddProcessQueueItemCommand(queueItem, _config);
-                                    Task.Delay(250, this._cancellationToken);
-                                }, _cancellationToken);
-                                // Polls again at once after a hit, with no wait, to drain a
-                                // backlog quickly.
+                                    _cancellationToken.WaitHandle.WaitOne(250);
+                                }, _cancellationToken).Wait();
+                                // Polls again after a hit with only the 250 ms pause, not the poll
+                                // interval, to drain a backlog quickly.
                                 continue;
                             }
                         }
