@@ -133,7 +133,7 @@ namespace PDFTOCCore.Watcher
 
                                     Logging.Current.Info("Restoring queue watcher thread.");
                                 }
-                            }, cancellationToken));
+                            }));
                         }
                         catch (Exception ex)
                         {
@@ -150,10 +150,13 @@ namespace PDFTOCCore.Watcher
 
                     if (_commandQueue.Count == 0)
                     {
-                        // wait for all running tasks
-                        if (invokerTasks.Any(t => !t.IsCompleted))
+                        // wait for all running tasks; the list is emptied first, so a task is
+                        // awaited at most once and a faulted one is not rethrown on later passes
+                        var tasks = invokerTasks.ToArray();
+                        invokerTasks.Clear();
+                        if (tasks.Any(t => !t.IsCompleted))
                         {
-                            await Task.WhenAll(invokerTasks);
+                            await Task.WhenAll(tasks);
                         }
 
                         // wait 150 ms before next run
