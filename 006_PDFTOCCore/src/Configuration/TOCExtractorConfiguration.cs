@@ -110,8 +110,9 @@ namespace PDFTOCCore.Configuration
         /// <exception cref="System.ApplicationException"></exception>
         public static TOCExtractorConfiguration GetConfig()
         {
-            // Rereads the section from disk, so configuration edits take effect without a restart.
+            // Rereads both sections from disk, so configuration edits take effect without a restart.
             ConfigurationManager.RefreshSection(SectionName);
+            ConfigurationManager.RefreshSection(AlternativeSectionName);
 
             // trying to get "Settings" section
             var config = ConfigurationManager.GetSection(SectionName) as TOCExtractorConfiguration;

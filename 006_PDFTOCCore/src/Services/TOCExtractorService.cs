@@ -51,14 +51,14 @@ namespace PDFTOCCore.Services
         }
      
         /// <summary>
-        /// Probes for an exclusive read/write open and releases it at once, so a file still held by
+        /// Probes for an exclusive read open and releases it at once, so a file still held by
         /// a copy or move reports false.
         /// </summary>
         bool CanReadFile(string filePath)
         {
             try
             {
-                using (FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                using (FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.None))
                 {
                     
                     return true;
