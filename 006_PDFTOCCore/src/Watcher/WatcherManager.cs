@@ -100,7 +100,10 @@ namespace PDFTOCCore.Watcher
                         try
                         {
                             Logging.Current.Info($"BatchInvoker started, {invoker}, commands left: {GetRunningCommandsCount()} ({_commandQueue.Count}), successful dequeue: {dequed},");
-                            // run process method in new task and add to the active tasks list
+                            // run process method in new task and add to the active tasks list,
+                            // dropping the ones that have finished, so the list stays short while
+                            // the queue never empties
+                            invokerTasks.RemoveAll(t => t.IsCompleted);
                             invokerTasks.Add(invoker.Execute(cancellationToken).ContinueWith(t =>
                             {
                                 // The row is deleted only on RanToCompletion; a cancelled batch is
