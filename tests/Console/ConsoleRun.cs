@@ -11,8 +11,8 @@ namespace FrontEnd.Tests.Console
     /// <summary>
     /// Console.exe started as the README starts it (http_proxy brings the fixed host names to the
     /// stand-in), with this process's HOME, so the fixture's server names apply; or (<see cref="OwnHome"/>)
-    /// with a HOME of its own, pointed at the stand-in if there is one, the stubs/bin stand-ins on
-    /// PATH and, if asked, an X display of its own. It is driven over X (xdotool: windows by title,
+    /// with a HOME of its own (also its TMPDIR, so its logs go to HOME/ConsoleLogs), pointed at the
+    /// stand-in if there is one, the stubs/bin stand-ins on PATH and, if asked, an X display of its own. It is driven over X (xdotool: windows by title,
     /// keys, clicks; X window names through xwininfo) and watched through the stand-in's log (the
     /// lines written since it started, or after a mark). Disposing kills it (and its display, HOME).
     /// </summary>
@@ -83,6 +83,7 @@ namespace FrontEnd.Tests.Console
                 info.EnvironmentVariables["HOME"] = Home;
                 info.EnvironmentVariables["PATH"] = Root + "/stubs/bin:" + Environment.GetEnvironmentVariable("PATH");
                 info.EnvironmentVariables["STUBS_LOG"] = Path.Combine(Home, "stubs.log");
+                info.EnvironmentVariables["TMPDIR"] = Home;
             }
             return info;
         }

@@ -1,3 +1,6 @@
+using System.IO;
+using System.Linq;
+using System.Threading;
 using Microsoft.Win32;
 using OtpNet;
 using Xunit;
@@ -205,6 +208,31 @@ namespace FrontEnd.Tests.Console
                 console.Key("Return");
                 console.Log($"close session {id}: closed");
                 console.Window("Login");
+            }
+        }
+
+        /// <summary>Site Administration once the session has expired: the refused sign-in keeps the anonymous address.</summary>
+        [Fact]
+        public void SiteAdministration_ExpiredSessionKeepsTheAnonymousAddress()
+        {
+            using (var console = ConsoleRun.OwnHome(_portal, ownDisplay: true))
+            {
+                string values = Path.Combine(console.Home, ".mono/registry/CurrentUser/software/zensarex/velberio/values.xml");
+                File.WriteAllText(values, File.ReadAllText(values).Replace("</values>", "<value name=\"LogEnabled\" type=\"string\">True</value></values>"));
+                console.Start("-user ACMEFLEET -password fleet-pass");
+                string id = console.Log(@"session (\d+) created for ACMEFLEET").Groups[1].Value;
+                console.Log($"keep-alive {id}: OK");
+                console.ClickWindow("menuStrip1", 38, 16);
+                // Past the idle time of 3 s, before the next keep-alive (10 s).
+                Thread.Sleep(3500);
+                console.ClickWindow("menuStrip1", 108, 65);
+                console.Log(@"DesktopAuthenticate ACMEFLEET refused \(session\)");
+                // Mono starts no browser for the address (Known limits).
+                console.Window("Error");
+                // Console's log (its name follows the NLog.config beside the exe).
+                string log = string.Concat(Directory.GetFiles(Path.Combine(console.Home, "ConsoleLogs"), "Console*.log").Select(File.ReadAllText));
+                Assert.Contains("Calling url: https://console.docsportal.example/Ralsaro/Login", log);
+                Assert.DoesNotContain("Account/DesktopLogin?", log);
             }
         }
     }

@@ -36,7 +36,7 @@ namespace VelbeRio.Commands
             WebAuthenticateResult result;
             // Without a session, or when authentication fails, the anonymous address built above
             // is kept.
-            if (CurrentUserAuthenticated() && AuthenticateUserUsingWebConsole(out result))
+            if (CurrentUserAuthenticated() && AuthenticateUserUsingWebConsole(out result) && result.Success)
             {
                 url = GenerateWebConsoleUrlForAuthenticatedUser(result);
             }
