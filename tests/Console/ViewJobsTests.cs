@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using VelbeRio;
@@ -172,6 +174,25 @@ namespace FrontEnd.Tests.Console
             Assert.Matches(@"cmd /c \S*/ConsoleSetup\.exe /quiet & ", File.ReadAllText(log));
             // On success the dialog closes itself (an error would leave it open with its log).
             Assert.True(ConsoleRun.Until(() => !_console.Windows().Contains("\"ZENSAREX Console Updater\""), 10));
+        }
+
+        /// <summary>While the update service has not answered yet, the dialog already shows the step it is on.</summary>
+        [Fact]
+        public void AutoUpdate_ShowsTheStepWhileTheServiceHasNotAnswered()
+        {
+            var silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            try
+            {
+                _console.Run("bash", $"{ConsoleRun.Root}/stubs/docsportal/point-console.sh {((IPEndPoint)silent.LocalEndpoint).Port}");
+                _console.Start("-autoupdate CUSTOMER-FD");
+                string step = "\"Download new installer version for CUSTOMER-FD...\"";
+                Assert.Contains(step, _console.Windows(step, 30));
+            }
+            finally
+            {
+                silent.Stop();
+            }
         }
 
         /// <summary>The geometry string written on close restores the same window at the next start.</summary>

@@ -102,7 +102,7 @@ namespace Console.Classes.VersionTools
                 }
             }
         }
-        private void frmUpdate_Shown(object sender, EventArgs e)
+        private async void frmUpdate_Shown(object sender, EventArgs e)
         {
             var stage = new UpdateStageWorker();
             stage.OnUpdateMessage += UpdateMessage;
@@ -110,15 +110,18 @@ namespace Console.Classes.VersionTools
              // Passing the token to StartNew too means a cancel before the task starts skips the
              // update entirely.
              _worker = System.Threading.Tasks.Task.Factory.StartNew(() => stage.UpdateProcess(_codeId, tokenSource.Token), tokenSource.Token);
-            if (_worker.Result == EndUpdateState.OK) this.Close();
+            // Awaited, so the dialog paints each message and Cancel can be clicked meanwhile; a
+            // faulted or cancelled task is not read and leaves the dialog open.
+            await System.Threading.Tasks.Task.WhenAny(_worker);
+            if (_worker.Status == System.Threading.Tasks.TaskStatus.RanToCompletion && _worker.Result == EndUpdateState.OK) this.Close();
         }
 
         private void tmrWorker_Tick(object sender, EventArgs e)
         {
             // The timer is enabled in the designer and can tick before Shown assigns _worker, so
-            // null is checked first. Only Success or Cancel close the dialog. Any other result
-            // leaves the log open for reading.
-            if (_worker != null && _worker.IsCompleted)
+            // null is checked first. Only Success or Cancel close the dialog. Any other result,
+            // or a faulted or cancelled task, leaves the log open for reading.
+            if (_worker != null && _worker.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
             {
                 if (_worker.Result == EndUpdateState.OK || _worker.Result == EndUpdateState.Cancel)
                 {
@@ -144,9 +147,17 @@ namespace Console.Classes.VersionTools
         private void lstLog_DrawItem(object sender, DrawItemEventArgs e)
         {
             e.DrawBackground();
-            e.Graphics.DrawString(
-                lstLog.Items[e.Index].ToString(), e.Font, new SolidBrush(e.ForeColor), e.Bounds
-                );
+            // An empty list is drawn with index -1.
+            if (e.Index < 0)
+            {
+                return;
+            }
+            using (var brush = new SolidBrush(e.ForeColor))
+            {
+                e.Graphics.DrawString(
+                    lstLog.Items[e.Index].ToString(), e.Font, brush, e.Bounds
+                    );
+            }
         }
         #endregion
     }
