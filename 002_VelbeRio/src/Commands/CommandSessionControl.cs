@@ -29,11 +29,19 @@ namespace VelbeRio.Commands
             // An empty LoggedInUserName ends the loop, and the session is then closed.
             while (model.LoggedInUserName.Length > 0)
             {
-                // This loop repeats without delay until a session key is received, because a
-                // failed create sets the key to "".
-                while (model.SessionKey.Length == 0)
+                // This loop repeats, a second apart, until a session key is received, because a
+                // failed create sets the key to ""; a logout meanwhile ends it without a session.
+                while (model.SessionKey.Length == 0 && model.LoggedInUserName.Length > 0)
                 {
                     CreateSession(strFleet, ref model.SessionID, ref model.SessionKey);
+                    if (model.SessionKey.Length == 0)
+                    {
+                        System.Threading.Thread.Sleep(1000);
+                    }
+                }
+                if (model.SessionKey.Length == 0)
+                {
+                    break;
                 }
 
                 try
