@@ -13,13 +13,13 @@ namespace VelbeRio.Core
     {
         /// <summary>
         /// Matches by executable file name and skips the current process, so only other copies are
-        /// returned; reading MainModule can throw for processes of another bitness or user.
+        /// returned; a process whose MainModule cannot be read (another bitness or user) is skipped.
         /// </summary>
         public static List<Process> GetConsoleProcesses()
         {
             return Process.GetProcessesByName("Console")
                 .ToList()
-                .Where(p => Path.GetFileName(p.MainModule.FileName) == "Console.exe")
+                .Where(p => { try { return Path.GetFileName(p.MainModule.FileName) == "Console.exe"; } catch (Exception) { return false; } })
                 .ToList()
                 .Where(p => p.Id != Process.GetCurrentProcess().Id)
                 .ToList(); 
