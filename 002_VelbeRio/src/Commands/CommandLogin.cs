@@ -499,12 +499,12 @@ namespace VelbeRio.Commands
         }
 
         /// <summary>
-        /// The message goes through string.Format, so a server text containing braces with no
-        /// matching values throws a FormatException.
+        /// The message goes through string.Format only when values are given, so a server text
+        /// with braces, or none, is shown as it stands.
         /// </summary>
         private void ShowErrorBox(string message, params object[] vals)
         {
-            MessageBox.Show(string.Format(message, vals).Replace("\n", " "), "Login error.",
+            MessageBox.Show((vals.Length == 0 ? message ?? "" : string.Format(message, vals)).Replace("\n", " "), "Login error.",
                 MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
