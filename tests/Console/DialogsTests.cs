@@ -61,5 +61,19 @@ namespace FrontEnd.Tests.Console
             Assert.Equal("http://proxy.test:3128", proxy.ServerUrl);
             Assert.Equal(proxy.ServerUrl, dlg.CurrentProxy.ServerUrl);
         }
+
+        [Fact]
+        public void ProcessingAnimation_LongerThanTenSecondsClosesItselfAfterThem()
+        {
+            var dlg = new DlgProcessingAnimation("Logout", "Closing all connections...", 11);
+            // Ends the test if the dialog does not close by itself.
+            var guard = new Timer { Interval = 20000 };
+            guard.Tick += (s, e) => dlg.Close();
+            guard.Start();
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            dlg.ShowView();
+            guard.Stop();
+            Assert.InRange(watch.Elapsed.TotalSeconds, 10, 15);
+        }
     }
 }

@@ -49,7 +49,7 @@ namespace VelbeRio.Dialogs
         private int DurationValue()
         {
             // With the default Maximum of 100 and Seconds = 5, the step is 100 / 50 = 2 per 100 ms
-            // tick. Integer division makes it 0 once Seconds exceeds 10.
+            // tick. ShowView raises Maximum to Seconds * 10 when it is less, so the step is never 0.
             return progressBar.Maximum / (Seconds*10);
         }
 
@@ -58,6 +58,7 @@ namespace VelbeRio.Dialogs
             timer.Enabled = true;
             // Resets the designer's starting value of 50.
             progressBar.Value = 0;
+            progressBar.Maximum = Math.Max(progressBar.Maximum, Seconds * 10);
             ShowDialog(owner);
         }
 
