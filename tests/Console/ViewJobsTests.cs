@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using VelbeRio;
@@ -97,6 +98,17 @@ namespace FrontEnd.Tests.Console
             _console.ClickWindow("Fleet Files", 446, -14);
             Thread.Sleep(1000);
             Assert.DoesNotContain("\"Unmap all\"", _console.Windows());
+        }
+
+        [Fact]
+        public void OpenInExplorer_TypeNameWithSpaceStaysPlainInTheNetworkPath()
+        {
+            var model = new VelbeRioModel { kUserDir = "ACMEFLEET", SessionID = 7, CurrentSelectedType = "A320 NEO",
+                ServerModel = new VelbeRio.Model.ServerModelWrapper(new VelbeRio.Model.ServerUrlModel()) { WebDavServerDomainName = Port } };
+            var command = (VelbeRioCommand)Activator.CreateInstance(typeof(VelbeRioModel).Assembly.GetType("VelbeRio.Commands.CommandShowTypeRepository"), true);
+            command.model = model;
+            string path = (string)command.GetType().GetMethod("GetOpenFileExplorerUrl", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null);
+            Assert.Equal(@"\\" + Port + @"@SSL@443\ACMEFLEET_type_7\A320 NEO", path);
         }
 
         [Fact]

@@ -44,7 +44,8 @@ namespace VelbeRio.Commands
 
         protected override string GetOpenFileExplorerUrl()
         {
-            string Url = string.Format(model.ServerModel.TypeRepositoryFolderUrl, model.kUserDir, model.SessionID) + Uri.EscapeDataString(model.CurrentSelectedType);
+            // A network path takes the type name as it is; percent escapes would stay literal.
+            string Url = string.Format(model.ServerModel.TypeRepositoryFolderUrl, model.kUserDir, model.SessionID) + model.CurrentSelectedType;
             Url = Url.Replace("https://", "\\\\")
                         .Replace("/", "\\")
                         .Replace("www.zensarex.net", string.Format("{0}{1}.zensarex.net@SSL@443", model.kUserDir, model.FleetAircraft));
