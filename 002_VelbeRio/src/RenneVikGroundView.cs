@@ -608,6 +608,7 @@ namespace VelbeRio
                 var command = new CommandCreatingRemoteFolder(baseUrlToCreate);
 
                 int retryCount = 0;
+                var pane = explorerDoublePaneCurrent;
 
                 // Runs off the UI thread, so the method returns before the destination is set.
                 // Each attempt executes the command on the UI thread through Invoke.
@@ -649,7 +650,7 @@ namespace VelbeRio
                         }
                     }
 
-                    explorerDoublePaneCurrent.Invoke(new Action(() =>
+                    pane.Invoke(new Action(() =>
                     {
 
                         try
@@ -658,7 +659,7 @@ namespace VelbeRio
                             // A missing or non-numeric proxy port becomes 0.
                             int.TryParse(proxyData.Port, out int port);
 
-                            explorerDoublePaneCurrent.SetDestUrl(
+                            pane.SetDestUrl(
                                 destUrl,
                                 Model.WebdavUserName,
                                 Model.WebdavPassword,
@@ -1422,8 +1423,8 @@ namespace VelbeRio
 
             //Test if window location is out of bounds
             if (loc.X < minX || loc.Y < minY) return false;                     // Window left top is too far left or top.
-            if (loc.X + size.Width > maxX - minX) return false; // Window right is further right than the combined screens width
-            if (loc.Y + size.Height > maxY - minY) return false; // Window bottom is further down than the combined screens height
+            if (loc.X + size.Width > maxX) return false; // Window right is further right than the combined screens' right edge
+            if (loc.Y + size.Height > maxY) return false; // Window bottom is further down than the combined screens' bottom edge
 
             return true;
         }
@@ -1610,6 +1611,7 @@ namespace VelbeRio
             {
                 string url = updatesBrowserHistory.Dequeue();
                 BrowserMain.CoreWebView2.Navigate(url);
+                return;
             }
             if (LastSelectedButton == btnNotifications)
             {
