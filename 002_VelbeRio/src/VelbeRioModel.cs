@@ -174,7 +174,7 @@ namespace VelbeRio
     {
       // Placeholders: {0} kUserDir, {1} and {4} empty, {2} installer code, {3} version, {5}
       // SessionID, {6} SessionKey.
-      var postUrl = string.Format(ServerModel.GetConsoleMenuConfigurationUrl + "&ContentType=json", HttpUtility.UrlEncode(kUserDir), "", HttpUtility.UrlEncode(InstallerCodeID), HttpUtility.UrlEncode(Application.ProductVersion), "", SessionID, SessionKey);
+      var postUrl = string.Format(ServerModel.GetConsoleMenuConfigurationUrl + "&ContentType=json", HttpUtility.UrlEncode(kUserDir), "", HttpUtility.UrlEncode(InstallerCodeID), HttpUtility.UrlEncode(Application.ProductVersion), "", SessionID, HttpUtility.UrlEncode(SessionKey));
       AppLogger.Debug("Calling url: " + ServerModel.GetConsoleMenuConfigurationUrl);
 
       try

@@ -22,7 +22,7 @@ namespace VelbeRio.Commands
             // menu list is cleared, so later calls send an empty title.
             if (model.ConsoleMenuConfig.AutoOpenExtraFeatures())
             {
-                menuToOpen = model.ConsoleMenuConfig.FindMenuToAutoOpen().Title;
+                menuToOpen = HttpUtility.UrlEncode(model.ConsoleMenuConfig.FindMenuToAutoOpen().Title);
                 model.ConsoleMenuConfig.MenuItems = null;
             }
 

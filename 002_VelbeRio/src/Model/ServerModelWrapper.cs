@@ -757,6 +757,8 @@ namespace VelbeRio.Model
 				server = "https://" + server;
 			}
 
+			if (server.EndsWith("/") && path.StartsWith("/"))
+				return server + path.Substring(1);
 			if (server.EndsWith("/") || path.StartsWith("/"))
 				return server + path;
 
