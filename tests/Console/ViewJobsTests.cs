@@ -100,15 +100,26 @@ namespace FrontEnd.Tests.Console
             Assert.DoesNotContain("\"Unmap all\"", _console.Windows());
         }
 
+        /// <summary>A type repository's folder address or network path (by its method name) for fleet ACMEFLEET, session 7.</summary>
+        private static string TypeRepository(string method, string webDavHost, string type)
+        {
+            var command = (VelbeRioCommand)Activator.CreateInstance(typeof(VelbeRioModel).Assembly.GetType("VelbeRio.Commands.CommandShowTypeRepository"), true);
+            command.model = new VelbeRioModel { kUserDir = "ACMEFLEET", SessionID = 7, CurrentSelectedType = type, FleetAircraft = VelbeRioModel.FleetOrAircraftToggle.Type,
+                ServerModel = new VelbeRio.Model.ServerModelWrapper(new VelbeRio.Model.ServerUrlModel()) { WebDavServerDomainName = webDavHost } };
+            return (string)command.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null);
+        }
+
         [Fact]
         public void OpenInExplorer_TypeNameWithSpaceStaysPlainInTheNetworkPath()
         {
-            var model = new VelbeRioModel { kUserDir = "ACMEFLEET", SessionID = 7, CurrentSelectedType = "A320 NEO",
-                ServerModel = new VelbeRio.Model.ServerModelWrapper(new VelbeRio.Model.ServerUrlModel()) { WebDavServerDomainName = Port } };
-            var command = (VelbeRioCommand)Activator.CreateInstance(typeof(VelbeRioModel).Assembly.GetType("VelbeRio.Commands.CommandShowTypeRepository"), true);
-            command.model = model;
-            string path = (string)command.GetType().GetMethod("GetOpenFileExplorerUrl", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null);
-            Assert.Equal(@"\\" + Port + @"@SSL@443\ACMEFLEET_type_7\A320 NEO", path);
+            Assert.Equal(@"\\" + Port + @"@SSL@443\ACMEFLEET_type_7\A320 NEO", TypeRepository("GetOpenFileExplorerUrl", Port, "A320 NEO"));
+        }
+
+        [Fact]
+        public void TypeRepository_DefaultWebDavHostGivesTheFleetsOwnHost()
+        {
+            Assert.Equal("https://ACMEFLEETType.docsportal.example/ACMEFLEET_type_7/A320", TypeRepository("GetExplorerBrowsersDstUrl", "webdav.docsportal.example", "A320"));
+            Assert.Equal(@"\\ACMEFLEETType.docsportal.example@SSL@443\ACMEFLEET_type_7\A320", TypeRepository("GetOpenFileExplorerUrl", "webdav.docsportal.example", "A320"));
         }
 
         [Fact]

@@ -31,7 +31,7 @@ namespace VelbeRio.Commands
             string Url = string.Format(model.ServerModel.AircraftRepositoryFolderUrl, model.CurrentSelectedKUserDir, model.SessionID);
             // Only on the default WebDAV host is "www" replaced by a per-fleet host made of
             // kUserDir followed by FleetAircraft.
-            if (model.ServerModel.WebDavServerDomainName == "webdav.zensarex.net")
+            if (model.ServerModel.WebDavServerDomainName == "webdav.docsportal.example")
             {
                 Url = Url.Replace("://www", "://" + model.CurrentSelectedKUserDir + model.FleetAircraft.ToString());
             }
@@ -44,11 +44,11 @@ namespace VelbeRio.Commands
             string Url = string.Format(model.ServerModel.AircraftRepositoryFolderUrl, model.CurrentSelectedKUserDir, model.SessionID);
             Url = Url.Replace("https://", "\\\\")
                         .Replace("/", "\\")
-                        .Replace("www.zensarex.net", string.Format("{0}{1}.zensarex.net@SSL@443", model.CurrentSelectedKUserDir, model.FleetAircraft));
+                        .Replace("www.docsportal.example", string.Format("{0}{1}.docsportal.example@SSL@443", model.CurrentSelectedKUserDir, model.FleetAircraft));
 
             // On a custom host, "@SSL@443" is added after that host so Windows connects over HTTPS
             // on port 443.
-            if (model.ServerModel.WebDavServerDomainName != "webdav.zensarex.net")
+            if (model.ServerModel.WebDavServerDomainName != "webdav.docsportal.example")
             {
                 Url = Url.Replace(model.ServerModel.WebDavServerDomainName, model.ServerModel.WebDavServerDomainName + "@SSL@443");
             }

@@ -43,7 +43,7 @@ namespace VelbeRio.Commands
             string Url = string.Format(model.ServerModel.FlightRepositoryFolderUrl, model.CurrentSelectedKUserDir, model.SessionID);
             // Only on the default WebDAV host does a per-fleet host, kUserDir followed by
             // FleetAircraft, replace "www".
-            if (model.ServerModel.WebDavServerDomainName == "webdav.zensarex.net")
+            if (model.ServerModel.WebDavServerDomainName == "webdav.docsportal.example")
             {
                 Url = Url.Replace("://www", "://" + model.CurrentSelectedKUserDir + model.FleetAircraft.ToString());
             }
@@ -56,10 +56,10 @@ namespace VelbeRio.Commands
             string Url = string.Format(model.ServerModel.FlightRepositoryFolderUrl, model.CurrentSelectedKUserDir, model.SessionID);
             Url = Url.Replace("https://", "\\\\")
                         .Replace("/", "\\")
-                        .Replace("www.zensarex.net", string.Format("{0}{1}.zensarex.net@SSL@443", model.CurrentSelectedKUserDir, model.FleetAircraft));
+                        .Replace("www.docsportal.example", string.Format("{0}{1}.docsportal.example@SSL@443", model.CurrentSelectedKUserDir, model.FleetAircraft));
 
             // On other hosts the "@SSL@443" suffix is added after the configured domain name.
-            if (model.ServerModel.WebDavServerDomainName != "webdav.zensarex.net")
+            if (model.ServerModel.WebDavServerDomainName != "webdav.docsportal.example")
             {
                 Url = Url.Replace(model.ServerModel.WebDavServerDomainName, model.ServerModel.WebDavServerDomainName + "@SSL@443");
             }

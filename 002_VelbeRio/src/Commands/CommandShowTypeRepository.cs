@@ -32,7 +32,7 @@ namespace VelbeRio.Commands
             // EscapeDataString encodes spaces and slashes in the type name, so the name stays one
             // path segment.
             string Url = string.Format(model.ServerModel.TypeRepositoryFolderUrl, model.kUserDir, model.SessionID) + Uri.EscapeDataString(model.CurrentSelectedType);
-            if (model.ServerModel.WebDavServerDomainName == "webdav.zensarex.net")
+            if (model.ServerModel.WebDavServerDomainName == "webdav.docsportal.example")
             {
                 // Only on the default WebDAV host is "www" replaced by kUserDir followed by
                 // FleetAircraft.
@@ -48,10 +48,10 @@ namespace VelbeRio.Commands
             string Url = string.Format(model.ServerModel.TypeRepositoryFolderUrl, model.kUserDir, model.SessionID) + model.CurrentSelectedType;
             Url = Url.Replace("https://", "\\\\")
                         .Replace("/", "\\")
-                        .Replace("www.zensarex.net", string.Format("{0}{1}.zensarex.net@SSL@443", model.kUserDir, model.FleetAircraft));
+                        .Replace("www.docsportal.example", string.Format("{0}{1}.docsportal.example@SSL@443", model.kUserDir, model.FleetAircraft));
 
             // Custom hosts get "@SSL@443" added so the mapped path uses HTTPS on port 443.
-            if (model.ServerModel.WebDavServerDomainName != "webdav.zensarex.net")
+            if (model.ServerModel.WebDavServerDomainName != "webdav.docsportal.example")
             {
                 Url = Url.Replace(model.ServerModel.WebDavServerDomainName, model.ServerModel.WebDavServerDomainName + "@SSL@443");
             }
