@@ -608,7 +608,6 @@ namespace VelbeRio
                 var command = new CommandCreatingRemoteFolder(baseUrlToCreate);
 
                 int retryCount = 0;
-                var pane = explorerDoublePaneCurrent;
 
                 // Runs off the UI thread, so the method returns before the destination is set.
                 // Each attempt executes the command on the UI thread through Invoke.
@@ -650,7 +649,7 @@ namespace VelbeRio
                         }
                     }
 
-                    pane.Invoke(new Action(() =>
+                    explorerDoublePaneCurrent.Invoke(new Action(() =>
                     {
 
                         try
@@ -659,7 +658,7 @@ namespace VelbeRio
                             // A missing or non-numeric proxy port becomes 0.
                             int.TryParse(proxyData.Port, out int port);
 
-                            pane.SetDestUrl(
+                            explorerDoublePaneCurrent.SetDestUrl(
                                 destUrl,
                                 Model.WebdavUserName,
                                 Model.WebdavPassword,
