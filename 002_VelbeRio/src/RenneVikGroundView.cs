@@ -1422,8 +1422,8 @@ namespace VelbeRio
 
             //Test if window location is out of bounds
             if (loc.X < minX || loc.Y < minY) return false;                     // Window left top is too far left or top.
-            if (loc.X + size.Width > maxX - minX) return false; // Window right is further right than the combined screens width
-            if (loc.Y + size.Height > maxY - minY) return false; // Window bottom is further down than the combined screens height
+            if (loc.X + size.Width > maxX) return false; // Window right is further right than the combined screens' right edge
+            if (loc.Y + size.Height > maxY) return false; // Window bottom is further down than the combined screens' bottom edge
 
             return true;
         }
@@ -1610,6 +1610,7 @@ namespace VelbeRio
             {
                 string url = updatesBrowserHistory.Dequeue();
                 BrowserMain.CoreWebView2.Navigate(url);
+                return;
             }
             if (LastSelectedButton == btnNotifications)
             {

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using VelbeRio;
@@ -99,6 +100,28 @@ namespace FrontEnd.Tests.Console
             _console.ClickWindow("Fleet Files", 446, -14);
             Thread.Sleep(1000);
             Assert.DoesNotContain("\"Unmap all\"", _console.Windows());
+        }
+
+        /// <summary>A type repository's folder address or network path (by its method name) for fleet ACMEFLEET, session 7.</summary>
+        private static string TypeRepository(string method, string webDavHost, string type)
+        {
+            var command = (VelbeRioCommand)Activator.CreateInstance(typeof(VelbeRioModel).Assembly.GetType("VelbeRio.Commands.CommandShowTypeRepository"), true);
+            command.model = new VelbeRioModel { kUserDir = "ACMEFLEET", SessionID = 7, CurrentSelectedType = type, FleetAircraft = VelbeRioModel.FleetOrAircraftToggle.Type,
+                ServerModel = new VelbeRio.Model.ServerModelWrapper(new VelbeRio.Model.ServerUrlModel()) { WebDavServerDomainName = webDavHost } };
+            return (string)command.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null);
+        }
+
+        [Fact]
+        public void OpenInExplorer_TypeNameWithSpaceStaysPlainInTheNetworkPath()
+        {
+            Assert.Equal(@"\\" + Port + @"@SSL@443\ACMEFLEET_type_7\A320 NEO", TypeRepository("GetOpenFileExplorerUrl", Port, "A320 NEO"));
+        }
+
+        [Fact]
+        public void TypeRepository_DefaultWebDavHostGivesTheFleetsOwnHost()
+        {
+            Assert.Equal("https://ACMEFLEETType.docsportal.example/ACMEFLEET_type_7/A320", TypeRepository("GetExplorerBrowsersDstUrl", "webdav.docsportal.example", "A320"));
+            Assert.Equal(@"\\ACMEFLEETType.docsportal.example@SSL@443\ACMEFLEET_type_7\A320", TypeRepository("GetOpenFileExplorerUrl", "webdav.docsportal.example", "A320"));
         }
 
         [Fact]
