@@ -128,9 +128,9 @@ namespace PDFTOCCore.Watcher
         {
             if (!string.IsNullOrEmpty(folder))
             {
-                // The path is lowercased before Replace and Replace is case sensitive, so
-                // LocalRootFolder matches only if it is written in lowercase.
-                folder = folder.ToLower().Replace(_config.FilesStorageConfiguration.LocalRootFolder, _config.FilesStorageConfiguration.RemoteRootFolder);
+                // The path and LocalRootFolder are both lowercased before the case-sensitive
+                // Replace, so LocalRootFolder matches however it is written.
+                folder = folder.ToLower().Replace(_config.FilesStorageConfiguration.LocalRootFolder.ToLower(), _config.FilesStorageConfiguration.RemoteRootFolder);
             }
 
             return folder;
