@@ -82,7 +82,7 @@ namespace DigitalRightsEditor.Core.Cryptography
 
             byte[] key;
             byte[] iv;
-            var salt = new byte[8];
+            var salt = new byte[SaltSize];
 
             // Make random
             using (var provider = new RNGCryptoServiceProvider())
@@ -136,12 +136,12 @@ namespace DigitalRightsEditor.Core.Cryptography
 
             byte[] key;
             byte[] iv;
-            var salt = new byte[8];
+            var salt = new byte[SaltSize];
 
             // Skip the 8 bytes indication of whether the file is encrypted 
             // and move the stream pointer forward to start reading the salt
             encryptedStream.Seek(8, SeekOrigin.Begin); 
-            encryptedStream.Read(salt, 0, 8);
+            encryptedStream.Read(salt, 0, SaltSize);
 
             GetKeyAndIV(password, salt, out key, out iv);
 
