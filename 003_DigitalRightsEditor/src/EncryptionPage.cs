@@ -128,22 +128,20 @@ namespace DigitalRightsEditor
                     context.Mode == DrmWizardMode.RestrictFile ||
                     context.Mode == DrmWizardMode.RestrictPublication)
                 {
-                    var r = new RegistryWrapper();
+                    var registry = new RegistryWrapper();
                     // Starts from the application's initial folder and falls back to the last
                     // folder stored in the registry.
                     folderBrowserDialog.SelectedPath = ApplicationFactory.Instance.InitialFolder ??
-                                                       r.TryGetValue<string>(@"UserDefinedDrmStore", false);
+                                                       registry.TryGetValue<string>(@"UserDefinedDrmStore", false);
 
-                    DialogResult r2 = folderBrowserDialog.ShowDialog();
-
-                    if (r2 != DialogResult.OK)
+                    if (folderBrowserDialog.ShowDialog() != DialogResult.OK)
                     {
                         return false;
                     }
 
                     string folder = folderBrowserDialog.SelectedPath;
                     // The choice is remembered even if the save below fails.
-                    r.SetValue("UserDefinedDrmStore", folder);
+                    registry.SetValue("UserDefinedDrmStore", folder);
 
                     if (context.Mode == DrmWizardMode.RestrictFile)
                     {
