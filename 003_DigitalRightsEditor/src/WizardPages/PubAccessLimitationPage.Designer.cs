@@ -49,7 +49,7 @@ namespace DigitalRightsEditor.WizardPages
             // 
             resources.ApplyResources(this.txtWarnDaysBeforeAccessDenied, "txtWarnDaysBeforeAccessDenied");
             this.txtWarnDaysBeforeAccessDenied.Name = "txtWarnDaysBeforeAccessDenied";
-            this.txtWarnDaysBeforeAccessDenied.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtWarnNumDays_KeyPress);
+            this.txtWarnDaysBeforeAccessDenied.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtWarnDaysBeforeAccessDenied_KeyPress);
             // 
             // lblMsg1
             // 

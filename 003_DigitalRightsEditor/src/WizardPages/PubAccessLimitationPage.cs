@@ -232,7 +232,7 @@ namespace DigitalRightsEditor.WizardPages
         {
         }
 
-        private void txtWarnNumDays_KeyPress(object sender, KeyPressEventArgs e)
+        private void txtWarnDaysBeforeAccessDenied_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Only digits and control keys such as Backspace and Ctrl shortcuts pass; pasted text
             // is not filtered here.
