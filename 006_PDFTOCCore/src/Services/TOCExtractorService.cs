@@ -132,7 +132,7 @@ namespace PDFTOCCore.Services
                 // Null or empty when the PDF has no outline.
                 IList<System.util.INullValueDictionary<String, Object>> bookmarksList = iTextSharp.text.pdf.SimpleBookmark.GetBookmark(pdfReader);
 
-                //no TOC -> bug 20240
+                //no TOC
                 if (bookmarksList == null || bookmarksList.Count == 0)
                 {
                     // Leaves without writing a TOC, so an existing TOC file for this PDF is left
@@ -211,9 +211,7 @@ namespace PDFTOCCore.Services
                                             lastDepth = bmReader.Depth;
                                         }
 
-                                        //123
                                         //Page="26 XYZ 86 682 0" Action="GoTo"
-                                        //171
                                         //Page="13 XYZ 143 760 0" Action="GoToR"
                                         if (bmReader.GetAttribute("Page") != null)
                                         {
@@ -245,14 +243,12 @@ namespace PDFTOCCore.Services
                                             // unknown name gives -1.
                                             iPage = GetPageFromNamed(bmReader.GetAttribute("Named"), names);
                                         }
-                                        //131
                                         //File="document.pdf"
                                         if (bmReader.GetAttribute("File") != null)
                                         {
                                             targetUrl = bmReader.GetAttribute("File");
                                         }
 
-                                        //132
                                         // value is in RGB color space, values are 0 ... 1 : <Color>0.4666700 0.5333300 0.6000000</Color>
 
                                         if (bmReader.GetAttribute("Color") != null)
@@ -273,7 +269,6 @@ namespace PDFTOCCore.Services
                                             }
                                         }
 
-                                        //133
                                         // SOB <Style>bold italic</Style> EOB, BO 1 EO
                                         BookmarkStyle style = BookmarkStyle.None;
                                         if (bmReader.GetAttribute("Style") != null)
