@@ -263,7 +263,7 @@ namespace PDFTOCCore.Configuration
         void ProcessSMBConfiguration(XmlNode node)
         {
 
-            var filesStorageConfiguration = new FilesStorageConfiguration
+            FilesStorageConfiguration = new FilesStorageConfiguration
             {
                 LocalRootFolder = node.SelectSingleNode("LocalRootFolder")?.InnerText?.ToLower(),
                 RemoteRootFolder = node.SelectSingleNode("RemoteRootFolder")?.InnerText?.ToLower(),
@@ -271,8 +271,6 @@ namespace PDFTOCCore.Configuration
                 SMBUserName = node.SelectSingleNode("RemoteServerSMBUsername")?.InnerText,
                 SMBPassword = node.SelectSingleNode("RemoteServerSMBPassword")?.InnerText
             };
-            
-            FilesStorageConfiguration = filesStorageConfiguration;
 
         }
 

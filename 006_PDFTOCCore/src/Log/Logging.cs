@@ -116,8 +116,7 @@ namespace PDFTOCCore.Log
 
         private static ILogger SetUp()
         {
-            var myLogger = LogManager.GetCurrentClassLogger();
-            return myLogger;
+            return LogManager.GetCurrentClassLogger();
         }
 
     }

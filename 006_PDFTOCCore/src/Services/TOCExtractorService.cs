@@ -265,7 +265,7 @@ namespace PDFTOCCore.Services
                                                 float.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out g);
                                                 float blue;
                                                 float.TryParse(parts[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out blue);
-                                                b.Color = string.Format("#{0:X2}{1:X2}{2:X2}", (int)Math.Round((double)(r * 255f)), (int)Math.Round((double)(g * 255f)), (int)Math.Round((double)(blue * 255f)));
+                                                b.Color = string.Format("#{0:X2}{1:X2}{2:X2}", (int)Math.Round(r * 255f), (int)Math.Round(g * 255f), (int)Math.Round(blue * 255f));
                                             }
                                         }
 
@@ -288,8 +288,7 @@ namespace PDFTOCCore.Services
                                         bmReader.Read();
                                         if (bmReader.NodeType == XmlNodeType.Text)
                                         {
-                                            var title = bmReader.Value.Trim();
-                                            b.Title = title; 
+                                            b.Title = bmReader.Value.Trim();
                                             b.Page = iPage;
                                             b.Url = targetUrl;
                                             // "YES" or null, so the serializer omits the element
@@ -399,8 +398,7 @@ namespace PDFTOCCore.Services
             {
                 return -1;
             }
-            string pageString = namedDestinations[namedKey];
-            return GetPageNumber(pageString);
+            return GetPageNumber(namedDestinations[namedKey]);
 
         }
 

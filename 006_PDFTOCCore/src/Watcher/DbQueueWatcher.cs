@@ -115,10 +115,7 @@ namespace PDFTOCCore.Watcher
             // When remote storage is on, the folder is rewritten to a share path before use.
             if (queueItem != null && _config.FilesStorageConfiguration.IsRemoteEnabled)
             {
-                var folder = queueItem.Folder;
-                var uncFolder = SetUncPath(folder);
-
-                queueItem = new QueueItem(uncFolder, queueItem.RecordId, queueItem.ProcessId);
+                queueItem = new QueueItem(SetUncPath(queueItem.Folder), queueItem.RecordId, queueItem.ProcessId);
             }
 
             return queueItem != null;
