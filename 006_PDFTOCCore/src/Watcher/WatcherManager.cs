@@ -233,9 +233,9 @@ namespace PDFTOCCore.Watcher
         /// </summary>
         public void AddProcessQueueItemCommand(QueueItem item, TOCExtractorConfiguration config)
         {
-            var profileCmd = new ProcessFolderCommand(item.Folder, config, item);
+            var folderCmd = new ProcessFolderCommand(item.Folder, config, item);
             var batch = new BatchInvoker(item);
-            batch.AddCommand(profileCmd);
+            batch.AddCommand(folderCmd);
 
             this._commandQueue.Enqueue(batch);
         }
