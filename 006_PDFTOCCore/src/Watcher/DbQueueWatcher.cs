@@ -115,13 +115,13 @@ namespace PDFTOCCore.Watcher
             // When remote storage is on, the folder is rewritten to a share path before use.
             if (queueItem != null && _config.FilesStorageConfiguration.IsRemoteEnabled)
             {
-                queueItem = new QueueItem(SetUncPath(queueItem.Folder), queueItem.RecordId, queueItem.ProcessId);
+                queueItem = new QueueItem(ToUncPath(queueItem.Folder), queueItem.RecordId, queueItem.ProcessId);
             }
 
             return queueItem != null;
         }
 
-        private string SetUncPath(string folder)
+        private string ToUncPath(string folder)
         {
             if (!string.IsNullOrEmpty(folder))
             {
