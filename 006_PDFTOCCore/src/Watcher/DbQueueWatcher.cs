@@ -54,8 +54,8 @@ namespace PDFTOCCore.Watcher
             {
                 try
                 {
-                    var cmdCount = WatcherManager.Instance.GetRunningCommandsCount();
-                    // GetRunningCommandsCount counts only batches still queued and not yet
+                    var cmdCount = WatcherManager.Instance.GetQueuedCommandsCount();
+                    // GetQueuedCommandsCount counts only batches still queued and not yet
                     // dequeued, so batches already executing do not count toward this limit.
                     if (_config.MaxDirsAtOnce > cmdCount)
                     {

@@ -99,7 +99,7 @@ namespace PDFTOCCore.Watcher
                         bool dequed = _commandQueue.TryDequeue(out invoker);
                         try
                         {
-                            Logging.Current.Info($"BatchInvoker started, {invoker}, commands left: {GetRunningCommandsCount()} ({_commandQueue.Count}), successful dequeue: {dequed},");
+                            Logging.Current.Info($"BatchInvoker started, {invoker}, commands left: {GetQueuedCommandsCount()} ({_commandQueue.Count}), successful dequeue: {dequed},");
                             // run process method in new task and add to the active tasks list,
                             // dropping the ones that have finished, so the list stays short while
                             // the queue never empties
@@ -251,7 +251,7 @@ namespace PDFTOCCore.Watcher
         /// <summary>
         /// Counts only batches waiting in the queue, not those running.
         /// </summary>
-        public int GetRunningCommandsCount()
+        public int GetQueuedCommandsCount()
         {
             return _commandQueue?.Count ?? 0;
         }
