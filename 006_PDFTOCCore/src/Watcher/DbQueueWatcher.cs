@@ -54,8 +54,8 @@ namespace PDFTOCCore.Watcher
             {
                 try
                 {
-                    var cmdCount = WatcherManager.Instance.GetRunningCommandsCount();
-                    // GetRunningCommandsCount counts only batches still queued and not yet
+                    var cmdCount = WatcherManager.Instance.GetQueuedCommandsCount();
+                    // GetQueuedCommandsCount counts only batches still queued and not yet
                     // dequeued, so batches already executing do not count toward this limit.
                     if (_config.MaxDirsAtOnce > cmdCount)
                     {
@@ -115,16 +115,13 @@ namespace PDFTOCCore.Watcher
             // When remote storage is on, the folder is rewritten to a share path before use.
             if (queueItem != null && _config.FilesStorageConfiguration.IsRemoteEnabled)
             {
-                var folder = queueItem.Folder;
-                var uncFolder = SetUncPath(folder);
-
-                queueItem = new QueueItem(uncFolder, queueItem.RecordId, queueItem.ProcessId);
+                queueItem = new QueueItem(ToUncPath(queueItem.Folder), queueItem.RecordId, queueItem.ProcessId);
             }
 
             return queueItem != null;
         }
 
-        private string SetUncPath(string folder)
+        private string ToUncPath(string folder)
         {
             if (!string.IsNullOrEmpty(folder))
             {
