@@ -13,6 +13,8 @@ namespace PDFTOCCore.Configuration
         /// </summary>
         static readonly string SectionName = "Settings";
 
+        // "settings" - custom configuration section name, added for fixing bug
+        //  14017:  re-add TOC extraction configuration section that disappeared
         static readonly string AlternativeSectionName = "settings";
 
 
@@ -117,7 +119,7 @@ namespace PDFTOCCore.Configuration
             
             if (config == null)
             {
-                // failed to read section "Settings", but it still possible find a section "settings"
+                // failed to read section "Settings", but it still possible find a section "settings" (bug 14017)
                 config = ConfigurationManager.GetSection(AlternativeSectionName) as TOCExtractorConfiguration;
             }
             

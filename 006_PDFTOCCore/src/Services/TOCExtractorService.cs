@@ -132,7 +132,7 @@ namespace PDFTOCCore.Services
                 // Null or empty when the PDF has no outline.
                 IList<System.util.INullValueDictionary<String, Object>> bookmarksList = iTextSharp.text.pdf.SimpleBookmark.GetBookmark(pdfReader);
 
-                //no TOC
+                //no TOC -> bug 20240
                 if (bookmarksList == null || bookmarksList.Count == 0)
                 {
                     // Leaves without writing a TOC, so an existing TOC file for this PDF is left
