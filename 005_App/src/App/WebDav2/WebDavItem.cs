@@ -701,7 +701,7 @@ namespace App.WebDav2
             // does not throw.
             if (properties.Count + propertiesForDelete.Count > 0)
             {
-                App.WebDav.PropFindResult4 proppatchResponse = await App.WebDav.PropFindResult4.QueryPropertiesAsync(Session, Href, properties.ToArray(), propertiesForDelete.ToArray(), lockToken, default(CancellationToken));
+                App.WebDav.PropPatchResult proppatchResponse = await App.WebDav.PropPatchResult.UpdatePropertiesAsync(Session, Href, properties.ToArray(), propertiesForDelete.ToArray(), lockToken, default(CancellationToken));
                 // A failure of any single property throws. Properties the server applied before
                 // that point are not rolled back here.
                 ThrowOnPropertyFailure(proppatchResponse, Href);
@@ -1199,7 +1199,7 @@ namespace App.WebDav2
 
             // Both properties are sent in one PROPPATCH. The DAV: filter in UpdatePropertiesAsync
             // is bypassed.
-            App.WebDav.PropFindResult4 proppatchResponse = await App.WebDav.PropFindResult4.QueryPropertiesAsync(Session, Href, newProperties, null, lockToken, default(CancellationToken));
+            App.WebDav.PropPatchResult proppatchResponse = await App.WebDav.PropPatchResult.UpdatePropertiesAsync(Session, Href, newProperties, null, lockToken, default(CancellationToken));
             ThrowOnPropertyFailure(proppatchResponse, Href);
         }
 
@@ -1417,7 +1417,7 @@ namespace App.WebDav2
 
         #endregion GetActiveLocksAsync
 
-        internal static void ThrowOnPropertyFailure(App.WebDav.PropFindResult4 response, Uri href)
+        internal static void ThrowOnPropertyFailure(App.WebDav.PropPatchResult response, Uri href)
         {
             // Some servers return no response body for PROPPATCH request.
             if (response.Document != null)

@@ -11,25 +11,25 @@ using Dav;
 namespace App.WebDav
 {
 	/// <summary>
-	/// Sends a property query request and holds the parsed server response.
+	/// Sends a property update request and holds the parsed server response.
 	/// </summary>
-	internal class PropFindResult4 : global::App.Responses.IDavResult
+	internal class PropPatchResult : global::App.Responses.IDavResult
 	{
 		/// <summary>
 		/// Gets the parsed response document.
 		/// </summary>
 		public readonly LockListResult Document;
 
-		private PropFindResult4(LockListResult document)
+		private PropPatchResult(LockListResult document)
 		{
 			Document = document;
 		}
 
 		/// <summary>
-		/// Sends the query and parses the reply. A null or empty lock token sends no lock header;
+		/// Sends the update and parses the reply. A null or empty lock token sends no lock header;
 		/// otherwise the token is paired with the same uri.
 		/// </summary>
-		public static async System.Threading.Tasks.Task<PropFindResult4> QueryPropertiesAsync(WebDavSession session, Uri uri, Property[] properties, PropertyName[] propNames, string lockToken
+		public static async System.Threading.Tasks.Task<PropPatchResult> UpdatePropertiesAsync(WebDavSession session, Uri uri, Property[] properties, PropertyName[] propNames, string lockToken
 			, CancellationToken cancellationToken = default)
 		{
 			using IWebRequest request = session.CreateRequest(uri, string.IsNullOrEmpty(lockToken) ? null : new LockUriTokenPair[] { new LockUriTokenPair(uri, lockToken) }, null);
@@ -52,7 +52,7 @@ namespace App.WebDav
 
 			// The whole reply is read into memory as a string before parsing, decoded with the
 			// response's own encoding.
-			return new PropFindResult4(await LockListResult.LoadAsync(await sr.ReadToEndAsync(), uri));
+			return new PropPatchResult(await LockListResult.LoadAsync(await sr.ReadToEndAsync(), uri));
 		}
 
 		private static async Task WriteRequestXmlAsync(Stream requestStream, Encoding encoding, Property[] properties, PropertyName[] propNames)
@@ -67,7 +67,7 @@ namespace App.WebDav
 
 			// A values section is written only if at least one property is non-null; an all-null
 			// array produces no empty element.
-			if (PropFindResult4.HasNonNullItems(properties))
+			if (PropPatchResult.HasNonNullItems(properties))
 			{
 				await xmlWriter.WriteStartElementAsync(string.Empty, DavNames.PropertyValuesElement(), DavNames.DavNamespace());
 				await xmlWriter.WriteStartElementAsync(string.Empty, DavNames.PropElement(), DavNames.DavNamespace());
@@ -99,7 +99,7 @@ namespace App.WebDav
 				await xmlWriter.WriteEndElementAsync();
 			}
 
-			if (PropFindResult4.HasNonNullItems(propNames))
+			if (PropPatchResult.HasNonNullItems(propNames))
 			{
 				await xmlWriter.WriteStartElementAsync(string.Empty, DavNames.PropertyNamesElement(), DavNames.DavNamespace());
 				await xmlWriter.WriteStartElementAsync(string.Empty, DavNames.PropElement(), DavNames.DavNamespace());
