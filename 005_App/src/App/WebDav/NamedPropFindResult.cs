@@ -14,7 +14,7 @@ namespace App.WebDav
     /// PROPFIND request result.
     /// </summary>
     /// <seealso href="http://www.webdav.org/specs/rfc2518.html#METHOD_PROPFIND" />
-    internal class PropFindResult2 : IDavResult
+    internal class NamedPropFindResult : IDavResult
     {
         /// <summary>
         /// Parsed server response.
@@ -22,10 +22,10 @@ namespace App.WebDav
         public readonly LockListResult Multistatus;
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="PropFindResult2" /> class.
+        /// Initializes a new instance of the <see cref="NamedPropFindResult" /> class.
         /// </summary>
         /// <param name="multistatus">Parsed server response.</param>
-        private PropFindResult2(LockListResult multistatus)
+        private NamedPropFindResult(LockListResult multistatus)
         {
             Multistatus = multistatus;
         }
@@ -39,7 +39,7 @@ namespace App.WebDav
         /// <param name="headers">A collection of headers to add to request once created.</param>
         /// <param name="cancellationToken">The token to monitor for cancellation requests.</param>
         /// <returns>Task that on completion returns the parsed response.</returns>
-        public static async Task<PropFindResult2> FetchPropertiesAsync(WebDavSession webSession, Uri uri, PropertyName[] selectProperties, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
+        public static async Task<NamedPropFindResult> FetchPropertiesAsync(WebDavSession webSession, Uri uri, PropertyName[] selectProperties, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
         {
             // The request is disposed when this block ends, so the body writer and the response
             // must both complete inside it.
@@ -100,7 +100,7 @@ namespace App.WebDav
                         // The whole reply is buffered as a string before parsing, so memory grows
                         // with the size of the reply.
                         string text = await reader.ReadToEndAsync();
-                        return new PropFindResult2(await LockListResult.LoadAsync(text, uri));
+                        return new NamedPropFindResult(await LockListResult.LoadAsync(text, uri));
                     }
                 }
             }
