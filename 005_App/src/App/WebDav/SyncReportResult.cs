@@ -12,10 +12,10 @@ using WebDavClient.Listing;
 
 namespace App.WebDav;
 
-internal class PropFindResult3 : App.Responses.IDavResult
+internal class SyncReportResult : App.Responses.IDavResult
 {
     public readonly FolderListing Multistatus;
-    private PropFindResult3(FolderListing multistatus) => this.Multistatus = multistatus;
+    private SyncReportResult(FolderListing multistatus) => this.Multistatus = multistatus;
     private sealed class RequestBody
     {
         public WebDavSession Session;
@@ -24,7 +24,7 @@ internal class PropFindResult3 : App.Responses.IDavResult
 
         public bool Recursive;
 
-        public Nullable<long> ContentLength;
+        public Nullable<long> Limit;
 
         public PropertyName[] RequestedProperties;
 
@@ -46,10 +46,10 @@ internal class PropFindResult3 : App.Responses.IDavResult
                 await writer.WriteElementStringAsync(Dav.DavNames.cC(), Dav.DavNames.cV(), default(string), this.Recursive ? Dav.DavNames.bw() : Dav.DavNames.c());
                 // The limit element is written only when a value is given; a null limit leaves it
                 // out of the request entirely.
-                if (this.ContentLength.HasValue)
+                if (this.Limit.HasValue)
                 {
                     await writer.WriteStartElementAsync(Dav.DavNames.cC(), Dav.DavNames.cv(), Dav.DavNames.ab());
-                    await writer.WriteElementStringAsync(Dav.DavNames.cC(), Dav.DavNames.cW(), default(string), this.ContentLength.Value.ToString());
+                    await writer.WriteElementStringAsync(Dav.DavNames.cC(), Dav.DavNames.cW(), default(string), this.Limit.Value.ToString());
                     await writer.WriteEndElementAsync();
                 }
                 await writer.WriteStartElementAsync("", Dav.DavNames.CE(), Dav.DavNames.ab());
@@ -76,13 +76,13 @@ internal class PropFindResult3 : App.Responses.IDavResult
         }
     }
 
-    public static async Task<PropFindResult3> PropFindAsync(WebDavSession session, Uri uri, PropertyName[] properties, string href, bool recursive, Nullable<long> contentLength = null, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
+    public static async Task<SyncReportResult> ReportAsync(WebDavSession session, Uri uri, PropertyName[] properties, string href, bool recursive, Nullable<long> limit = null, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
     {
         RequestBody body = new RequestBody();
         body.Session = session;
         body.Href = href;
         body.Recursive = recursive;
-        body.ContentLength = contentLength;
+        body.Limit = limit;
         body.RequestedProperties = properties;
         using (IWebRequest request = body.Session.CreateRequest(uri, null, null))
         {
@@ -110,7 +110,7 @@ internal class PropFindResult3 : App.Responses.IDavResult
                         string text = await reader.ReadToEndAsync();
                         // The whole body is read into a string before parsing, so the full listing
                         // is held in memory at once.
-                        return new PropFindResult3(await FolderListing.LoadAsync(text, uri));
+                        return new SyncReportResult(await FolderListing.LoadAsync(text, uri));
                     }
                 }
             }
