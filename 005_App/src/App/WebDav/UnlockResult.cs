@@ -7,7 +7,7 @@ using GalsaZa.WebDAV.Client;
 namespace App.WebDav
 {
     /// <summary>
-    /// UNLOCK of one or more lock tokens, one request per token (<see cref="UnlockResult2"/>).
+    /// UNLOCK of one or more lock tokens, one request per token (<see cref="SingleUnlockResult"/>).
     /// </summary>
     internal class UnlockResult : App.Responses.IDavResult
     {
@@ -21,11 +21,11 @@ namespace App.WebDav
         public static async Task<UnlockResult> UnlockAsync(WebDavSession session, Uri uri, LockUriTokenPair[] lockTokens, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default)
         {
             if (lockTokens == null || lockTokens.Length == 0)
-                return new UnlockResult((await UnlockResult2.UnlockAsync(session, uri, null, headers, cancellationToken)).Response);
+                return new UnlockResult((await SingleUnlockResult.UnlockAsync(session, uri, null, headers, cancellationToken)).Response);
             ErrorResponse response = null;
             foreach (LockUriTokenPair pair in lockTokens)
             {
-                response = (await UnlockResult2.UnlockAsync(session, pair.Href ?? uri, pair.LockToken, headers, cancellationToken)).Response;
+                response = (await SingleUnlockResult.UnlockAsync(session, pair.Href ?? uri, pair.LockToken, headers, cancellationToken)).Response;
                 if (!response.Status.IsOkOrNoContent())
                     break;
             }

@@ -9,12 +9,12 @@ using GalsaZa.WebDAV.Client;
 
 namespace App.WebDav;
 
-internal class UnlockResult2 : App.Responses.IDavResult
+internal class SingleUnlockResult : App.Responses.IDavResult
 {
     public readonly ErrorResponse Response;
-    private UnlockResult2(ErrorResponse response) => this.Response = response;
+    private SingleUnlockResult(ErrorResponse response) => this.Response = response;
 
-    public static async Task<UnlockResult2> UnlockAsync(WebDavSession session, Uri uri, string lockToken, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
+    public static async Task<SingleUnlockResult> UnlockAsync(WebDavSession session, Uri uri, string lockToken, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
     {
         // A null or empty token sends no lock pair at all instead of an empty one.
         LockUriTokenPair[] lockTokens = string.IsNullOrEmpty(lockToken) ? null : new LockUriTokenPair[1]
@@ -33,7 +33,7 @@ internal class UnlockResult2 : App.Responses.IDavResult
             {
                 // Only the response headers are kept; the status is not checked here, so callers
                 // must inspect the result themselves.
-                return new UnlockResult2(new ErrorResponse(response));
+                return new SingleUnlockResult(new ErrorResponse(response));
             }
         }
     }
