@@ -17,64 +17,64 @@ namespace App.WebDav
 	{
 		public readonly LockListResult Result;
 
-		private PropFindResult(LockListResult c)
+		private PropFindResult(LockListResult result)
 		{
-			this.Result = c;
+			this.Result = result;
 		}
 
 		/// <summary>
 		/// Overload that does not force reading all properties; the choice then rests on the mode
 		/// alone.
 		/// </summary>
-		public static async Task<PropFindResult> FetchPropertiesAsync(WebDavSession c, Uri i, PropFindMode j, PropertyName[] l, RequestHeaderValues o, IDictionary<string, string> p = null, CancellationToken q = default(CancellationToken))
+		public static async Task<PropFindResult> FetchPropertiesAsync(WebDavSession session, Uri uri, PropFindMode mode, PropertyName[] properties, RequestHeaderValues depth, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
 		{
-			return await FetchPropertiesAsync(c, i, j, l, o, false, p, q);
+			return await FetchPropertiesAsync(session, uri, mode, properties, depth, false, headers, cancellationToken);
 		}
 
-		public static async Task<PropFindResult> FetchPropertiesAsync(WebDavSession c, Uri i, PropFindMode j, PropertyName[] l, RequestHeaderValues o, bool p, IDictionary<string, string> q = null, CancellationToken r = default(CancellationToken))
+		public static async Task<PropFindResult> FetchPropertiesAsync(WebDavSession session, Uri uri, PropFindMode mode, PropertyName[] properties, RequestHeaderValues depth, bool allProperties, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
 		{
 			RequestContext context = new RequestContext();
-			context.Session = c;
-			context.Mode = j;
-			context.Properties = l;
-			using (IWebRequest request = context.Session.CreateRequest(i, null, null))
+			context.Session = session;
+			context.Mode = mode;
+			context.Properties = properties;
+			using (IWebRequest request = context.Session.CreateRequest(uri, null, null))
 			{
 				// The body is not built up front; it is written straight into the request stream
 				// when the transport sends it, using the state held in the context.
 				request.SetPushStreamFunc(new Func<Stream, HttpContent, TransportContext, Task>(context.WriteContentAsync));
 				request.Method = DavNames.cb();
-				request.Headers.Add(DavNames.CW(), o.A());
-				request.AddHeaders(q);
+				request.Headers.Add(DavNames.CW(), depth.A());
+				request.AddHeaders(headers);
 				// The charset in the content type must match the encoding the body writer uses, so
 				// both take it from the session's ContentEncoding.
 				request.ContentType = DavNames.Ct() + context.Session.ContentEncoding.WebName;
-				using (IWebResponse response = await request.GetResponseAsync(r))
+				using (IWebResponse response = await request.GetResponseAsync(cancellationToken))
 				using (Stream stream = await response.GetResponseStreamAsync())
 				using (StreamReader reader = new StreamReader(stream, response.Encoding))
 				{
 					// AllProp mode, or the caller's flag, tells the parser to read every property
 					// the server returns rather than only the ones requested.
-					LockListResult result = await LockListResult.LoadAsync((TextReader)reader, i, p || context.Mode == PropFindMode.AllProp, context.Session.IIS6SSLSupport);
+					LockListResult result = await LockListResult.LoadAsync(reader, uri, allProperties || context.Mode == PropFindMode.AllProp, context.Session.IIS6SSLSupport);
 					return new PropFindResult(result);
 				}
 			}
 		}
 
-		private static async Task WriteRequestBodyAsync(Stream c, Encoding i, PropFindMode j, PropertyName[] l)
+		private static async Task WriteRequestBodyAsync(Stream stream, Encoding encoding, PropFindMode mode, PropertyName[] properties)
 		{
 			XmlWriterSettings settings = new XmlWriterSettings();
-			settings.Encoding = i;
+			settings.Encoding = encoding;
 			settings.Async = true;
-			using (XmlWriter writer = XmlWriter.Create(c, settings))
+			using (XmlWriter writer = XmlWriter.Create(stream, settings))
 			{
 				await writer.WriteStartDocumentAsync();
 				await writer.WriteStartElementAsync(DavNames.cC(), DavNames.cc(), DavNames.ab());
-				switch (j)
+				switch (mode)
 				{
 					case PropFindMode.Named:
 						// A Named request with a null or empty list still sends a valid body,
 						// using the alternative element, instead of an empty property list.
-						if (l == null || l.Length == 0)
+						if (properties == null || properties.Length == 0)
 						{
 							await writer.WriteStartElementAsync(string.Empty, DavNames.cD(), DavNames.ab());
 							await writer.WriteEndElementAsync();
@@ -82,7 +82,7 @@ namespace App.WebDav
 						else
 						{
 							await writer.WriteStartElementAsync(string.Empty, DavNames.CE(), DavNames.ab());
-							foreach (PropertyName name in l)
+							foreach (PropertyName name in properties)
 							{
 								// Each requested property goes out as an empty element in its own
 								// namespace, so names from different namespaces can be mixed.
@@ -121,9 +121,9 @@ namespace App.WebDav
 			{
 			}
 
-			internal async Task WriteContentAsync(Stream c, HttpContent i, TransportContext j)
+			internal async Task WriteContentAsync(Stream stream, HttpContent content, TransportContext context)
 			{
-				await WriteRequestBodyAsync(c, this.Session.ContentEncoding, this.Mode, this.Properties);
+				await WriteRequestBodyAsync(stream, this.Session.ContentEncoding, this.Mode, this.Properties);
 			}
 		}
 	}
