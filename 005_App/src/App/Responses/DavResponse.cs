@@ -23,7 +23,7 @@ namespace App.Responses
         /// <summary>
         /// Gets collection of all property results.
         /// </summary>
-        public readonly PropFindResult[] PropStats;
+        public readonly PropStat[] PropStats;
 
         /// <summary>
         /// Parse XML.
@@ -38,7 +38,7 @@ namespace App.Responses
             HttpStatus? status = null;
 
             // List of property results.
-            List<PropFindResult> responses = new List<PropFindResult>();
+            List<PropStat> responses = new List<PropStat>();
 
             Uri href = null;
             string responseDescription = null;
@@ -86,14 +86,14 @@ namespace App.Responses
                         // outer reader past that element.
                         using (XmlReader element = xmlReader.ReadSubtree())
                         {
-                            responses.Add(await PropFindResult.ParseAsync(element, strictParsing));
+                            responses.Add(await PropStat.ParseAsync(element, strictParsing));
                         }
                     }
                 }
             }
 
             bool succeeded = false;
-            foreach (PropFindResult response in responses)
+            foreach (PropStat response in responses)
             {
                 // One OK propstat with a default ItemType is enough to mark the whole response as
                 // succeeded.
@@ -122,7 +122,7 @@ namespace App.Responses
         /// <param name="responseDescription">Response description.</param>
         /// <param name="status">HTTP status.</param>
         /// <param name="propStats">A collection of property results.</param>
-        private DavResponse(string responseDescription, HttpStatus? status, PropFindResult[] propStats)
+        private DavResponse(string responseDescription, HttpStatus? status, PropStat[] propStats)
         {
             this.Description = responseDescription;
             if (status.HasValue)

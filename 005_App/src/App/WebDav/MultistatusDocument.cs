@@ -139,7 +139,7 @@ namespace App.WebDav
             this.href = xResponse.GetLocation();
             this.description = xResponse.Description;
             this.status = xResponse.Status;
-            foreach (App.Responses.PropFindResult xPropstat in xResponse.PropStats)
+            foreach (App.Responses.PropStat xPropstat in xResponse.PropStats)
             {
                 // Each non-OK propstat overwrites the status, so the last non-OK one wins. For
                 // example, OK, then 403, then 404 gives 404.

@@ -65,7 +65,7 @@ namespace App.WebDav
             // with 3 properties each in one propstat give 6 entries.
             foreach (DavResponse xResponse in xMultistatus.Locks)
             {
-                foreach (App.Responses.PropFindResult xPropstat in xResponse.PropStats)
+                foreach (App.Responses.PropStat xPropstat in xResponse.PropStats)
                 {
                     foreach (Property property in xPropstat.Properties)
                     {

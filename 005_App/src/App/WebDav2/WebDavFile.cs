@@ -39,7 +39,7 @@ namespace App.WebDav2
         /// </summary>
         protected async Task SetFromResponseAsync(DavResponse response)
         {
-            PropFindResult propStat = WebDavFolder.SuccessfulPropStat(response);
+            PropStat propStat = WebDavFolder.SuccessfulPropStat(response);
             ModifiedDate = propStat.LastModified;
             DisplayNameValue = WebDavFolder.DisplayNameOf(propStat, Href);
             CreatedDate = propStat.CreationDate;

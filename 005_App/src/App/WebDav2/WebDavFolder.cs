@@ -28,7 +28,7 @@ namespace App.WebDav2
         internal static async Task<IHierarchyItem> FromResponseAsync(WebDavSession session, DavResponse response)
         {
             Uri href = response.GetLocation();
-            PropFindResult propStat = SuccessfulPropStat(response);
+            PropStat propStat = SuccessfulPropStat(response);
             return new WebDavFolder(session, href, propStat.LastModified, DisplayNameOf(propStat, href), propStat.CreationDate,
                 await RestoreLockTokenAsync(null, propStat, href, null), await GetLockScopesAsync(propStat, href, null));
         }
@@ -36,15 +36,15 @@ namespace App.WebDav2
         /// <summary>
         /// The last propstat with status 200, or an empty one when none succeeded.
         /// </summary>
-        internal static PropFindResult SuccessfulPropStat(DavResponse response)
+        internal static PropStat SuccessfulPropStat(DavResponse response)
         {
-            return response.PropStats.LastOrDefault(p => p.Status.IsOk()) ?? new PropFindResult();
+            return response.PropStats.LastOrDefault(p => p.Status.IsOk()) ?? new PropStat();
         }
 
         /// <summary>
         /// The displayname property, or the decoded last segment of the href when the server sends none.
         /// </summary>
-        internal static string DisplayNameOf(PropFindResult propStat, Uri href)
+        internal static string DisplayNameOf(PropStat propStat, Uri href)
         {
             return string.IsNullOrEmpty(propStat.DisplayName) ? DecodeHref(href.Segments.Last().TrimEnd('/')) : propStat.DisplayName;
         }

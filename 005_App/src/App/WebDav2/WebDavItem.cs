@@ -379,7 +379,7 @@ namespace App.WebDav2
             {
                 if (IsSameItemUri(response.GetLocation(), Href))
                 {
-                    foreach (PropFindResult propStat in response.PropStats)
+                    foreach (PropStat propStat in response.PropStats)
                     {
                         HttpStatus status = propStat.Status;
                         // The first PROPSTAT that succeeds returns at once. A NotFound PROPSTAT
@@ -446,7 +446,7 @@ namespace App.WebDav2
                 if (IsSameItemUri(response.GetLocation(), Href))
                 {
                     List<Source> sources = new List<Source>();
-                    foreach (PropFindResult propStat in response.PropStats)
+                    foreach (PropStat propStat in response.PropStats)
                     {
                         // NotFound is checked before IsOk, so a server without this property
                         // yields an empty array.
@@ -545,7 +545,7 @@ namespace App.WebDav2
             {
                 if (IsSameItemUri(response.GetLocation(), Href))
                 {
-                    foreach (PropFindResult propStat in response.PropStats)
+                    foreach (PropStat propStat in response.PropStats)
                     {
                         // A missing supportedlock property gives an empty array and leaves the
                         // cached SupportedLockScopes unchanged.
@@ -1252,7 +1252,7 @@ namespace App.WebDav2
             ItemType itemType = ItemType.File;
 
             // The item type is taken from the last successful PROPSTAT.
-            foreach (PropFindResult propStat in response.PropStats)
+            foreach (PropStat propStat in response.PropStats)
             {
                 if (propStat.Status.IsOk())
                 {
@@ -1324,7 +1324,7 @@ namespace App.WebDav2
 
         #region GetActiveLocksAsync
 
-        private static async Task<LockInfo[]> ParseActiveLocksAsync(PropFindResult propStat, Uri href, LockListResult multistatus)
+        private static async Task<LockInfo[]> ParseActiveLocksAsync(PropStat propStat, Uri href, LockListResult multistatus)
         {
             // If the PROPSTAT has no lockdiscovery property, the result is an empty array rather
             // than null.
@@ -1351,7 +1351,7 @@ namespace App.WebDav2
         /// Parses the supportedlock property of the PROPSTAT. The PROPSTAT status is not
         /// verified here.
         /// </summary>
-        protected static async Task<LockScope[]> GetLockScopesAsync(PropFindResult propStat, Uri href, LockListResult multistatus)
+        protected static async Task<LockScope[]> GetLockScopesAsync(PropStat propStat, Uri href, LockListResult multistatus)
         {
             // The PROPSTAT status is not checked here. Callers must filter out PROPSTATs that
             // failed before calling.
@@ -1377,7 +1377,7 @@ namespace App.WebDav2
         /// <summary>
         /// Parses active locks from the PROPSTAT and keeps the lock token known to this instance.
         /// </summary>
-        protected static async Task<LockInfo[]> RestoreLockTokenAsync(LockInfo[] activeLocks, PropFindResult propStat, Uri href, LockListResult multistatus)
+        protected static async Task<LockInfo[]> RestoreLockTokenAsync(LockInfo[] activeLocks, PropStat propStat, Uri href, LockListResult multistatus)
         {
             LockInfo[] locks = await ParseActiveLocksAsync(propStat, href, multistatus);
 
@@ -1447,7 +1447,7 @@ namespace App.WebDav2
                 if (IsSameItemUri(Response.GetLocation(), href))
                 {
                     List<PropertyName> Properties = new List<PropertyName>();
-                    foreach (PropFindResult PropStat in Response.PropStats)
+                    foreach (PropStat PropStat in Response.PropStats)
                     {
                         // PROPSTATs with no properties are skipped, even when their status is a
                         // failure.
@@ -1505,7 +1505,7 @@ namespace App.WebDav2
         internal static Property[] GetPropertyValues(DavResponse response, LockListResult multistatus, bool ignoreErrors)
         {
             List<Property> Properties = new List<Property>();
-            foreach (PropFindResult Propstat in response.PropStats)
+            foreach (PropStat Propstat in response.PropStats)
             {
                 // Empty PROPSTATs are skipped whatever their status. With ignoreErrors set, failed
                 // PROPSTATs are also skipped.
@@ -1568,7 +1568,7 @@ namespace App.WebDav2
             // leaves only the inner loop, so a later response may replace the result.
             foreach (DavResponse Response in Multistatus.Locks)
             {
-                foreach (PropFindResult PropStat in Response.PropStats)
+                foreach (PropStat PropStat in Response.PropStats)
                 {
                     if (PropStat.Status.IsOk())
                     {
@@ -1631,7 +1631,7 @@ namespace App.WebDav2
             return supportedLocks.ToArray();
         }
 
-        private static void ThrowPropertyError(Uri uri, PropFindResult propStat, LockListResult multistatus)
+        private static void ThrowPropertyError(Uri uri, PropStat propStat, LockListResult multistatus)
         {
             // Each exception names only the first property of the PROPSTAT. A PROPSTAT with no
             // properties would throw an index error instead.

@@ -10,7 +10,7 @@ using Dav;
 namespace App.Responses
 {
 	/// <summary>
-	/// Represents WebDAV response element.
+	/// Represents WebDAV propstat element.
 	/// </summary>
 	/// <remarks>
 	/// WebDAV response XML returned by WebDAV server in a 207 Multi-Status response. 
@@ -19,7 +19,7 @@ namespace App.Responses
 	/// </remarks>
 	/// <seealso cref="https://tools.ietf.org/html/rfc2518#section-12.9.1.2"> RFC 2518, section 12.9.1.2</seealso>
 	/// <seealso cref="https://tools.ietf.org/html/rfc2518#section-12.25"> RFC 2518, section 12.25</seealso>
-	internal class PropFindResult
+	internal class PropStat
 	{
 		/// <summary>
 		/// Gets collection of properties dictionary as a dictionary where key - property name, value property itself.
@@ -107,9 +107,9 @@ namespace App.Responses
 		/// </summary>
 		/// <param name="reader">XML reader positioned at DAV:response element.</param>
 		/// <param name="skipUnknown">Specifies whether all properties are read as generic properties.</param>
-		public static async Task<PropFindResult> ParseAsync(XmlReader reader, bool skipUnknown)
+		public static async Task<PropStat> ParseAsync(XmlReader reader, bool skipUnknown)
 		{
-			PropFindResult response = new PropFindResult();
+			PropStat response = new PropStat();
 			// XML properties.
 			List<Property> properties = new List<Property>();
 			await reader.MoveToContentAsync();
