@@ -32,14 +32,9 @@ namespace App.Responses
 		public Property[] Properties { get; private set; }
 
 		/// <summary>
-		/// Gets item URL.
+		/// Gets the description the server gave for this status.
 		/// </summary>
-		/// <remarks>
-		/// Item URI in the form of URL. 
-		/// Can be absolute URL, can be absolute path. 
-		/// Can include escaped characters.
-		/// </remarks>
-		public string Href { get; private set; }
+		public string Description { get; private set; }
 
 		/// <summary>
 		/// Gets WebDAV response HTTP server status code and description.
@@ -125,7 +120,7 @@ namespace App.Responses
 				string localName = reader.LocalName.ToLower();
 				if (localName == DavNames.Cd())
 				{
-					response.Href = reader.ReadString();
+					response.Description = reader.ReadString();
 				}
 				else if (localName == DavNames.M())
 				{

@@ -69,9 +69,9 @@ namespace App.WebDav
                 {
                     foreach (Property property in xPropstat.Properties)
                     {
-                        // The propstat's Href is preferred as the description. The response
-                        // Description is used only when that Href is null.
-                        PropertyResponse response = new PropertyResponse(xResponse.GetLocation(), xPropstat.Href ?? xResponse.Description, xPropstat.Status, property.Name);
+                        // The propstat's Description is preferred. The response Description is
+                        // used only when the propstat's is null.
+                        PropertyResponse response = new PropertyResponse(xResponse.GetLocation(), xPropstat.Description ?? xResponse.Description, xPropstat.Status, property.Name);
                         l.Add(response);
                     }
                 }
