@@ -11,7 +11,7 @@ namespace App.Responses
     }
 
     /// <summary>
-    /// Marker of a parsed reply body: an <see cref="App.WebDav.ErrorResponse"/> or a multistatus <see cref="LockListResult"/>.
+    /// Marker of a parsed reply body: an <see cref="App.WebDav.ErrorResponse"/> or a multistatus <see cref="MultistatusResponse"/>.
     /// </summary>
     internal interface IResponse
     {

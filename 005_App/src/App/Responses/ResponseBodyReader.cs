@@ -17,7 +17,7 @@ internal static class ResponseBodyReader
             }
             if (string.IsNullOrEmpty(body) || !response.Status.Equals(GalsaZa.WebDAV.Client.HttpStatus.MultiStatus))
                 return new global::App.WebDav.ErrorResponse(response);
-            return await LockListResult.LoadAsync(body, requestUri);
+            return await MultistatusResponse.LoadAsync(body, requestUri);
         }
     }
 }

@@ -197,7 +197,7 @@ namespace App.WebDav
 					}
 				}
 
-				multistatus = new MultistatusDocument(await LockListResult.LoadAsync(body, httpResponseMessage.RequestMessage.RequestUri));
+				multistatus = new MultistatusDocument(await MultistatusResponse.LoadAsync(body, httpResponseMessage.RequestMessage.RequestUri));
 			}
 			catch (Exception)
 			{

@@ -65,20 +65,20 @@ namespace App.WebDav
         /// Initializes a new instance of the <see cref="MultistatusDocument"/> class from the XML.
         /// </summary>
         /// <param name="xMultistatus">XML parsed from the multistatus content of the response.</param>
-        public MultistatusDocument(LockListResult xMultistatus)
+        public MultistatusDocument(MultistatusResponse xMultistatus)
         {
-            // The document's Description is taken from the result's Path.
-            this.m_description = xMultistatus.Path;
+            // The document's Description is taken from the result's Description.
+            this.m_description = xMultistatus.Description;
 
             // Parse Multistatus responses.
-            this.m_responses = new IMultistatusResponse[xMultistatus.Locks.Count];
-            // Index into the pre-sized array. It ends equal to Locks.Count once every item is
+            this.m_responses = new IMultistatusResponse[xMultistatus.Responses.Count];
+            // Index into the pre-sized array. It ends equal to Responses.Count once every item is
             // filled.
             int i = 0;
-            foreach (DavResponse xResponse in xMultistatus.Locks)
+            foreach (DavResponse xResponse in xMultistatus.Responses)
             {
                 ResponseItem response = new ResponseItem(xResponse);
-                // Order follows enumeration of Locks. The array length is fixed from Count first,
+                // Order follows enumeration of Responses. The array length is fixed from Count first,
                 // so Count and the enumeration must agree or the write overflows or leaves null
                 // slots.
                 m_responses[i++] = response;

@@ -19,13 +19,13 @@ namespace App.WebDav
         /// <summary>
         /// Parsed server response.
         /// </summary>
-        public readonly LockListResult Multistatus;
+        public readonly MultistatusResponse Multistatus;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="NamedPropFindResult" /> class.
         /// </summary>
         /// <param name="multistatus">Parsed server response.</param>
-        private NamedPropFindResult(LockListResult multistatus)
+        private NamedPropFindResult(MultistatusResponse multistatus)
         {
             Multistatus = multistatus;
         }
@@ -100,7 +100,7 @@ namespace App.WebDav
                         // The whole reply is buffered as a string before parsing, so memory grows
                         // with the size of the reply.
                         string text = await reader.ReadToEndAsync();
-                        return new NamedPropFindResult(await LockListResult.LoadAsync(text, uri));
+                        return new NamedPropFindResult(await MultistatusResponse.LoadAsync(text, uri));
                     }
                 }
             }

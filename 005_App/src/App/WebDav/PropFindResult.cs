@@ -15,9 +15,9 @@ namespace App.WebDav
 {
 	internal class PropFindResult : IDavResult
 	{
-		public readonly LockListResult Result;
+		public readonly MultistatusResponse Result;
 
-		private PropFindResult(LockListResult result)
+		private PropFindResult(MultistatusResponse result)
 		{
 			this.Result = result;
 		}
@@ -54,7 +54,7 @@ namespace App.WebDav
 				{
 					// AllProp mode, or the caller's flag, tells the parser to read every property
 					// the server returns rather than only the ones requested.
-					LockListResult result = await LockListResult.LoadAsync(reader, uri, allProperties || context.Mode == PropFindMode.AllProp, context.Session.IIS6SSLSupport);
+					MultistatusResponse result = await MultistatusResponse.LoadAsync(reader, uri, allProperties || context.Mode == PropFindMode.AllProp, context.Session.IIS6SSLSupport);
 					return new PropFindResult(result);
 				}
 			}

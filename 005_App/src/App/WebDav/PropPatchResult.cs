@@ -18,9 +18,9 @@ namespace App.WebDav
 		/// <summary>
 		/// Gets the parsed response document.
 		/// </summary>
-		public readonly LockListResult Document;
+		public readonly MultistatusResponse Document;
 
-		private PropPatchResult(LockListResult document)
+		private PropPatchResult(MultistatusResponse document)
 		{
 			Document = document;
 		}
@@ -52,7 +52,7 @@ namespace App.WebDav
 
 			// The whole reply is read into memory as a string before parsing, decoded with the
 			// response's own encoding.
-			return new PropPatchResult(await LockListResult.LoadAsync(await sr.ReadToEndAsync(), uri));
+			return new PropPatchResult(await MultistatusResponse.LoadAsync(await sr.ReadToEndAsync(), uri));
 		}
 
 		private static async Task WriteRequestXmlAsync(Stream requestStream, Encoding encoding, Property[] properties, PropertyName[] propNames)

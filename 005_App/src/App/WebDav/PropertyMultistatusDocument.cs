@@ -55,15 +55,15 @@ namespace App.WebDav
         /// Initializes a new instance of the <see cref="PropertyMultistatusDocument"/> class from the XML.
         /// </summary>
         /// <param name="xMultistatus">XML parsed from the multistatus content of the response.</param>
-        public PropertyMultistatusDocument(LockListResult xMultistatus)
+        public PropertyMultistatusDocument(MultistatusResponse xMultistatus)
         {
-            m_description = xMultistatus.Path;
+            m_description = xMultistatus.Description;
 
             // Parse Multistatus responses.
             List<IMultistatusResponse> l = new List<IMultistatusResponse>();
             // Produces one flat entry per property, not per resource. For example, 2 resources
             // with 3 properties each in one propstat give 6 entries.
-            foreach (DavResponse xResponse in xMultistatus.Locks)
+            foreach (DavResponse xResponse in xMultistatus.Responses)
             {
                 foreach (App.Responses.PropStat xPropstat in xResponse.PropStats)
                 {

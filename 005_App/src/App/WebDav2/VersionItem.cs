@@ -45,9 +45,9 @@ namespace App.WebDav2
         /// <summary>
         /// Adds one version per response of a PROPFIND reply.
         /// </summary>
-        internal static void AddVersions(List<IVersion> versions, LockListResult multistatus, WebDavSession session)
+        internal static void AddVersions(List<IVersion> versions, MultistatusResponse multistatus, WebDavSession session)
         {
-            foreach (DavResponse response in multistatus.Locks)
+            foreach (DavResponse response in multistatus.Responses)
             {
                 VersionItem version = new VersionItem(session, response.GetLocation());
                 version.SetFromResponseAsync(response).GetAwaiter().GetResult();

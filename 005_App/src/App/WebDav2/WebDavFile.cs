@@ -53,9 +53,9 @@ namespace App.WebDav2
 
         public override async Task RefreshAsync()
         {
-            LockListResult multistatus = (await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named,
+            MultistatusResponse multistatus = (await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named,
                 WebDavPropertyNames.AllProperties.ToArray(), RequestHeaderValues.DefaultDepth)).Result;
-            DavResponse response = multistatus.Locks.FirstOrDefault();
+            DavResponse response = multistatus.Responses.FirstOrDefault();
             if (response != null)
                 await SetFromResponseAsync(response);
         }

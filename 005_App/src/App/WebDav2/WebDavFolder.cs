@@ -75,10 +75,10 @@ namespace App.WebDav2
         /// </summary>
         public async Task<IHierarchyItem[]> GetChildrenAsync(bool deep)
         {
-            LockListResult multistatus = (await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named,
+            MultistatusResponse multistatus = (await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named,
                 WebDavPropertyNames.AllProperties.ToArray(), deep ? RequestHeaderValues.InfiniteDepth : RequestHeaderValues.One)).Result;
             List<IHierarchyItem> children = new List<IHierarchyItem>();
-            foreach (DavResponse response in multistatus.Locks)
+            foreach (DavResponse response in multistatus.Responses)
             {
                 if (IsSameItemUri(Href, response.GetLocation()))
                     continue;

@@ -161,11 +161,11 @@ namespace App.WebDav2
 
             App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(webDavSession, href, App.WebDav.PropFindResult.PropFindMode.Named, propertiesToRequest.ToArray(), RequestHeaderValues.DefaultDepth, headers, cancellationToken);
 
-            LockListResult multistatus = propFindResponse.Result;
+            MultistatusResponse multistatus = propFindResponse.Result;
 
             // Only the first response in the multistatus is used to build the item. The depth
             // comes from DefaultDepth.
-            DavResponse response = multistatus.Locks.FirstOrDefault();
+            DavResponse response = multistatus.Responses.FirstOrDefault();
             if (response != null)
             {
                 ItemType itemType = ResolveItemType(response);
@@ -293,7 +293,7 @@ namespace App.WebDav2
             // Errors are not ignored here, so any failed PROPSTAT for this item throws. The cached
             // PropertyValues is replaced only after a successful parse.
             App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, names, RequestHeaderValues.DefaultDepth, true, headers, cancellationToken);
-            LockListResult multistatus = propFindResponse.Result;
+            MultistatusResponse multistatus = propFindResponse.Result;
 
             PropertyValues = GetPropertyValues(multistatus, Href, false);
             return PropertyValues;
@@ -373,9 +373,9 @@ namespace App.WebDav2
             // an empty result and an error.
             App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, new[] { WebDavPropertyNames.StandardProperty13 }, RequestHeaderValues.DefaultDepth, true, headers, cancellationToken);
 
-            LockListResult multistatus = propFindResponse.Result;
+            MultistatusResponse multistatus = propFindResponse.Result;
 
-            foreach (DavResponse response in multistatus.Locks)
+            foreach (DavResponse response in multistatus.Responses)
             {
                 if (IsSameItemUri(response.GetLocation(), Href))
                 {
@@ -439,9 +439,9 @@ namespace App.WebDav2
 
             App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, propertiesToRequest, RequestHeaderValues.DefaultDepth, true, headers, cancellationToken);
 
-            LockListResult multistatus = propFindResponse.Result;
+            MultistatusResponse multistatus = propFindResponse.Result;
 
-            foreach (DavResponse response in multistatus.Locks)
+            foreach (DavResponse response in multistatus.Responses)
             {
                 if (IsSameItemUri(response.GetLocation(), Href))
                 {
@@ -540,8 +540,8 @@ namespace App.WebDav2
         {
             App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, new[] { WebDavPropertyNames.StandardProperty18 }, RequestHeaderValues.DefaultDepth, true, headers, cancellationToken);
 
-            LockListResult multistatus = propFindResponse.Result;
-            foreach (DavResponse response in multistatus.Locks)
+            MultistatusResponse multistatus = propFindResponse.Result;
+            foreach (DavResponse response in multistatus.Responses)
             {
                 if (IsSameItemUri(response.GetLocation(), Href))
                 {
@@ -842,10 +842,10 @@ namespace App.WebDav2
             // this item is a folder.
             CopyMoveResult copyResponse = await CopyMoveResult.ExecuteAsync(Session, CopyMoveResult.Operation.Copy, Href, CombineUri(destinationFolder.Href, destinationName), this is WebDavFolder, deep, overwrite, lockTokens, headers, cancellationToken);
             
-            LockListResult multistatus = copyResponse.Body as LockListResult;
+            MultistatusResponse multistatus = copyResponse.Body as MultistatusResponse;
             if (multistatus != null)
             {
-                foreach (DavResponse response in multistatus.Locks)
+                foreach (DavResponse response in multistatus.Responses)
                 {
                     HttpStatus status = response.Status;
                     // Any member response that failed makes the whole copy fail, even when the
@@ -1324,7 +1324,7 @@ namespace App.WebDav2
 
         #region GetActiveLocksAsync
 
-        private static async Task<LockInfo[]> ParseActiveLocksAsync(PropStat propStat, Uri href, LockListResult multistatus)
+        private static async Task<LockInfo[]> ParseActiveLocksAsync(PropStat propStat, Uri href, MultistatusResponse multistatus)
         {
             // If the PROPSTAT has no lockdiscovery property, the result is an empty array rather
             // than null.
@@ -1351,7 +1351,7 @@ namespace App.WebDav2
         /// Parses the supportedlock property of the PROPSTAT. The PROPSTAT status is not
         /// verified here.
         /// </summary>
-        protected static async Task<LockScope[]> GetLockScopesAsync(PropStat propStat, Uri href, LockListResult multistatus)
+        protected static async Task<LockScope[]> GetLockScopesAsync(PropStat propStat, Uri href, MultistatusResponse multistatus)
         {
             // The PROPSTAT status is not checked here. Callers must filter out PROPSTATs that
             // failed before calling.
@@ -1377,7 +1377,7 @@ namespace App.WebDav2
         /// <summary>
         /// Parses active locks from the PROPSTAT and keeps the lock token known to this instance.
         /// </summary>
-        protected static async Task<LockInfo[]> RestoreLockTokenAsync(LockInfo[] activeLocks, PropStat propStat, Uri href, LockListResult multistatus)
+        protected static async Task<LockInfo[]> RestoreLockTokenAsync(LockInfo[] activeLocks, PropStat propStat, Uri href, MultistatusResponse multistatus)
         {
             LockInfo[] locks = await ParseActiveLocksAsync(propStat, href, multistatus);
 
@@ -1440,9 +1440,9 @@ namespace App.WebDav2
         /// </summary>
         /// <param name="multistatus">WebDAV server multistatus response.</param>
         /// <param name="href">Requested file or folder absolute url-decoded path.</param>
-        internal static PropertyName[] GetPropertyNames(LockListResult multistatus, Uri href)
+        internal static PropertyName[] GetPropertyNames(MultistatusResponse multistatus, Uri href)
         {
-            foreach (DavResponse Response in multistatus.Locks)
+            foreach (DavResponse Response in multistatus.Responses)
             {
                 if (IsSameItemUri(Response.GetLocation(), href))
                 {
@@ -1484,9 +1484,9 @@ namespace App.WebDav2
         /// <param name="multistatus">WebDAV server multistatus response.</param>
         /// <param name="href">Requested file or folder href. May be relative.</param>
         /// <param name="ignoreErrors">True to skip PROPSTATs with a failure status.</param>
-        internal static Property[] GetPropertyValues(LockListResult multistatus, Uri href, bool ignoreErrors)
+        internal static Property[] GetPropertyValues(MultistatusResponse multistatus, Uri href, bool ignoreErrors)
         {
-            foreach (DavResponse Response in multistatus.Locks)
+            foreach (DavResponse Response in multistatus.Responses)
             {
                 if (IsSameItemUri(Response.GetLocation(), href))
                 {
@@ -1502,7 +1502,7 @@ namespace App.WebDav2
             throw new WebDavException(ErrorMessage + StringUtil.MessageSeparator() + href?.ToString());
         }
 
-        internal static Property[] GetPropertyValues(DavResponse response, LockListResult multistatus, bool ignoreErrors)
+        internal static Property[] GetPropertyValues(DavResponse response, MultistatusResponse multistatus, bool ignoreErrors)
         {
             List<Property> Properties = new List<Property>();
             foreach (PropStat Propstat in response.PropStats)
@@ -1560,13 +1560,13 @@ namespace App.WebDav2
             PropertyName[] PropertyNames = new PropertyName[] { names };
             App.WebDav.PropFindResult PropFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(webSession, itemUrl, App.WebDav.PropFindResult.PropFindMode.Named, PropertyNames, RequestHeaderValues.DefaultDepth, true, headers, cancellationToken);
             
-            LockListResult Multistatus = PropFindResponse.Result;
+            MultistatusResponse Multistatus = PropFindResponse.Result;
 
             Property Property = null;
             // Unlike the other lookups, this one does not check that the response location matches
             // the item. The first successful PROPSTAT containing the name is used, and the break
             // leaves only the inner loop, so a later response may replace the result.
-            foreach (DavResponse Response in Multistatus.Locks)
+            foreach (DavResponse Response in Multistatus.Responses)
             {
                 foreach (PropStat PropStat in Response.PropStats)
                 {
@@ -1631,7 +1631,7 @@ namespace App.WebDav2
             return supportedLocks.ToArray();
         }
 
-        private static void ThrowPropertyError(Uri uri, PropStat propStat, LockListResult multistatus)
+        private static void ThrowPropertyError(Uri uri, PropStat propStat, MultistatusResponse multistatus)
         {
             // Each exception names only the first property of the PROPSTAT. A PROPSTAT with no
             // properties would throw an index error instead.

@@ -12,7 +12,7 @@ namespace WebDavClient.Listing
     /// <summary>
     /// Represents a multistatus response to a synchronization request.
     /// </summary>
-    internal class FolderListing : LockListResult
+    internal class FolderListing : MultistatusResponse
     {
         /// <summary>
         /// Sync token returned by the server.

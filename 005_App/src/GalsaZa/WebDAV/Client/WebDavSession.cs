@@ -113,9 +113,9 @@ namespace GalsaZa.WebDAV.Client
         /// </summary>
         private static void ThrowOnMultistatusFailure(IResponse body, Uri uri, string method)
         {
-            if (body is LockListResult multistatus)
+            if (body is MultistatusResponse multistatus)
             {
-                foreach (DavResponse response in multistatus.Locks)
+                foreach (DavResponse response in multistatus.Responses)
                 {
                     if (!response.Status.IsSuccessCode())
                         throw new WebDavHttpException(LocalizedStrings.LocalizedText37(), uri, new MultistatusDocument(multistatus), HttpStatus.MultiStatus, method, null);

@@ -12,26 +12,26 @@ using App.WebDav;
 namespace App.Responses
 {
     /// <summary>
-    /// Holds the lock responses read from a multistatus-style XML document, plus an optional path
+    /// Holds the responses read from a multistatus XML document, plus its optional description
     /// element's text.
     /// </summary>
-    class LockListResult : IResponse
+    class MultistatusResponse : IResponse
     {
-        public readonly string Path;
-        public readonly ICollection<DavResponse> Locks = new Collection<DavResponse>();
-        internal LockListResult(string path, ICollection<DavResponse> locks)
+        public readonly string Description;
+        public readonly ICollection<DavResponse> Responses = new Collection<DavResponse>();
+        internal MultistatusResponse(string description, ICollection<DavResponse> responses)
         {
-            this.Path = path;
-            this.Locks = locks;
+            this.Description = description;
+            this.Responses = responses;
         }
 
-        public static async Task<LockListResult> LoadAsync(string xml, Uri uri)
+        public static async Task<MultistatusResponse> LoadAsync(string xml, Uri uri)
         {
             // Defaults to no depth handling and non-strict parsing of each response.
             return await LoadAsync(xml, uri, false, false);
         }
 
-        public static async Task<LockListResult> LoadAsync(string xml, Uri uri, bool withDepth, bool strict)
+        public static async Task<MultistatusResponse> LoadAsync(string xml, Uri uri, bool withDepth, bool strict)
         {
             using (var stringReader = new StringReader(xml))
             {
@@ -43,9 +43,9 @@ namespace App.Responses
         /// Scans the whole document and treats only elements in the namespace from DavNames.ab,
         /// compared without regard to case.
         /// </summary>
-        public static async Task<LockListResult> LoadAsync(TextReader reader, Uri uri, bool withDepth, bool strict)
+        public static async Task<MultistatusResponse> LoadAsync(TextReader reader, Uri uri, bool withDepth, bool strict)
         {
-            string path = null;
+            string description = null;
             ICollection<DavResponse> responses = new Collection<DavResponse>();
 
             using (var xmlReader = XmlReader.Create(reader, Constants.XmlReaderSettings))
@@ -72,9 +72,9 @@ namespace App.Responses
                                 }
                                 break;
                             case var name when name == DavNames.Cd():
-                                // If the path element appears more than once, the last value wins.
-                                // If it never appears, Path stays null.
-                                path = xmlReader.ReadString();
+                                // If the description element appears more than once, the last value wins.
+                                // If it never appears, Description stays null.
+                                description = xmlReader.ReadString();
                                 break;
                         }
                     }
@@ -83,7 +83,7 @@ namespace App.Responses
             }
 
             // Documents with no matching elements still yield a result with an empty list.
-            return new LockListResult(path, responses);
+            return new MultistatusResponse(description, responses);
         }
     }
 }
