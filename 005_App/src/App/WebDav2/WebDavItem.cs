@@ -963,7 +963,7 @@ namespace App.WebDav2
             // instance. Other operations do not check the flag.
             if(_itemDeleted) { throw new NotFoundException(LocalizedStrings.LocalizedText25(), Href, DavNames.LockMethod(), null); }
 
-            LockedResource propLockResponse = await LockedResource.LockAsync(Session, Href, timeout, lockScope, deep, owner, headers, cancellationToken);
+            LockResult propLockResponse = await LockResult.LockAsync(Session, Href, timeout, lockScope, deep, owner, headers, cancellationToken);
 
             LockQueryResult prop = propLockResponse.Response;
             // The cache is replaced, not appended to, so it holds only the lock just created even
@@ -999,7 +999,7 @@ namespace App.WebDav2
         /// <exception cref="SerializationException">Failed to de-serialize server response. This happens if server response does not contain a valid WebDAV XML response</exception>
         public async Task<LockInfo> RefreshLockAsync(string lockToken, TimeSpan? timeout, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
         {
-            LockedResource propLockResponse = await LockedResource.RefreshLockAsync(Session, Href, timeout, lockToken, true, headers, cancellationToken);
+            LockResult propLockResponse = await LockResult.RefreshLockAsync(Session, Href, timeout, lockToken, true, headers, cancellationToken);
 
             LockQueryResult prop = propLockResponse.Response;
             // As with LockAsync, the cache keeps only the refreshed lock.

@@ -14,11 +14,11 @@ namespace App.Responses
     /// <summary>
     /// Represents a lock.
     /// </summary>
-    internal class LockedResource : IDavResult
+    internal class LockResult : IDavResult
     {
         public readonly LockQueryResult Response;
         
-        private LockedResource(LockQueryResult response)
+        private LockResult(LockQueryResult response)
         {
             Response = response;
         }
@@ -27,7 +27,7 @@ namespace App.Responses
         /// Takes a new lock with the given scope and owner, then turns the reply into a
         /// LockQueryResult.
         /// </summary>
-        public static async Task<LockedResource> LockAsync(WebDavSession session, Uri uri, TimeSpan? timeout, LockScope scope, bool deep, string owner, IDictionary<string, string> headers = null, CancellationToken cancelToken = new CancellationToken())
+        public static async Task<LockResult> LockAsync(WebDavSession session, Uri uri, TimeSpan? timeout, LockScope scope, bool deep, string owner, IDictionary<string, string> headers = null, CancellationToken cancelToken = new CancellationToken())
         {            
             async Task WriteLockBodyAsync(Stream stream)
             {
@@ -65,7 +65,7 @@ namespace App.Responses
             return await SendLockRequestAsync(session, uri, WriteLockBodyAsync, timeout, scope, null, deep, owner, headers, cancelToken);
         }
 
-        public static Task<LockedResource> RefreshLockAsync(WebDavSession session, Uri uri, TimeSpan? timeout, string lockToken, bool deep, IDictionary<string, string> headers = null, CancellationToken cancelToken = new CancellationToken())
+        public static Task<LockResult> RefreshLockAsync(WebDavSession session, Uri uri, TimeSpan? timeout, string lockToken, bool deep, IDictionary<string, string> headers = null, CancellationToken cancelToken = new CancellationToken())
         {
             return SendLockRequestAsync(session, uri, async delegate(Stream stream)
             {
@@ -75,7 +75,7 @@ namespace App.Responses
             }, timeout, null, lockToken, deep, null, headers, cancelToken);
         }
 
-        private static async Task<LockedResource> SendLockRequestAsync(WebDavSession session, Uri uri, Func<Stream, Task> pushStream, TimeSpan? timeout, LockScope? scope = null, string lockToken = null, bool deep = false, string owner = null, IDictionary<string, string> headers = null, CancellationToken cancelToken = default(CancellationToken))
+        private static async Task<LockResult> SendLockRequestAsync(WebDavSession session, Uri uri, Func<Stream, Task> pushStream, TimeSpan? timeout, LockScope? scope = null, string lockToken = null, bool deep = false, string owner = null, IDictionary<string, string> headers = null, CancellationToken cancelToken = default(CancellationToken))
         {
             // Adapts the caller's body writer to the request's push-stream signature; content and
             // context go unused.
@@ -121,7 +121,7 @@ namespace App.Responses
                 
                 using (IWebResponse response = await request.GetResponseAsync(cancelToken))
                 {
-                    return new LockedResource(await LockQueryResult.FromResponseAsync(response, uri));
+                    return new LockResult(await LockQueryResult.FromResponseAsync(response, uri));
                 }
             }
         }
