@@ -16,16 +16,16 @@ namespace App.Responses
     /// </summary>
     internal class LockResult : IDavResult
     {
-        public readonly LockQueryResult Response;
+        public readonly LockResponse Response;
         
-        private LockResult(LockQueryResult response)
+        private LockResult(LockResponse response)
         {
             Response = response;
         }
  
         /// <summary>
         /// Takes a new lock with the given scope and owner, then turns the reply into a
-        /// LockQueryResult.
+        /// LockResponse.
         /// </summary>
         public static async Task<LockResult> LockAsync(WebDavSession session, Uri uri, TimeSpan? timeout, LockScope scope, bool deep, string owner, IDictionary<string, string> headers = null, CancellationToken cancelToken = new CancellationToken())
         {            
@@ -121,7 +121,7 @@ namespace App.Responses
                 
                 using (IWebResponse response = await request.GetResponseAsync(cancelToken))
                 {
-                    return new LockResult(await LockQueryResult.FromResponseAsync(response, uri));
+                    return new LockResult(await LockResponse.FromResponseAsync(response, uri));
                 }
             }
         }

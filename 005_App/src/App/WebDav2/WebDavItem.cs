@@ -965,7 +965,7 @@ namespace App.WebDav2
 
             LockResult propLockResponse = await LockResult.LockAsync(Session, Href, timeout, lockScope, deep, owner, headers, cancellationToken);
 
-            LockQueryResult prop = propLockResponse.Response;
+            LockResponse prop = propLockResponse.Response;
             // The cache is replaced, not appended to, so it holds only the lock just created even
             // when shared locks exist.
             LockInfos = new LockInfo[] { prop.Lock };
@@ -1001,7 +1001,7 @@ namespace App.WebDav2
         {
             LockResult propLockResponse = await LockResult.RefreshLockAsync(Session, Href, timeout, lockToken, true, headers, cancellationToken);
 
-            LockQueryResult prop = propLockResponse.Response;
+            LockResponse prop = propLockResponse.Response;
             // As with LockAsync, the cache keeps only the refreshed lock.
             LockInfos = new LockInfo[] { prop.Lock };
             return prop.Lock;

@@ -14,20 +14,20 @@ namespace App.Responses
     /// Holds the outcome of a lock request: the response status, its description and the single
     /// lock taken from the returned XML.
     /// </summary>
-    class LockQueryResult : IResponse
+    class LockResponse : IResponse
     {
         public readonly string Description;
         public readonly HttpStatus Status;
         public readonly LockInfo Lock;
 
-        LockQueryResult(string description, HttpStatus status, LockInfo lockInfo)
+        LockResponse(string description, HttpStatus status, LockInfo lockInfo)
         {
             this.Description = description;
             this.Status = status;
             this.Lock = lockInfo;
         }
 
-        public static async Task<LockQueryResult> FromResponseAsync(IWebResponse response, Uri uri)
+        public static async Task<LockResponse> FromResponseAsync(IWebResponse response, Uri uri)
         {
             HttpStatus status = response.Status;
 
@@ -58,7 +58,7 @@ namespace App.Responses
             {
                 throw new PropertyException(LocalizedStrings.LocalizedText35(), uri, property.Name, null, HttpStatus.OK, ex);
             }
-            return new LockQueryResult(status.Description, status, lockInfo);
+            return new LockResponse(status.Description, status, lockInfo);
         }
 
     }
