@@ -15,7 +15,7 @@ namespace App.WebDav
     internal class ResponseWrapper : IWebResponse
     {
         /// <summary>
-        /// Set once by Dispose2 so that repeated Dispose calls release the message only once.
+        /// Set once by Dispose(bool) so that repeated Dispose calls release the message only once.
         /// </summary>
         private bool disposed = false;
 
@@ -137,7 +137,7 @@ namespace App.WebDav
         /// Releases unmanaged and - optionally - managed resources.
         /// </summary>
         /// <param name="disposing">true to release both managed and unmanaged resources; false to release only unmanaged resources.</param>
-        protected virtual void Dispose2(bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
             // Guards against double disposal. A disposing value of false releases nothing, because
             // the wrapper holds no unmanaged state of its own.
@@ -159,7 +159,7 @@ namespace App.WebDav
         public void Dispose()
         {
             // Disposes the response message, which also releases its content stream.
-            this.Dispose2(true);
+            this.Dispose(true);
 
             // Take yourself off the Finalization queue 
             // to prevent finalization code for this object
