@@ -901,7 +901,7 @@ namespace App.WebDav2
         /// <param name="destination">Destination URI.</param>
         /// <param name="overwrite">True to overwrite the existing item at the destination.</param>
         /// <param name="lockTokens">Lock tokens. Use this to move locked items. Null if not moving locked items.</param>
-        public async Task MoveToAsync2(Uri destination, bool overwrite, LockUriTokenPair[] lockTokens)
+        public async Task MoveToAsync(Uri destination, bool overwrite, LockUriTokenPair[] lockTokens)
         {
             await Session.MoveToAsync(Href, destination, overwrite, lockTokens, null, default(CancellationToken));
             // After a move this instance still points to the old Href. The flag keeps LockAsync
@@ -929,7 +929,7 @@ namespace App.WebDav2
         /// <exception cref="SerializationException">Failed to de-serialize server response. This happens if server response does not contain a valid WebDAV XML response</exception>
         public async Task MoveToAsync(IFolder destinationFolder, string destinationName, bool overwrite, LockUriTokenPair[] lockTokens)
         {
-            await MoveToAsync2(CombineUri(destinationFolder.Href, destinationName), overwrite, lockTokens);
+            await MoveToAsync(CombineUri(destinationFolder.Href, destinationName), overwrite, lockTokens);
         }
         #endregion MoveToAsync()
 
