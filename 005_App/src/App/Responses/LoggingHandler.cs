@@ -17,9 +17,9 @@ namespace App.Responses
     {
         private ISession session;
 
-        public LoggingHandler(ISession s, HttpMessageHandler t) : base(t)
+        public LoggingHandler(ISession session, HttpMessageHandler innerHandler) : base(innerHandler)
         {
-            session = s;
+            this.session = session;
         }
 
         protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
