@@ -38,7 +38,7 @@ namespace App.Responses
         /// <summary>
         /// Returns the header text.
         /// </summary>
-        public string A() => value;
+        public string ToHeaderValue() => value;
 
         /// <summary>
         /// Parses a depth element or header; "infinity" is deep, anything else is not.

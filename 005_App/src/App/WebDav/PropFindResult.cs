@@ -43,7 +43,7 @@ namespace App.WebDav
 				// when the transport sends it, using the state held in the context.
 				request.SetPushStreamFunc(new Func<Stream, HttpContent, TransportContext, Task>(context.WriteContentAsync));
 				request.Method = DavNames.cb();
-				request.Headers.Add(DavNames.CW(), depth.A());
+				request.Headers.Add(DavNames.CW(), depth.ToHeaderValue());
 				request.AddHeaders(headers);
 				// The charset in the content type must match the encoding the body writer uses, so
 				// both take it from the session's ContentEncoding.
