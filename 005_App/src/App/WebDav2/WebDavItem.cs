@@ -187,7 +187,7 @@ namespace App.WebDav2
                             // A version history item is built only from its location. The
                             // properties are not applied to it, because the check below requires a
                             // WebDavItem.
-                            hierarchyItem = new HierarchyItem(webDavSession, response.GetLocation());
+                            hierarchyItem = new VersionHistoryItem(webDavSession, response.GetLocation());
                             break;
                         }
                     default:

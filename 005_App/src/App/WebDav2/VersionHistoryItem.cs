@@ -9,11 +9,11 @@ namespace App.WebDav2 {
     using GalsaZa.WebDAV.Client;
     using GalsaZa.WebDAV.Client.Exceptions;
 
-    internal class HierarchyItem : IHierarchyItem, IVersionedHierarchyItem {
+    internal class VersionHistoryItem : IHierarchyItem, IVersionedHierarchyItem {
         private readonly Uri href;
         private readonly WebDavSession session;
 
-        internal HierarchyItem(WebDavSession session, Uri href) {
+        internal VersionHistoryItem(WebDavSession session, Uri href) {
             this.session = session;
             this.href = href;
         }
