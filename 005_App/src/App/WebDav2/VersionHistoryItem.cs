@@ -21,14 +21,14 @@ namespace App.WebDav2 {
         public async Task<IVersion[]> GetVersionHistoryAsync() {
             // The version URIs are read from this single property of the item, with no extra
             // headers and no cancellation.
-            Property property = await WebDavItem.GetPropertyAsync(WebDavPropertyNames.StandardProperty21, session, href, (IDictionary<string, string>)null, default(CancellationToken));
+            Property property = await WebDavItem.GetPropertyAsync(WebDavPropertyNames.StandardProperty21, session, href, null, default(CancellationToken));
             List<Uri> versionUris = await VersionItem.GetVersionUrisAsync(property);
             List<IVersion> versions = new List<IVersion>();
             foreach (Uri uri in versionUris) {
                 // One property request is sent per version URI, one after another, each with the
                 // Zero request header value. With N versions this makes N round trips after the
                 // first request. Cancellation is not supported here.
-                MultistatusResponse versionInfo = (await App.WebDav.PropFindResult.FetchPropertiesAsync(session, uri, App.WebDav.PropFindResult.PropFindMode.Named, VersionItem.VersionProperties, RequestHeaderValues.Zero, (IDictionary<string, string>)null, default(CancellationToken))).Result;
+                MultistatusResponse versionInfo = (await App.WebDav.PropFindResult.FetchPropertiesAsync(session, uri, App.WebDav.PropFindResult.PropFindMode.Named, VersionItem.VersionProperties, RequestHeaderValues.Zero, null, default(CancellationToken))).Result;
                 // AddVersions appends to the shared list, so versions come out in the order their
                 // URIs were listed.
                 VersionItem.AddVersions(versions, versionInfo, session);

@@ -23,7 +23,7 @@ namespace GalsaZa.WebDAV.Client
         {
             Util.CheckArgumentNull(name, DavNames.Name());
             // The value must be non-null, though an empty string is accepted.
-            Util.CheckArgumentNull((object)value, DavNames.Value());
+            Util.CheckArgumentNull(value, DavNames.Value());
 
             this.Name = name;
             this.stringVal = value;
@@ -40,7 +40,7 @@ namespace GalsaZa.WebDAV.Client
         {
             // The name is not checked here; the PropertyName constructor rejects a null or empty
             // name.
-            Util.CheckArgumentNull((object)value, DavNames.Value());
+            Util.CheckArgumentNull(value, DavNames.Value());
 
             this.Name = new PropertyName(name, nameSpace);
             this.stringVal = value;
