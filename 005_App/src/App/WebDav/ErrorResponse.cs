@@ -37,7 +37,7 @@ namespace App.WebDav
             // It is required to read and store locally all the response headers, 
             // so it is possible to read them in parallel.
             this.response = response;
-            // Content-Type is read once here and kept, so HeaderValue never touches the underlying
+            // Content-Type is read once here and kept, so ContentType never touches the underlying
             // response and can be read in parallel with the body stream.
             this.contentType = response.GetHeaderValue(Dav.DavNames.ContentType());
         }
@@ -51,6 +51,6 @@ namespace App.WebDav
         /// <summary>
         /// Gets the value of the Content-Type response header.
         /// </summary>
-        public string HeaderValue => this.contentType;
+        public string ContentType => this.contentType;
     }
 }
