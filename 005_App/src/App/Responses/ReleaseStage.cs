@@ -3,13 +3,13 @@ using System.Security.Cryptography.X509Certificates;
 
 namespace App.Responses
 {
-    internal sealed class HeaderValue
+    internal sealed class ReleaseStage
     {
-        public static readonly HeaderValue Primary = new HeaderValue("Alpha");
-        public static readonly HeaderValue Secondary = new HeaderValue("Beta");
-        public static readonly HeaderValue Tertiary = new HeaderValue("GA");
+        public static readonly ReleaseStage Primary = new ReleaseStage("Alpha");
+        public static readonly ReleaseStage Secondary = new ReleaseStage("Beta");
+        public static readonly ReleaseStage Tertiary = new ReleaseStage("GA");
         private string text;
-        private HeaderValue(String value)
+        private ReleaseStage(String value)
         {
             text = value;
         }
@@ -21,7 +21,7 @@ namespace App.Responses
             }
         }
 
-        public static HeaderValue Parse(String value)
+        public static ReleaseStage Parse(String value)
         {
             // Matching trims the input and ignores case, so " ga " returns Tertiary, and the value
             // must not be null. Known values return the shared instances, so reference comparison
