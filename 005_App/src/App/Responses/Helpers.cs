@@ -20,20 +20,20 @@ namespace App.Responses
     /// <summary>
     /// Value of the Depth header: "0", "1" or "infinity".
     /// </summary>
-    internal sealed class RequestHeaderValues
+    internal sealed class Depth
     {
-        public static readonly RequestHeaderValues Zero = new RequestHeaderValues("0");
-        public static readonly RequestHeaderValues One = new RequestHeaderValues("1");
-        public static readonly RequestHeaderValues InfiniteDepth = new RequestHeaderValues(DepthValues.Infinity);
-        public static readonly RequestHeaderValues ZeroDepth = Zero;
+        public static readonly Depth Zero = new Depth("0");
+        public static readonly Depth One = new Depth("1");
+        public static readonly Depth InfiniteDepth = new Depth(DepthValues.Infinity);
+        public static readonly Depth ZeroDepth = Zero;
         /// <summary>
         /// Depth of a request about the item itself.
         /// </summary>
-        public static readonly RequestHeaderValues DefaultDepth = Zero;
+        public static readonly Depth DefaultDepth = Zero;
 
         private readonly string value;
 
-        private RequestHeaderValues(string value) => this.value = value;
+        private Depth(string value) => this.value = value;
 
         /// <summary>
         /// Returns the header text.
@@ -43,7 +43,7 @@ namespace App.Responses
         /// <summary>
         /// Parses a depth element or header; "infinity" is deep, anything else is not.
         /// </summary>
-        public static RequestHeaderValues Parse(string value) => string.Equals(value?.Trim(), DepthValues.Infinity, StringComparison.OrdinalIgnoreCase) ? InfiniteDepth : value?.Trim() == "1" ? One : Zero;
+        public static Depth Parse(string value) => string.Equals(value?.Trim(), DepthValues.Infinity, StringComparison.OrdinalIgnoreCase) ? InfiniteDepth : value?.Trim() == "1" ? One : Zero;
     }
 
     /// <summary>

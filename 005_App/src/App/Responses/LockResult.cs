@@ -113,7 +113,7 @@ namespace App.Responses
                 }
                 
                 // Depth is always sent, either infinite or zero, with no one-level choice.
-                request.Headers.Add(DavNames.CW(), deep ? RequestHeaderValues.InfiniteDepth.ToHeaderValue() : RequestHeaderValues.ZeroDepth.ToHeaderValue());
+                request.Headers.Add(DavNames.CW(), deep ? Depth.InfiniteDepth.ToHeaderValue() : Depth.ZeroDepth.ToHeaderValue());
 
                 // The charset suffix comes from the session's encoding, the same one the XML
                 // writer uses for the body.

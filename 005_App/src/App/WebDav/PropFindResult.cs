@@ -26,12 +26,12 @@ namespace App.WebDav
 		/// Overload that does not force reading all properties; the choice then rests on the mode
 		/// alone.
 		/// </summary>
-		public static async Task<PropFindResult> FetchPropertiesAsync(WebDavSession session, Uri uri, PropFindMode mode, PropertyName[] properties, RequestHeaderValues depth, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
+		public static async Task<PropFindResult> FetchPropertiesAsync(WebDavSession session, Uri uri, PropFindMode mode, PropertyName[] properties, Depth depth, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
 		{
 			return await FetchPropertiesAsync(session, uri, mode, properties, depth, false, headers, cancellationToken);
 		}
 
-		public static async Task<PropFindResult> FetchPropertiesAsync(WebDavSession session, Uri uri, PropFindMode mode, PropertyName[] properties, RequestHeaderValues depth, bool allProperties, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
+		public static async Task<PropFindResult> FetchPropertiesAsync(WebDavSession session, Uri uri, PropFindMode mode, PropertyName[] properties, Depth depth, bool allProperties, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
 		{
 			RequestContext context = new RequestContext();
 			context.Session = session;

@@ -68,7 +68,7 @@ namespace App.WebDav2
             };
             // A folder is copied with its members only when deep.
             if (isFolder)
-                methodHeaders.Add(HttpHeaderNames.DepthHeader, (deep ? RequestHeaderValues.InfiniteDepth : RequestHeaderValues.Zero).ToHeaderValue());
+                methodHeaders.Add(HttpHeaderNames.DepthHeader, (deep ? Depth.InfiniteDepth : Depth.Zero).ToHeaderValue());
             string method = operation == Operation.Copy ? HttpMethods.CopyMethod : HttpMethods.MoveMethod;
             return new CopyMoveResult(await EmptyBodyRequest.SendAsync(session, source, method, lockTokens, headers, methodHeaders, cancellationToken));
         }

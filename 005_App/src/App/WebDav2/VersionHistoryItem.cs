@@ -28,7 +28,7 @@ namespace App.WebDav2 {
                 // One property request is sent per version URI, one after another, each with the
                 // Zero request header value. With N versions this makes N round trips after the
                 // first request. Cancellation is not supported here.
-                MultistatusResponse versionInfo = (await App.WebDav.PropFindResult.FetchPropertiesAsync(session, uri, App.WebDav.PropFindResult.PropFindMode.Named, VersionItem.VersionProperties, RequestHeaderValues.Zero, null, default(CancellationToken))).Result;
+                MultistatusResponse versionInfo = (await App.WebDav.PropFindResult.FetchPropertiesAsync(session, uri, App.WebDav.PropFindResult.PropFindMode.Named, VersionItem.VersionProperties, Depth.Zero, null, default(CancellationToken))).Result;
                 // AddVersions appends to the shared list, so versions come out in the order their
                 // URIs were listed.
                 VersionItem.AddVersions(versions, versionInfo, session);

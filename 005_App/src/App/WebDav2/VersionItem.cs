@@ -58,7 +58,7 @@ namespace App.WebDav2
         internal static async Task<IVersion> GetVersionAsync(WebDavSession session, Uri href)
         {
             List<IVersion> versions = new List<IVersion>();
-            AddVersions(versions, (await App.WebDav.PropFindResult.FetchPropertiesAsync(session, href, App.WebDav.PropFindResult.PropFindMode.Named, VersionProperties, RequestHeaderValues.Zero)).Result, session);
+            AddVersions(versions, (await App.WebDav.PropFindResult.FetchPropertiesAsync(session, href, App.WebDav.PropFindResult.PropFindMode.Named, VersionProperties, Depth.Zero)).Result, session);
             return versions.FirstOrDefault();
         }
     }

@@ -54,7 +54,7 @@ namespace App.WebDav2
         public override async Task RefreshAsync()
         {
             MultistatusResponse multistatus = (await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named,
-                WebDavPropertyNames.AllProperties.ToArray(), RequestHeaderValues.DefaultDepth)).Result;
+                WebDavPropertyNames.AllProperties.ToArray(), Depth.DefaultDepth)).Result;
             DavResponse response = multistatus.Responses.FirstOrDefault();
             if (response != null)
                 await SetFromResponseAsync(response);

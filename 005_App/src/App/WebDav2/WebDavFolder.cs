@@ -76,7 +76,7 @@ namespace App.WebDav2
         public async Task<IHierarchyItem[]> GetChildrenAsync(bool deep)
         {
             MultistatusResponse multistatus = (await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named,
-                WebDavPropertyNames.AllProperties.ToArray(), deep ? RequestHeaderValues.InfiniteDepth : RequestHeaderValues.One)).Result;
+                WebDavPropertyNames.AllProperties.ToArray(), deep ? Depth.InfiniteDepth : Depth.One)).Result;
             List<IHierarchyItem> children = new List<IHierarchyItem>();
             foreach (DavResponse response in multistatus.Responses)
             {

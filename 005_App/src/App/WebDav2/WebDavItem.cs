@@ -159,7 +159,7 @@ namespace App.WebDav2
                 // Add user defined properties
                 propertiesToRequest.AddRange(propertyNames);
 
-            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(webDavSession, href, App.WebDav.PropFindResult.PropFindMode.Named, propertiesToRequest.ToArray(), RequestHeaderValues.DefaultDepth, headers, cancellationToken);
+            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(webDavSession, href, App.WebDav.PropFindResult.PropFindMode.Named, propertiesToRequest.ToArray(), Depth.DefaultDepth, headers, cancellationToken);
 
             MultistatusResponse multistatus = propFindResponse.Result;
 
@@ -292,7 +292,7 @@ namespace App.WebDav2
         {
             // Errors are not ignored here, so any failed PROPSTAT for this item throws. The cached
             // PropertyValues is replaced only after a successful parse.
-            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, names, RequestHeaderValues.DefaultDepth, true, headers, cancellationToken);
+            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, names, Depth.DefaultDepth, true, headers, cancellationToken);
             MultistatusResponse multistatus = propFindResponse.Result;
 
             PropertyValues = GetPropertyValues(multistatus, Href, false);
@@ -323,7 +323,7 @@ namespace App.WebDav2
         {
             // AllProp mode is used, so the server decides which names are listed. The call always
             // uses the default headers and cannot be cancelled.
-            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.AllProp, null, RequestHeaderValues.DefaultDepth, null, default(CancellationToken));
+            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.AllProp, null, Depth.DefaultDepth, null, default(CancellationToken));
 
             return GetPropertyNames(propFindResponse.Result, Href);
         }
@@ -371,7 +371,7 @@ namespace App.WebDav2
         {
             // Only the lockdiscovery property is requested. Its PROPSTAT decides between parsing,
             // an empty result and an error.
-            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, new[] { WebDavPropertyNames.StandardProperty13 }, RequestHeaderValues.DefaultDepth, true, headers, cancellationToken);
+            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, new[] { WebDavPropertyNames.StandardProperty13 }, Depth.DefaultDepth, true, headers, cancellationToken);
 
             MultistatusResponse multistatus = propFindResponse.Result;
 
@@ -437,7 +437,7 @@ namespace App.WebDav2
         {
             PropertyName[] propertiesToRequest = new PropertyName[] { WebDavPropertyNames.StandardProperty16 };
 
-            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, propertiesToRequest, RequestHeaderValues.DefaultDepth, true, headers, cancellationToken);
+            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, propertiesToRequest, Depth.DefaultDepth, true, headers, cancellationToken);
 
             MultistatusResponse multistatus = propFindResponse.Result;
 
@@ -538,7 +538,7 @@ namespace App.WebDav2
         /// <exception cref="SerializationException">Failed to de-serialize server response. This happens if server response does not contain a valid WebDAV XML response</exception>
         public async Task<LockScope[]> GetSupportedLockAsync(IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
         {
-            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, new[] { WebDavPropertyNames.StandardProperty18 }, RequestHeaderValues.DefaultDepth, true, headers, cancellationToken);
+            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, new[] { WebDavPropertyNames.StandardProperty18 }, Depth.DefaultDepth, true, headers, cancellationToken);
 
             MultistatusResponse multistatus = propFindResponse.Result;
             foreach (DavResponse response in multistatus.Responses)
@@ -1558,7 +1558,7 @@ namespace App.WebDav2
         internal static async Task<Property> GetPropertyAsync(PropertyName names, WebDavSession webSession, Uri itemUrl, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
         {
             PropertyName[] PropertyNames = new PropertyName[] { names };
-            App.WebDav.PropFindResult PropFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(webSession, itemUrl, App.WebDav.PropFindResult.PropFindMode.Named, PropertyNames, RequestHeaderValues.DefaultDepth, true, headers, cancellationToken);
+            App.WebDav.PropFindResult PropFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(webSession, itemUrl, App.WebDav.PropFindResult.PropFindMode.Named, PropertyNames, Depth.DefaultDepth, true, headers, cancellationToken);
             
             MultistatusResponse Multistatus = PropFindResponse.Result;
 

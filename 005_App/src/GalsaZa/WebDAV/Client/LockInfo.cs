@@ -107,7 +107,7 @@ namespace GalsaZa.WebDAV.Client
             // and are checked after the loop.
             bool lockRoot = false;
             LockScope lockscope = LockScope.Exclusive;
-            RequestHeaderValues depth = null;
+            Depth depth = null;
             string owner = null;
             TimeSpan timeOut = TimeSpan.MaxValue;
             LockUriTokenPair lockToken = null;
@@ -137,7 +137,7 @@ namespace GalsaZa.WebDAV.Client
                 }
                 else if (localName == DavNames.Depth())
                 {
-                    depth = RequestHeaderValues.Parse(xmlReader.ReadString());
+                    depth = Depth.Parse(xmlReader.ReadString());
                 }
                 else if (localName == DavNames.Owner())
                 {
@@ -181,7 +181,7 @@ namespace GalsaZa.WebDAV.Client
                 throw new Exceptions.WebDavException(string.Format(LocalizedStrings.LocalizedText01(), DavNames.Depth()));
 
             // Only an infinite depth marks a deep lock; every other depth value gives false.
-            bool deep = depth == RequestHeaderValues.InfiniteDepth;
+            bool deep = depth == Depth.InfiniteDepth;
 
             return new LockInfo(lockscope, deep, owner, timeOut, lockToken);
         }
