@@ -296,16 +296,16 @@ namespace App.WebDav
 				case System.Net.HttpStatusCode.NotModified:
 					resultException = new NotModifiedException(LocalizedStrings.LocalizedText28(), requestUri, multistatus, method, null);
 					break;
-				case (System.Net.HttpStatusCode)423:
+				case WebDavPropertyNames.LockedStatus:
 					resultException = new LockedException(LocalizedStrings.LocalizedText23(), requestUri, multistatus, method, null);
 					break;
 				case System.Net.HttpStatusCode.NotFound:
 					resultException = new NotFoundException(LocalizedStrings.LocalizedText25(), requestUri, method, null);
 					break;
-				case (System.Net.HttpStatusCode)424:
+				case WebDavPropertyNames.FailedDependencyStatus:
 					resultException = new DependencyFailedException(LocalizedStrings.LocalizedText17(), requestUri, multistatus, method, null);
 					break;
-				case (System.Net.HttpStatusCode)308:
+				case WebDavPropertyNames.PermanentRedirectStatus:
 					resultException = new ResumeIncompleteException(LocalizedStrings.LocalizedText33(), requestUri, multistatus, method, null);
 					break;
 				default:
