@@ -30,10 +30,10 @@ namespace App.Responses
         /// </summary>
         /// <param name="xmlReader">XML to parse.</param>
         /// <param name="uri">Request Uri.</param>
-        /// <param name="strictParsing">Passed to the parser of each property result.</param>
+        /// <param name="allProperties">Passed to the parser of each property result.</param>
         /// <param name="fixRelativeHref">Specifies whether the href prefix is rewritten for the request scheme.</param>
         /// <returns>Task that on completion returns <see cref="DavResponse"/> object.</returns>
-        public static async Task<DavResponse> ParseResponseAsync(XmlReader xmlReader, Uri uri, bool strictParsing, bool fixRelativeHref)
+        public static async Task<DavResponse> ParseResponseAsync(XmlReader xmlReader, Uri uri, bool allProperties, bool fixRelativeHref)
         {
             HttpStatus? status = null;
 
@@ -86,7 +86,7 @@ namespace App.Responses
                         // outer reader past that element.
                         using (XmlReader element = xmlReader.ReadSubtree())
                         {
-                            responses.Add(await PropStat.ParseAsync(element, strictParsing));
+                            responses.Add(await PropStat.ParseAsync(element, allProperties));
                         }
                     }
                 }

@@ -27,15 +27,15 @@ namespace App.Responses
 
         public static async Task<MultistatusResponse> LoadAsync(string xml, Uri uri)
         {
-            // Defaults to no depth handling and non-strict parsing of each response.
+            // Defaults to typed known properties and no href rewriting in each response.
             return await LoadAsync(xml, uri, false, false);
         }
 
-        public static async Task<MultistatusResponse> LoadAsync(string xml, Uri uri, bool withDepth, bool strict)
+        public static async Task<MultistatusResponse> LoadAsync(string xml, Uri uri, bool allProperties, bool fixRelativeHref)
         {
             using (var stringReader = new StringReader(xml))
             {
-                return await LoadAsync(stringReader, uri, withDepth, strict);
+                return await LoadAsync(stringReader, uri, allProperties, fixRelativeHref);
             }
         }
 
@@ -43,7 +43,7 @@ namespace App.Responses
         /// Scans the whole document and treats only elements in the namespace from DavNames.ab,
         /// compared without regard to case.
         /// </summary>
-        public static async Task<MultistatusResponse> LoadAsync(TextReader reader, Uri uri, bool withDepth, bool strict)
+        public static async Task<MultistatusResponse> LoadAsync(TextReader reader, Uri uri, bool allProperties, bool fixRelativeHref)
         {
             string description = null;
             ICollection<DavResponse> responses = new Collection<DavResponse>();
@@ -67,7 +67,7 @@ namespace App.Responses
                                 // end tag, and the next ReadAsync continues from there.
                                 using (var subtree = xmlReader.ReadSubtree())
                                 {
-                                    DavResponse davResponse = await DavResponse.ParseResponseAsync(subtree, uri, withDepth, strict);
+                                    DavResponse davResponse = await DavResponse.ParseResponseAsync(subtree, uri, allProperties, fixRelativeHref);
                                     responses.Add(davResponse);
                                 }
                                 break;

@@ -101,8 +101,8 @@ namespace App.Responses
 		/// Gets instance of response class from XML WebDAV response.
 		/// </summary>
 		/// <param name="reader">XML reader positioned at DAV:response element.</param>
-		/// <param name="skipUnknown">Specifies whether all properties are read as generic properties.</param>
-		public static async Task<PropStat> ParseAsync(XmlReader reader, bool skipUnknown)
+		/// <param name="allProperties">Specifies whether all properties are read as generic properties.</param>
+		public static async Task<PropStat> ParseAsync(XmlReader reader, bool allProperties)
 		{
 			PropStat response = new PropStat();
 			// XML properties.
@@ -145,10 +145,10 @@ namespace App.Responses
 							using (XmlReader propReader = propstatReader.ReadSubtree())
 							{
 								propReader.MoveToContent();
-								// When skipUnknown is true, or the property is outside the DAV
+								// When allProperties is true, or the property is outside the DAV
 								// namespace, the known-property checks are bypassed and every
 								// property falls through to the generic store.
-								if (!skipUnknown && propReader.NamespaceURI == DavNames.ab())
+								if (!allProperties && propReader.NamespaceURI == DavNames.ab())
 								{
 									string propertyName = propReader.LocalName.ToLower();
 									// DAV properties.

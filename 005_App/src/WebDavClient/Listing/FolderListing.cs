@@ -40,7 +40,7 @@ namespace WebDavClient.Listing
         /// <param name="baseUri">Specifies a base URI for HREF's passed in the response.</param>
         public static new Task<FolderListing> LoadAsync(string xml, Uri baseUri)
         {
-            // Link validation and strict parsing are both off in this overload.
+            // Generic reading of all properties and href rewriting are both off in this overload.
             return LoadAsync(xml, baseUri, false, false);
         }
 
@@ -49,15 +49,15 @@ namespace WebDavClient.Listing
         /// </summary>
         /// <param name="xml">XML with a multistatus response.</param>
         /// <param name="baseUri">Specifies a base URI for HREF's passed in the response.</param>
-        /// <param name="validateLinks">Passed to each response parser.</param>
-        /// <param name="strict">Passed to each response parser.</param>
-        public static new async Task<FolderListing> LoadAsync(string xml, Uri baseUri, bool validateLinks, bool strict)
+        /// <param name="allProperties">Passed to each response parser.</param>
+        /// <param name="fixRelativeHref">Passed to each response parser.</param>
+        public static new async Task<FolderListing> LoadAsync(string xml, Uri baseUri, bool allProperties, bool fixRelativeHref)
         {
             // The reader is disposed only after the awaited load completes, because the await sits
             // inside the using block.
             using (TextReader tr = new StringReader(xml))
             {
-                return await LoadAsync(tr, baseUri, validateLinks, strict);
+                return await LoadAsync(tr, baseUri, allProperties, fixRelativeHref);
             }
         }
 
@@ -66,10 +66,10 @@ namespace WebDavClient.Listing
         /// </summary>
         /// <param name="reader"><see cref="T:System.IO.TextReader"></see> holding XML with a multistatus response.</param>
         /// <param name="baseUri">Specifies a base URI for HREF's passed in the response.</param>
-        /// <param name="validateLinks">Passed to each response parser.</param>
-        /// <param name="strict">Passed to each response parser.</param>
+        /// <param name="allProperties">Passed to each response parser.</param>
+        /// <param name="fixRelativeHref">Passed to each response parser.</param>
         /// <returns>An instance of FolderListing.</returns>
-        public static new async Task<FolderListing> LoadAsync(TextReader reader, Uri baseUri, bool validateLinks, bool strict)
+        public static new async Task<FolderListing> LoadAsync(TextReader reader, Uri baseUri, bool allProperties, bool fixRelativeHref)
         {
             string description = null;
             string syncToken = null;
@@ -96,7 +96,7 @@ namespace WebDavClient.Listing
                             // element, so it cannot read past it into sibling entries.
                             using (XmlReader rr = r.ReadSubtree())
                             {
-                                DavResponse response = await DavResponse.ParseResponseAsync(rr, baseUri, validateLinks, strict);
+                                DavResponse response = await DavResponse.ParseResponseAsync(rr, baseUri, allProperties, fixRelativeHref);
                                 // A response whose status is InsufficientStorage marks the listing
                                 // as truncated and is not added to the collected entries, so
                                 // callers see the remaining items plus the IsTruncated flag.
