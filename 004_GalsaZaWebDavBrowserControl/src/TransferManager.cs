@@ -838,7 +838,7 @@ namespace GalsaZa.WebDav.BrowserControl
             if (fileSize < maxPart)
             {
                 // Upload in one piece.
-                await SendFileContent(fi, uploadedBytes, fileSize - (long)uploadedBytes, fileSize, transferId, lockToken, resource);
+                await SendFileContent(fi, uploadedBytes, fileSize - uploadedBytes, fileSize, transferId, lockToken, resource);
             }
             else if (TotalTransferProgress.Instance[transferId].IsServerResumable)
             {
@@ -857,7 +857,7 @@ namespace GalsaZa.WebDav.BrowserControl
                     uploadedBytes += partSize;
                 }
 
-                await SendFileContent(fi, uploadedBytes, fileSize - (long)uploadedBytes, fileSize, transferId, lockToken, resource);
+                await SendFileContent(fi, uploadedBytes, fileSize - uploadedBytes, fileSize, transferId, lockToken, resource);
             }
             else
             {
@@ -906,7 +906,7 @@ namespace GalsaZa.WebDav.BrowserControl
 
                     int bufferSize = GetBufferSize(toUpload);
                     long alreadyRead = 0;
-                    fs.Position = (long)uploadedBytes;
+                    fs.Position = uploadedBytes;
 
                     DateTime lastbarUpdating = DateTime.Now;
                     // Two things bound the loop: the end of the local file and toUpload. The last
@@ -926,7 +926,7 @@ namespace GalsaZa.WebDav.BrowserControl
                         TotalTransferProgress.Instance[transferId].CurrentFileReady = uploadedBytes + alreadyRead;
 
                         //Таким образом определяем последний проход цикла
-                        int left = (int)((long)toUpload - alreadyRead);
+                        int left = (int)(toUpload - alreadyRead);
                         if (left < bufferSize && left > 0)
                         {
                             bufferSize = left;
@@ -1246,7 +1246,7 @@ namespace GalsaZa.WebDav.BrowserControl
 
                 // The range request starts at downloadedBytes and asks for the remaining length,
                 // so a resume gets only the missing tail.
-                using (Stream stream = await resource.GetReadStreamAsync(downloadedBytes, resource.ContentLength - (long)downloadedBytes))
+                using (Stream stream = await resource.GetReadStreamAsync(downloadedBytes, resource.ContentLength - downloadedBytes))
                 {
                     using (var fs = downloadedBytes == 0 ? File.Create(targetFilePath) : File.OpenWrite(targetFilePath))
                     {
