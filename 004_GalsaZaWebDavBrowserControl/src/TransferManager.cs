@@ -1018,8 +1018,7 @@ namespace GalsaZa.WebDav.BrowserControl
             {
                 size = minBufferSize;
             }
-            int result = (int)(size> 1048576? 1048576 : size);
-            return result;
+            return (int)(size> 1048576? 1048576 : size);
         }
 
         internal async static Task DownloadItems(Guid transferId)
