@@ -39,7 +39,7 @@ namespace App.WebDav2
         /// </summary>
         protected async Task SetFromResponseAsync(DavResponse response)
         {
-            PropFindResult propStat = WebDavFolder.SuccessfulPropStat(response);
+            PropStat propStat = WebDavFolder.SuccessfulPropStat(response);
             ModifiedDate = propStat.LastModified;
             DisplayNameValue = WebDavFolder.DisplayNameOf(propStat, Href);
             CreatedDate = propStat.CreationDate;
@@ -53,9 +53,9 @@ namespace App.WebDav2
 
         public override async Task RefreshAsync()
         {
-            LockListResult multistatus = (await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named,
-                WebDavPropertyNames.AllProperties.ToArray(), RequestHeaderValues.DefaultDepth)).Result;
-            DavResponse response = multistatus.Locks.FirstOrDefault();
+            MultistatusResponse multistatus = (await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named,
+                WebDavPropertyNames.AllProperties.ToArray(), Depth.DefaultDepth)).Result;
+            DavResponse response = multistatus.Responses.FirstOrDefault();
             if (response != null)
                 await SetFromResponseAsync(response);
         }

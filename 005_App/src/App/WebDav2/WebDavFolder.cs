@@ -28,7 +28,7 @@ namespace App.WebDav2
         internal static async Task<IHierarchyItem> FromResponseAsync(WebDavSession session, DavResponse response)
         {
             Uri href = response.GetLocation();
-            PropFindResult propStat = SuccessfulPropStat(response);
+            PropStat propStat = SuccessfulPropStat(response);
             return new WebDavFolder(session, href, propStat.LastModified, DisplayNameOf(propStat, href), propStat.CreationDate,
                 await RestoreLockTokenAsync(null, propStat, href, null), await GetLockScopesAsync(propStat, href, null));
         }
@@ -36,15 +36,15 @@ namespace App.WebDav2
         /// <summary>
         /// The last propstat with status 200, or an empty one when none succeeded.
         /// </summary>
-        internal static PropFindResult SuccessfulPropStat(DavResponse response)
+        internal static PropStat SuccessfulPropStat(DavResponse response)
         {
-            return response.PropStats.LastOrDefault(p => p.Status.IsOk()) ?? new PropFindResult();
+            return response.PropStats.LastOrDefault(p => p.Status.IsOk()) ?? new PropStat();
         }
 
         /// <summary>
         /// The displayname property, or the decoded last segment of the href when the server sends none.
         /// </summary>
-        internal static string DisplayNameOf(PropFindResult propStat, Uri href)
+        internal static string DisplayNameOf(PropStat propStat, Uri href)
         {
             return string.IsNullOrEmpty(propStat.DisplayName) ? DecodeHref(href.Segments.Last().TrimEnd('/')) : propStat.DisplayName;
         }
@@ -75,10 +75,10 @@ namespace App.WebDav2
         /// </summary>
         public async Task<IHierarchyItem[]> GetChildrenAsync(bool deep)
         {
-            LockListResult multistatus = (await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named,
-                WebDavPropertyNames.AllProperties.ToArray(), deep ? RequestHeaderValues.InfiniteDepth : RequestHeaderValues.One)).Result;
+            MultistatusResponse multistatus = (await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named,
+                WebDavPropertyNames.AllProperties.ToArray(), deep ? Depth.InfiniteDepth : Depth.One)).Result;
             List<IHierarchyItem> children = new List<IHierarchyItem>();
-            foreach (DavResponse response in multistatus.Locks)
+            foreach (DavResponse response in multistatus.Responses)
             {
                 if (IsSameItemUri(Href, response.GetLocation()))
                     continue;

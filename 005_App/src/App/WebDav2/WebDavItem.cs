@@ -159,13 +159,13 @@ namespace App.WebDav2
                 // Add user defined properties
                 propertiesToRequest.AddRange(propertyNames);
 
-            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(webDavSession, href, App.WebDav.PropFindResult.PropFindMode.Named, propertiesToRequest.ToArray(), RequestHeaderValues.DefaultDepth, headers, cancellationToken);
+            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(webDavSession, href, App.WebDav.PropFindResult.PropFindMode.Named, propertiesToRequest.ToArray(), Depth.DefaultDepth, headers, cancellationToken);
 
-            LockListResult multistatus = propFindResponse.Result;
+            MultistatusResponse multistatus = propFindResponse.Result;
 
             // Only the first response in the multistatus is used to build the item. The depth
             // comes from DefaultDepth.
-            DavResponse response = multistatus.Locks.FirstOrDefault();
+            DavResponse response = multistatus.Responses.FirstOrDefault();
             if (response != null)
             {
                 ItemType itemType = ResolveItemType(response);
@@ -187,7 +187,7 @@ namespace App.WebDav2
                             // A version history item is built only from its location. The
                             // properties are not applied to it, because the check below requires a
                             // WebDavItem.
-                            hierarchyItem = new HierarchyItem(webDavSession, response.GetLocation());
+                            hierarchyItem = new VersionHistoryItem(webDavSession, response.GetLocation());
                             break;
                         }
                     default:
@@ -292,8 +292,8 @@ namespace App.WebDav2
         {
             // Errors are not ignored here, so any failed PROPSTAT for this item throws. The cached
             // PropertyValues is replaced only after a successful parse.
-            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, names, RequestHeaderValues.DefaultDepth, true, headers, cancellationToken);
-            LockListResult multistatus = propFindResponse.Result;
+            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, names, Depth.DefaultDepth, true, headers, cancellationToken);
+            MultistatusResponse multistatus = propFindResponse.Result;
 
             PropertyValues = GetPropertyValues(multistatus, Href, false);
             return PropertyValues;
@@ -323,7 +323,7 @@ namespace App.WebDav2
         {
             // AllProp mode is used, so the server decides which names are listed. The call always
             // uses the default headers and cannot be cancelled.
-            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.AllProp, null, RequestHeaderValues.DefaultDepth, null, default(CancellationToken));
+            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.AllProp, null, Depth.DefaultDepth, null, default(CancellationToken));
 
             return GetPropertyNames(propFindResponse.Result, Href);
         }
@@ -371,15 +371,15 @@ namespace App.WebDav2
         {
             // Only the lockdiscovery property is requested. Its PROPSTAT decides between parsing,
             // an empty result and an error.
-            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, new[] { WebDavPropertyNames.StandardProperty13 }, RequestHeaderValues.DefaultDepth, true, headers, cancellationToken);
+            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, new[] { WebDavPropertyNames.StandardProperty13 }, Depth.DefaultDepth, true, headers, cancellationToken);
 
-            LockListResult multistatus = propFindResponse.Result;
+            MultistatusResponse multistatus = propFindResponse.Result;
 
-            foreach (DavResponse response in multistatus.Locks)
+            foreach (DavResponse response in multistatus.Responses)
             {
                 if (IsSameItemUri(response.GetLocation(), Href))
                 {
-                    foreach (PropFindResult propStat in response.PropStats)
+                    foreach (PropStat propStat in response.PropStats)
                     {
                         HttpStatus status = propStat.Status;
                         // The first PROPSTAT that succeeds returns at once. A NotFound PROPSTAT
@@ -437,16 +437,16 @@ namespace App.WebDav2
         {
             PropertyName[] propertiesToRequest = new PropertyName[] { WebDavPropertyNames.StandardProperty16 };
 
-            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, propertiesToRequest, RequestHeaderValues.DefaultDepth, true, headers, cancellationToken);
+            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, propertiesToRequest, Depth.DefaultDepth, true, headers, cancellationToken);
 
-            LockListResult multistatus = propFindResponse.Result;
+            MultistatusResponse multistatus = propFindResponse.Result;
 
-            foreach (DavResponse response in multistatus.Locks)
+            foreach (DavResponse response in multistatus.Responses)
             {
                 if (IsSameItemUri(response.GetLocation(), Href))
                 {
                     List<Source> sources = new List<Source>();
-                    foreach (PropFindResult propStat in response.PropStats)
+                    foreach (PropStat propStat in response.PropStats)
                     {
                         // NotFound is checked before IsOk, so a server without this property
                         // yields an empty array.
@@ -538,14 +538,14 @@ namespace App.WebDav2
         /// <exception cref="SerializationException">Failed to de-serialize server response. This happens if server response does not contain a valid WebDAV XML response</exception>
         public async Task<LockScope[]> GetSupportedLockAsync(IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
         {
-            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, new[] { WebDavPropertyNames.StandardProperty18 }, RequestHeaderValues.DefaultDepth, true, headers, cancellationToken);
+            App.WebDav.PropFindResult propFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(Session, Href, App.WebDav.PropFindResult.PropFindMode.Named, new[] { WebDavPropertyNames.StandardProperty18 }, Depth.DefaultDepth, true, headers, cancellationToken);
 
-            LockListResult multistatus = propFindResponse.Result;
-            foreach (DavResponse response in multistatus.Locks)
+            MultistatusResponse multistatus = propFindResponse.Result;
+            foreach (DavResponse response in multistatus.Responses)
             {
                 if (IsSameItemUri(response.GetLocation(), Href))
                 {
-                    foreach (PropFindResult propStat in response.PropStats)
+                    foreach (PropStat propStat in response.PropStats)
                     {
                         // A missing supportedlock property gives an empty array and leaves the
                         // cached SupportedLockScopes unchanged.
@@ -701,7 +701,7 @@ namespace App.WebDav2
             // does not throw.
             if (properties.Count + propertiesForDelete.Count > 0)
             {
-                App.WebDav.PropFindResult4 proppatchResponse = await App.WebDav.PropFindResult4.QueryPropertiesAsync(Session, Href, properties.ToArray(), propertiesForDelete.ToArray(), lockToken, default(CancellationToken));
+                App.WebDav.PropPatchResult proppatchResponse = await App.WebDav.PropPatchResult.UpdatePropertiesAsync(Session, Href, properties.ToArray(), propertiesForDelete.ToArray(), lockToken, default(CancellationToken));
                 // A failure of any single property throws. Properties the server applied before
                 // that point are not rolled back here.
                 ThrowOnPropertyFailure(proppatchResponse, Href);
@@ -842,10 +842,10 @@ namespace App.WebDav2
             // this item is a folder.
             CopyMoveResult copyResponse = await CopyMoveResult.ExecuteAsync(Session, CopyMoveResult.Operation.Copy, Href, CombineUri(destinationFolder.Href, destinationName), this is WebDavFolder, deep, overwrite, lockTokens, headers, cancellationToken);
             
-            LockListResult multistatus = copyResponse.Body as LockListResult;
+            MultistatusResponse multistatus = copyResponse.Body as MultistatusResponse;
             if (multistatus != null)
             {
-                foreach (DavResponse response in multistatus.Locks)
+                foreach (DavResponse response in multistatus.Responses)
                 {
                     HttpStatus status = response.Status;
                     // Any member response that failed makes the whole copy fail, even when the
@@ -901,7 +901,7 @@ namespace App.WebDav2
         /// <param name="destination">Destination URI.</param>
         /// <param name="overwrite">True to overwrite the existing item at the destination.</param>
         /// <param name="lockTokens">Lock tokens. Use this to move locked items. Null if not moving locked items.</param>
-        public async Task MoveToAsync2(Uri destination, bool overwrite, LockUriTokenPair[] lockTokens)
+        public async Task MoveToAsync(Uri destination, bool overwrite, LockUriTokenPair[] lockTokens)
         {
             await Session.MoveToAsync(Href, destination, overwrite, lockTokens, null, default(CancellationToken));
             // After a move this instance still points to the old Href. The flag keeps LockAsync
@@ -929,7 +929,7 @@ namespace App.WebDav2
         /// <exception cref="SerializationException">Failed to de-serialize server response. This happens if server response does not contain a valid WebDAV XML response</exception>
         public async Task MoveToAsync(IFolder destinationFolder, string destinationName, bool overwrite, LockUriTokenPair[] lockTokens)
         {
-            await MoveToAsync2(CombineUri(destinationFolder.Href, destinationName), overwrite, lockTokens);
+            await MoveToAsync(CombineUri(destinationFolder.Href, destinationName), overwrite, lockTokens);
         }
         #endregion MoveToAsync()
 
@@ -963,9 +963,9 @@ namespace App.WebDav2
             // instance. Other operations do not check the flag.
             if(_itemDeleted) { throw new NotFoundException(LocalizedStrings.LocalizedText25(), Href, DavNames.LockMethod(), null); }
 
-            LockedResource propLockResponse = await LockedResource.LockAsync(Session, Href, timeout, lockScope, deep, owner, headers, cancellationToken);
+            LockResult propLockResponse = await LockResult.LockAsync(Session, Href, timeout, lockScope, deep, owner, headers, cancellationToken);
 
-            LockQueryResult prop = propLockResponse.Response;
+            LockResponse prop = propLockResponse.Response;
             // The cache is replaced, not appended to, so it holds only the lock just created even
             // when shared locks exist.
             LockInfos = new LockInfo[] { prop.Lock };
@@ -999,9 +999,9 @@ namespace App.WebDav2
         /// <exception cref="SerializationException">Failed to de-serialize server response. This happens if server response does not contain a valid WebDAV XML response</exception>
         public async Task<LockInfo> RefreshLockAsync(string lockToken, TimeSpan? timeout, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
         {
-            LockedResource propLockResponse = await LockedResource.RefreshLockAsync(Session, Href, timeout, lockToken, true, headers, cancellationToken);
+            LockResult propLockResponse = await LockResult.RefreshLockAsync(Session, Href, timeout, lockToken, true, headers, cancellationToken);
 
-            LockQueryResult prop = propLockResponse.Response;
+            LockResponse prop = propLockResponse.Response;
             // As with LockAsync, the cache keeps only the refreshed lock.
             LockInfos = new LockInfo[] { prop.Lock };
             return prop.Lock;
@@ -1199,7 +1199,7 @@ namespace App.WebDav2
 
             // Both properties are sent in one PROPPATCH. The DAV: filter in UpdatePropertiesAsync
             // is bypassed.
-            App.WebDav.PropFindResult4 proppatchResponse = await App.WebDav.PropFindResult4.QueryPropertiesAsync(Session, Href, newProperties, null, lockToken, default(CancellationToken));
+            App.WebDav.PropPatchResult proppatchResponse = await App.WebDav.PropPatchResult.UpdatePropertiesAsync(Session, Href, newProperties, null, lockToken, default(CancellationToken));
             ThrowOnPropertyFailure(proppatchResponse, Href);
         }
 
@@ -1252,7 +1252,7 @@ namespace App.WebDav2
             ItemType itemType = ItemType.File;
 
             // The item type is taken from the last successful PROPSTAT.
-            foreach (PropFindResult propStat in response.PropStats)
+            foreach (PropStat propStat in response.PropStats)
             {
                 if (propStat.Status.IsOk())
                 {
@@ -1324,7 +1324,7 @@ namespace App.WebDav2
 
         #region GetActiveLocksAsync
 
-        private static async Task<LockInfo[]> ParseActiveLocksAsync(PropFindResult propStat, Uri href, LockListResult multistatus)
+        private static async Task<LockInfo[]> ParseActiveLocksAsync(PropStat propStat, Uri href, MultistatusResponse multistatus)
         {
             // If the PROPSTAT has no lockdiscovery property, the result is an empty array rather
             // than null.
@@ -1351,7 +1351,7 @@ namespace App.WebDav2
         /// Parses the supportedlock property of the PROPSTAT. The PROPSTAT status is not
         /// verified here.
         /// </summary>
-        protected static async Task<LockScope[]> GetLockScopesAsync(PropFindResult propStat, Uri href, LockListResult multistatus)
+        protected static async Task<LockScope[]> GetLockScopesAsync(PropStat propStat, Uri href, MultistatusResponse multistatus)
         {
             // The PROPSTAT status is not checked here. Callers must filter out PROPSTATs that
             // failed before calling.
@@ -1377,7 +1377,7 @@ namespace App.WebDav2
         /// <summary>
         /// Parses active locks from the PROPSTAT and keeps the lock token known to this instance.
         /// </summary>
-        protected static async Task<LockInfo[]> RestoreLockTokenAsync(LockInfo[] activeLocks, PropFindResult propStat, Uri href, LockListResult multistatus)
+        protected static async Task<LockInfo[]> RestoreLockTokenAsync(LockInfo[] activeLocks, PropStat propStat, Uri href, MultistatusResponse multistatus)
         {
             LockInfo[] locks = await ParseActiveLocksAsync(propStat, href, multistatus);
 
@@ -1417,7 +1417,7 @@ namespace App.WebDav2
 
         #endregion GetActiveLocksAsync
 
-        internal static void ThrowOnPropertyFailure(App.WebDav.PropFindResult4 response, Uri href)
+        internal static void ThrowOnPropertyFailure(App.WebDav.PropPatchResult response, Uri href)
         {
             // Some servers return no response body for PROPPATCH request.
             if (response.Document != null)
@@ -1440,14 +1440,14 @@ namespace App.WebDav2
         /// </summary>
         /// <param name="multistatus">WebDAV server multistatus response.</param>
         /// <param name="href">Requested file or folder absolute url-decoded path.</param>
-        internal static PropertyName[] GetPropertyNames(LockListResult multistatus, Uri href)
+        internal static PropertyName[] GetPropertyNames(MultistatusResponse multistatus, Uri href)
         {
-            foreach (DavResponse Response in multistatus.Locks)
+            foreach (DavResponse Response in multistatus.Responses)
             {
                 if (IsSameItemUri(Response.GetLocation(), href))
                 {
                     List<PropertyName> Properties = new List<PropertyName>();
-                    foreach (PropFindResult PropStat in Response.PropStats)
+                    foreach (PropStat PropStat in Response.PropStats)
                     {
                         // PROPSTATs with no properties are skipped, even when their status is a
                         // failure.
@@ -1484,9 +1484,9 @@ namespace App.WebDav2
         /// <param name="multistatus">WebDAV server multistatus response.</param>
         /// <param name="href">Requested file or folder href. May be relative.</param>
         /// <param name="ignoreErrors">True to skip PROPSTATs with a failure status.</param>
-        internal static Property[] GetPropertyValues(LockListResult multistatus, Uri href, bool ignoreErrors)
+        internal static Property[] GetPropertyValues(MultistatusResponse multistatus, Uri href, bool ignoreErrors)
         {
-            foreach (DavResponse Response in multistatus.Locks)
+            foreach (DavResponse Response in multistatus.Responses)
             {
                 if (IsSameItemUri(Response.GetLocation(), href))
                 {
@@ -1502,10 +1502,10 @@ namespace App.WebDav2
             throw new WebDavException(ErrorMessage + StringUtil.MessageSeparator() + href?.ToString());
         }
 
-        internal static Property[] GetPropertyValues(DavResponse response, LockListResult multistatus, bool ignoreErrors)
+        internal static Property[] GetPropertyValues(DavResponse response, MultistatusResponse multistatus, bool ignoreErrors)
         {
             List<Property> Properties = new List<Property>();
-            foreach (PropFindResult Propstat in response.PropStats)
+            foreach (PropStat Propstat in response.PropStats)
             {
                 // Empty PROPSTATs are skipped whatever their status. With ignoreErrors set, failed
                 // PROPSTATs are also skipped.
@@ -1558,17 +1558,17 @@ namespace App.WebDav2
         internal static async Task<Property> GetPropertyAsync(PropertyName names, WebDavSession webSession, Uri itemUrl, IDictionary<string, string> headers = null, CancellationToken cancellationToken = default(CancellationToken))
         {
             PropertyName[] PropertyNames = new PropertyName[] { names };
-            App.WebDav.PropFindResult PropFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(webSession, itemUrl, App.WebDav.PropFindResult.PropFindMode.Named, PropertyNames, RequestHeaderValues.DefaultDepth, true, headers, cancellationToken);
+            App.WebDav.PropFindResult PropFindResponse = await App.WebDav.PropFindResult.FetchPropertiesAsync(webSession, itemUrl, App.WebDav.PropFindResult.PropFindMode.Named, PropertyNames, Depth.DefaultDepth, true, headers, cancellationToken);
             
-            LockListResult Multistatus = PropFindResponse.Result;
+            MultistatusResponse Multistatus = PropFindResponse.Result;
 
             Property Property = null;
             // Unlike the other lookups, this one does not check that the response location matches
             // the item. The first successful PROPSTAT containing the name is used, and the break
             // leaves only the inner loop, so a later response may replace the result.
-            foreach (DavResponse Response in Multistatus.Locks)
+            foreach (DavResponse Response in Multistatus.Responses)
             {
-                foreach (PropFindResult PropStat in Response.PropStats)
+                foreach (PropStat PropStat in Response.PropStats)
                 {
                     if (PropStat.Status.IsOk())
                     {
@@ -1631,7 +1631,7 @@ namespace App.WebDav2
             return supportedLocks.ToArray();
         }
 
-        private static void ThrowPropertyError(Uri uri, PropFindResult propStat, LockListResult multistatus)
+        private static void ThrowPropertyError(Uri uri, PropStat propStat, MultistatusResponse multistatus)
         {
             // Each exception names only the first property of the PROPSTAT. A PROPSTAT with no
             // properties would throw an index error instead.

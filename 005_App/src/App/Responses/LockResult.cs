@@ -14,20 +14,20 @@ namespace App.Responses
     /// <summary>
     /// Represents a lock.
     /// </summary>
-    internal class LockedResource : IDavResult
+    internal class LockResult : IDavResult
     {
-        public readonly LockQueryResult Response;
+        public readonly LockResponse Response;
         
-        private LockedResource(LockQueryResult response)
+        private LockResult(LockResponse response)
         {
             Response = response;
         }
  
         /// <summary>
         /// Takes a new lock with the given scope and owner, then turns the reply into a
-        /// LockQueryResult.
+        /// LockResponse.
         /// </summary>
-        public static async Task<LockedResource> LockAsync(WebDavSession session, Uri uri, TimeSpan? timeout, LockScope scope, bool deep, string owner, IDictionary<string, string> headers = null, CancellationToken cancelToken = new CancellationToken())
+        public static async Task<LockResult> LockAsync(WebDavSession session, Uri uri, TimeSpan? timeout, LockScope scope, bool deep, string owner, IDictionary<string, string> headers = null, CancellationToken cancelToken = new CancellationToken())
         {            
             async Task WriteLockBodyAsync(Stream stream)
             {
@@ -65,7 +65,7 @@ namespace App.Responses
             return await SendLockRequestAsync(session, uri, WriteLockBodyAsync, timeout, scope, null, deep, owner, headers, cancelToken);
         }
 
-        public static Task<LockedResource> RefreshLockAsync(WebDavSession session, Uri uri, TimeSpan? timeout, string lockToken, bool deep, IDictionary<string, string> headers = null, CancellationToken cancelToken = new CancellationToken())
+        public static Task<LockResult> RefreshLockAsync(WebDavSession session, Uri uri, TimeSpan? timeout, string lockToken, bool deep, IDictionary<string, string> headers = null, CancellationToken cancelToken = new CancellationToken())
         {
             return SendLockRequestAsync(session, uri, async delegate(Stream stream)
             {
@@ -75,7 +75,7 @@ namespace App.Responses
             }, timeout, null, lockToken, deep, null, headers, cancelToken);
         }
 
-        private static async Task<LockedResource> SendLockRequestAsync(WebDavSession session, Uri uri, Func<Stream, Task> pushStream, TimeSpan? timeout, LockScope? scope = null, string lockToken = null, bool deep = false, string owner = null, IDictionary<string, string> headers = null, CancellationToken cancelToken = default(CancellationToken))
+        private static async Task<LockResult> SendLockRequestAsync(WebDavSession session, Uri uri, Func<Stream, Task> pushStream, TimeSpan? timeout, LockScope? scope = null, string lockToken = null, bool deep = false, string owner = null, IDictionary<string, string> headers = null, CancellationToken cancelToken = default(CancellationToken))
         {
             // Adapts the caller's body writer to the request's push-stream signature; content and
             // context go unused.
@@ -113,7 +113,7 @@ namespace App.Responses
                 }
                 
                 // Depth is always sent, either infinite or zero, with no one-level choice.
-                request.Headers.Add(DavNames.CW(), deep ? RequestHeaderValues.InfiniteDepth.A() : RequestHeaderValues.ZeroDepth.A());
+                request.Headers.Add(DavNames.CW(), deep ? Depth.InfiniteDepth.ToHeaderValue() : Depth.ZeroDepth.ToHeaderValue());
 
                 // The charset suffix comes from the session's encoding, the same one the XML
                 // writer uses for the body.
@@ -121,7 +121,7 @@ namespace App.Responses
                 
                 using (IWebResponse response = await request.GetResponseAsync(cancelToken))
                 {
-                    return new LockedResource(await LockQueryResult.FromResponseAsync(response, uri));
+                    return new LockResult(await LockResponse.FromResponseAsync(response, uri));
                 }
             }
         }

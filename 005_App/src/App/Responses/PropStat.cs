@@ -10,7 +10,7 @@ using Dav;
 namespace App.Responses
 {
 	/// <summary>
-	/// Represents WebDAV response element.
+	/// Represents WebDAV propstat element.
 	/// </summary>
 	/// <remarks>
 	/// WebDAV response XML returned by WebDAV server in a 207 Multi-Status response. 
@@ -19,7 +19,7 @@ namespace App.Responses
 	/// </remarks>
 	/// <seealso cref="https://tools.ietf.org/html/rfc2518#section-12.9.1.2"> RFC 2518, section 12.9.1.2</seealso>
 	/// <seealso cref="https://tools.ietf.org/html/rfc2518#section-12.25"> RFC 2518, section 12.25</seealso>
-	internal class PropFindResult
+	internal class PropStat
 	{
 		/// <summary>
 		/// Gets collection of properties dictionary as a dictionary where key - property name, value property itself.
@@ -32,14 +32,9 @@ namespace App.Responses
 		public Property[] Properties { get; private set; }
 
 		/// <summary>
-		/// Gets item URL.
+		/// Gets the description the server gave for this status.
 		/// </summary>
-		/// <remarks>
-		/// Item URI in the form of URL. 
-		/// Can be absolute URL, can be absolute path. 
-		/// Can include escaped characters.
-		/// </remarks>
-		public string Href { get; private set; }
+		public string Description { get; private set; }
 
 		/// <summary>
 		/// Gets WebDAV response HTTP server status code and description.
@@ -106,10 +101,10 @@ namespace App.Responses
 		/// Gets instance of response class from XML WebDAV response.
 		/// </summary>
 		/// <param name="reader">XML reader positioned at DAV:response element.</param>
-		/// <param name="skipUnknown">Specifies whether all properties are read as generic properties.</param>
-		public static async Task<PropFindResult> ParseAsync(XmlReader reader, bool skipUnknown)
+		/// <param name="allProperties">Specifies whether all properties are read as generic properties.</param>
+		public static async Task<PropStat> ParseAsync(XmlReader reader, bool allProperties)
 		{
-			PropFindResult response = new PropFindResult();
+			PropStat response = new PropStat();
 			// XML properties.
 			List<Property> properties = new List<Property>();
 			await reader.MoveToContentAsync();
@@ -125,7 +120,7 @@ namespace App.Responses
 				string localName = reader.LocalName.ToLower();
 				if (localName == DavNames.Cd())
 				{
-					response.Href = reader.ReadString();
+					response.Description = reader.ReadString();
 				}
 				else if (localName == DavNames.M())
 				{
@@ -150,10 +145,10 @@ namespace App.Responses
 							using (XmlReader propReader = propstatReader.ReadSubtree())
 							{
 								propReader.MoveToContent();
-								// When skipUnknown is true, or the property is outside the DAV
+								// When allProperties is true, or the property is outside the DAV
 								// namespace, the known-property checks are bypassed and every
 								// property falls through to the generic store.
-								if (!skipUnknown && propReader.NamespaceURI == DavNames.ab())
+								if (!allProperties && propReader.NamespaceURI == DavNames.ab())
 								{
 									string propertyName = propReader.LocalName.ToLower();
 									// DAV properties.
