@@ -13,9 +13,6 @@ namespace VelbeRio.Commands
     {
         public override void Execute()
         {
-            // This value is never read later in the method.
-            string _path = Directory.GetCurrentDirectory();
-            
             string _tmpUrl = "";
             // The URL depends only on the company code; within each branch the public-fleet,
             // login-table and ordinary cases all set the same address. Codes not listed below fall

@@ -24,7 +24,6 @@ namespace VelbeRio.Commands
             AppLogger.Debug("Calling url: " + url);
 
             view.ShowWebBrowser(url);
-            new CommandShowAircraftPreview();
         }
 
         protected string GetPreviewUrl()

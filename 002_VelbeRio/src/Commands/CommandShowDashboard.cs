@@ -26,7 +26,6 @@ namespace VelbeRio.Commands
             VelbeRio.Core.AppLogger.Debug("Calling url: " + url);
 
             view.ShowWebBrowser(url);
-            new CommandShowDashboard();
         }
     }
 }

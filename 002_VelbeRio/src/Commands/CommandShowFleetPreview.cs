@@ -14,7 +14,6 @@ namespace VelbeRio.Commands
             AppLogger.Debug("Calling url: " + url);
 
             view.ShowWebBrowser(url);
-            new CommandShowFleetPreview();
         }
 
         protected string GetPreviewUrl()

@@ -16,7 +16,6 @@ namespace VelbeRio.Commands
             AppLogger.Debug("Calling url: " + url);
 
             view.ShowWebBrowser(url);
-            new CommandShowTypePreview();
         }
 
         protected string GetPreviewUrl()

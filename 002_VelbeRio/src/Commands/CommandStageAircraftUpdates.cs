@@ -36,7 +36,6 @@ namespace VelbeRio.Commands
             VelbeRio.Core.AppLogger.Debug("Calling url: " + url);
 
             view.ShowWebBrowser(url);
-            CommandShowAircraftStatus commandShowAircraftStatus = new CommandShowAircraftStatus();
         }
     }
 }
