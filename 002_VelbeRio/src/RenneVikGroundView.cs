@@ -203,13 +203,13 @@ namespace VelbeRio
         /// </summary>
         private string GetlocalSettings(string regStrValue)
         {
-            ConsoleRegistry objRegistryWriter = new ConsoleRegistry();
+            ConsoleRegistry registry = new ConsoleRegistry();
 
-            var currentLans = objRegistryWriter.TryGetValue(regStrValue, false);
-            if (currentLans == null)
+            var value = registry.TryGetValue(regStrValue, false);
+            if (value == null)
                 return string.Empty;
 
-            return currentLans.ToString();
+            return value.ToString();
         }
 
         /// <summary>
