@@ -35,7 +35,7 @@ namespace VelbeRio.Core.VersionTools
                 }
 
                 UpdateMessage("Download new installer version for " + CodeID + "...");
-                var filename = DownloadFileAsync(CodeID);
+                var filename = DownloadFile(CodeID);
                 UpdateMessage("Download of file " + filename + " completed");
                 CleanupPathes.Add(filename);
 
@@ -116,7 +116,7 @@ namespace VelbeRio.Core.VersionTools
             return result;
         }
 
-        private string DownloadFileAsync(string codeID)
+        private string DownloadFile(string codeID)
         {
             var updateInfo = VersionChecker.GetCurrentVersion(codeID);
 
