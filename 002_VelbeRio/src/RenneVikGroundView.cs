@@ -1367,11 +1367,11 @@ namespace VelbeRio
 
                 Size formSize = new Size(int.Parse(bits[2]), int.Parse(bits[3]));       //Size
 
-                // Despite their names, both helpers return true when the geometry fits. With a
+                // Both helpers return true when the geometry fits. With a
                 // good size but an off-screen location, only the size is restored and the start
                 // position stays centred.
-                bool locationIsOk = GeometryIsBizarreLocation(formLocation, formSize);  //safety
-                bool sizeIsOk = GeometryIsBizarreSize(formSize);
+                bool locationIsOk = GeometryLocationIsOk(formLocation, formSize);  //safety
+                bool sizeIsOk = GeometrySizeIsOk(formSize);
 
                 if (locationIsOk && sizeIsOk)
                 {
@@ -1403,7 +1403,7 @@ namespace VelbeRio
         /// 1920-wide screens side by side give minX 0 and maxX 3840, so a window at X 3000 that is
         /// 1000 wide fails, because 4000 &gt; 3840.
         /// </summary>
-        static private bool GeometryIsBizarreLocation(Point loc, Size size)
+        static private bool GeometryLocationIsOk(Point loc, Size size)
         {
             // Caters for multiple screens
 
@@ -1432,7 +1432,7 @@ namespace VelbeRio
         /// Returns true when the size fits the primary screen's working area, which excludes the
         /// taskbar, even if the window sits on another screen.
         /// </summary>
-        static private bool GeometryIsBizarreSize(Size size)
+        static private bool GeometrySizeIsOk(Size size)
         {
             //Test if window size is out of bounds
             if (size.Height > Screen.PrimaryScreen.WorkingArea.Height) return false;
