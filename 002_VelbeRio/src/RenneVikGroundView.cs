@@ -23,7 +23,6 @@ using static VelbeRio.VelbeRioModel;
 
 namespace VelbeRio
 {
-    [System.ComponentModel.TypeConverter("System.Windows.Markup.DependencyPropertyConverter, PresentationFramework, Version=3.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35, Custom=null")]
     public partial class RenneVikGroundView : Form
     {
         /// <summary>
