@@ -588,7 +588,7 @@ namespace VelbeRio
                 }
                 else if(Model.FleetAircraft == FleetOrAircraftToggle.Flight)
                 {
-                    explorerDoublePaneCurrent.setLabels("Local Files", $"{Model.CurrentSelectedTailNumber} {"Flight Files"}", rbFlight.BackColor, rbFlight.ForeColor);
+                    explorerDoublePaneCurrent.setLabels("Local Files", $"{Model.CurrentSelectedTailNumber} Flight Files", rbFlight.BackColor, rbFlight.ForeColor);
                 }
 
                 // Raises the form's Resize handler so every pane is sized to the page after the
