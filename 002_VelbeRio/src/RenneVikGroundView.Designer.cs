@@ -659,7 +659,7 @@ namespace VelbeRio
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Console";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ECMSyncView_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.RenneVikGroundView_FormClosing);
             this.Load += new System.EventHandler(this.RenneVikGroundView_Load);
             this.Resize += new System.EventHandler(this.RenneVikGroundView_Resize);
             this.panel1.ResumeLayout(false);

@@ -1320,7 +1320,7 @@ namespace VelbeRio
         /// <summary>
         /// Logs out before closing so the server session ends with the window.
         /// </summary>
-        private void ECMSyncView_FormClosing(object sender, FormClosingEventArgs e)
+        private void RenneVikGroundView_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (Model.LoggedInUserName.Length > 0)
             {

@@ -38,21 +38,21 @@ namespace VelbeRio
     public RenneVikGroundView View;
 
     
-    public VelbeRioController(RenneVikGroundView ecmView)
+    public VelbeRioController(RenneVikGroundView view)
     {
 
-      View = ecmView;
+      View = view;
       var model = new ModelLoader().LoadModel();
       // A missing stored model falls back to default server URLs, so ServerModel is never null
       // after construction.
       if (model == null)
 
       {
-        ecmView.Model.ServerModel = new ServerModelWrapper(new ServerUrlModel());
+        view.Model.ServerModel = new ServerModelWrapper(new ServerUrlModel());
       }
       else
       {
-        ecmView.Model.ServerModel = new ServerModelWrapper(model);
+        view.Model.ServerModel = new ServerModelWrapper(model);
       }
     }
 
