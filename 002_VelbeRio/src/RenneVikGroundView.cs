@@ -23,7 +23,6 @@ using static VelbeRio.VelbeRioModel;
 
 namespace VelbeRio
 {
-    [System.ComponentModel.TypeConverter("System.Windows.Markup.DependencyPropertyConverter, PresentationFramework, Version=3.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35, Custom=null")]
     public partial class RenneVikGroundView : Form
     {
         /// <summary>
@@ -203,13 +202,13 @@ namespace VelbeRio
         /// </summary>
         private string GetlocalSettings(string regStrValue)
         {
-            ConsoleRegistry objRegistryWriter = new ConsoleRegistry();
+            ConsoleRegistry registry = new ConsoleRegistry();
 
-            var currentLans = objRegistryWriter.TryGetValue(regStrValue, false);
-            if (currentLans == null)
+            var value = registry.TryGetValue(regStrValue, false);
+            if (value == null)
                 return string.Empty;
 
-            return currentLans.ToString();
+            return value.ToString();
         }
 
         /// <summary>
@@ -589,7 +588,7 @@ namespace VelbeRio
                 }
                 else if(Model.FleetAircraft == FleetOrAircraftToggle.Flight)
                 {
-                    explorerDoublePaneCurrent.setLabels("Local Files", $"{Model.CurrentSelectedTailNumber} {"Flight Files"}", rbFlight.BackColor, rbFlight.ForeColor);
+                    explorerDoublePaneCurrent.setLabels("Local Files", $"{Model.CurrentSelectedTailNumber} Flight Files", rbFlight.BackColor, rbFlight.ForeColor);
                 }
 
                 // Raises the form's Resize handler so every pane is sized to the page after the
@@ -1321,7 +1320,7 @@ namespace VelbeRio
         /// <summary>
         /// Logs out before closing so the server session ends with the window.
         /// </summary>
-        private void ECMSyncView_FormClosing(object sender, FormClosingEventArgs e)
+        private void RenneVikGroundView_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (Model.LoggedInUserName.Length > 0)
             {
@@ -1367,11 +1366,11 @@ namespace VelbeRio
 
                 Size formSize = new Size(int.Parse(bits[2]), int.Parse(bits[3]));       //Size
 
-                // Despite their names, both helpers return true when the geometry fits. With a
+                // Both helpers return true when the geometry fits. With a
                 // good size but an off-screen location, only the size is restored and the start
                 // position stays centred.
-                bool locationIsOk = GeometryIsBizarreLocation(formLocation, formSize);  //safety
-                bool sizeIsOk = GeometryIsBizarreSize(formSize);
+                bool locationIsOk = GeometryLocationIsOk(formLocation, formSize);  //safety
+                bool sizeIsOk = GeometrySizeIsOk(formSize);
 
                 if (locationIsOk && sizeIsOk)
                 {
@@ -1403,7 +1402,7 @@ namespace VelbeRio
         /// 1920-wide screens side by side give minX 0 and maxX 3840, so a window at X 3000 that is
         /// 1000 wide fails, because 4000 &gt; 3840.
         /// </summary>
-        static private bool GeometryIsBizarreLocation(Point loc, Size size)
+        static private bool GeometryLocationIsOk(Point loc, Size size)
         {
             // Caters for multiple screens
 
@@ -1432,7 +1431,7 @@ namespace VelbeRio
         /// Returns true when the size fits the primary screen's working area, which excludes the
         /// taskbar, even if the window sits on another screen.
         /// </summary>
-        static private bool GeometryIsBizarreSize(Size size)
+        static private bool GeometrySizeIsOk(Size size)
         {
             //Test if window size is out of bounds
             if (size.Height > Screen.PrimaryScreen.WorkingArea.Height) return false;
