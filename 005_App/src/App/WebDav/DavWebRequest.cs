@@ -431,7 +431,7 @@ namespace App.WebDav
 		/// Disposes the object when called from the finalizer or Dispose.
 		/// </summary>
 		/// <param name="bDisposingManagedResources">Called from Dispose?</param>
-		protected virtual void Dispose3(bool bDisposingManagedResources)
+		protected virtual void Dispose(bool bDisposingManagedResources)
 		{
 			// The flag makes repeated calls no-ops. The request message is disposed only on the
 			// managed path.
@@ -451,7 +451,7 @@ namespace App.WebDav
 		/// </summary>
 		public void Dispose()
 		{
-			this.Dispose3(true);
+			this.Dispose(true);
 			GC.SuppressFinalize(this);
 		}
 

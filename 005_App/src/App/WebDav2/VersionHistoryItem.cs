@@ -161,7 +161,7 @@ namespace App.WebDav2 {
             throw new Exception(DavNames.UnsupportedMessage());
         }
 
-        public async Task CopyToAsync2(IFolder destinationFolder, string destinationName, bool deep, bool overwrite) {
+        public async Task CopyToAsync(IFolder destinationFolder, string destinationName, bool deep, bool overwrite) {
             throw new Exception(DavNames.UnsupportedMessage());
         }
 
